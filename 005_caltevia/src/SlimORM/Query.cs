@@ -141,7 +141,11 @@ namespace SlimORM
 			}
 			
 			// If no key matches any field, the text ends in a bare WHERE and the query fails.
-			cmd.CommandText = new StringBuilder ("SELECT ").Append (FieldLabels.Join (", ")).Append (" FROM ").Append (schema.name).Append (" WHERE ").Append (conditions.Join (" and ")).ToString ();
+			var sql = new StringBuilder ("SELECT ").Append (FieldLabels.Join (", ")).Append (" FROM ").Append (schema.name).Append (" WHERE ").Append (conditions.Join (" and "));
+			// "order_by" is not a field: its value is the ORDER BY clause, e.g. "archiveID desc".
+			if (cond.ContainsKey ("order_by"))
+				sql.Append (" ORDER BY ").Append (cond ["order_by"]);
+			cmd.CommandText = sql.ToString ();
 			
 			using (SQLiteDataReader reader = cmd.ExecuteReader ()) {
 				while (reader.Read ())
