@@ -75,7 +75,7 @@ namespace Dalverex.Options
 			// 
 			this.fontDialog1.AllowScriptChange = false;
 			this.fontDialog1.AllowVerticalFonts = false;
-			this.fontDialog1.FixedPitchOnly = true;
+			// No FixedPitchOnly: Mono's FontDialog throws on it, and this dialog is never shown.
 			this.fontDialog1.Font = new System.Drawing.Font("ＭＳ ゴシック", 21.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(128)));
 			this.fontDialog1.FontMustExist = true;
 			this.fontDialog1.ScriptsOnly = true;
@@ -183,11 +183,11 @@ namespace Dalverex.Options
 		/// </summary>
 		public void LoadContent()
 		{
-			this.cbxConfirmWithSaving.Checked = Dalverex.Options.Config.Current.ConfirmWithSaving;
-			this.cbxConfirmWithLoading.Checked = Dalverex.Options.Config.Current.ConfirmWithLoading;
-			this.cbxConfirmWithForceTextSkip.Checked = Dalverex.Options.Config.Current.ConfirmWithForceTextSkip;
-			this.cbxConfirmWithTitleBack.Checked = Dalverex.Options.Config.Current.ConfirmWithTitleBack;
-			this.cbxConfirmWithExitGame.Checked = Dalverex.Options.Config.Current.ConfirmWithExitGame;
+			this.cbxConfirmWithSaving.Checked = Config.Current.ConfirmWithSaving;
+			this.cbxConfirmWithLoading.Checked = Config.Current.ConfirmWithLoading;
+			this.cbxConfirmWithForceTextSkip.Checked = Config.Current.ConfirmWithForceTextSkip;
+			this.cbxConfirmWithTitleBack.Checked = Config.Current.ConfirmWithTitleBack;
+			this.cbxConfirmWithExitGame.Checked = Config.Current.ConfirmWithExitGame;
 		}
 
 		/// <summary>
@@ -196,11 +196,11 @@ namespace Dalverex.Options
 		/// </summary>
 		public void UnloadContent()
 		{
-			Dalverex.Options.Config.Current.ConfirmWithSaving = this.cbxConfirmWithSaving.Checked;
-			Dalverex.Options.Config.Current.ConfirmWithLoading = this.cbxConfirmWithLoading.Checked;
-			Dalverex.Options.Config.Current.ConfirmWithForceTextSkip = this.cbxConfirmWithForceTextSkip.Checked;
-			Dalverex.Options.Config.Current.ConfirmWithTitleBack = this.cbxConfirmWithTitleBack.Checked;
-			Dalverex.Options.Config.Current.ConfirmWithExitGame = this.cbxConfirmWithExitGame.Checked;
+			Config.Current.ConfirmWithSaving = this.cbxConfirmWithSaving.Checked;
+			Config.Current.ConfirmWithLoading = this.cbxConfirmWithLoading.Checked;
+			Config.Current.ConfirmWithForceTextSkip = this.cbxConfirmWithForceTextSkip.Checked;
+			Config.Current.ConfirmWithTitleBack = this.cbxConfirmWithTitleBack.Checked;
+			Config.Current.ConfirmWithExitGame = this.cbxConfirmWithExitGame.Checked;
 		}
 	}
 }

@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using Dalverex.Rendering;
 using SlimDX.Direct3D9;
-using Dalverex.Munou;
 using Dalverex.Forms;
-using Dalverex.SlimDX.MediaFoundation;
 
 namespace Dalverex.Options
 {

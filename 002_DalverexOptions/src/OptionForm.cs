@@ -367,10 +367,10 @@ namespace Dalverex.Options
 
 		private void btnOk_Click(object sender, System.EventArgs e)
 		{
-			// UnloadContent must run before Close so that bCommit is already set when FormClosing
-			// fires.
-			this.DialogResult = DialogResult.OK;
+			// UnloadContent must run before DialogResult and Close so that bCommit is already set
+			// when FormClosing fires (Mono raises it as soon as DialogResult is set).
 			this.UnloadContent();
+			this.DialogResult = DialogResult.OK;
 			this.Close();
 		}
 
@@ -381,7 +381,7 @@ namespace Dalverex.Options
 			if(!this.bCommit)
 			{
 				this.soundPage.UnloadContent(false);
-				Dalverex.Options.Config.RebackCurrent();
+				Config.RebackCurrent();
 			}
 		}
 
@@ -389,8 +389,8 @@ namespace Dalverex.Options
 		{
 			// Defaults go into Config.Current only; cancelling afterwards still restores the
 			// backup.
-			Dalverex.Options.Config.SetDefault2Current();
-			Dalverex.Options.Config.Initialize();
+			Config.SetDefault2Current();
+			Config.Initialize();
 			this.LoadContent();
 		}
 

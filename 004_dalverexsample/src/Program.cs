@@ -13,7 +13,6 @@ using Dalverex.Win32;
 using Dalverex.Rendering;
 using System.Drawing;
 using System.Security.Cryptography;
-using Dalverex.SlimDX;
 
 namespace dalverex_sample
 {

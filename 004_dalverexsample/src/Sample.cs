@@ -55,8 +55,8 @@ namespace dalverex_sample
 
 			GraphicsDeviceManager.ChangeDevice(deviceSetting);
             Dalverex.Game.Device = GraphicsDeviceManager.Direct3D9.Device;
-			Input.Keyboard.Initialize();
-			Input.Mouse.Initialize();
+			Dalverex.Input.Keyboard.Initialize();
+			Dalverex.Input.Mouse.Initialize();
 
 			var window = Window as MainForm;
 			window.LoadContent();
@@ -202,10 +202,10 @@ namespace dalverex_sample
 			}
 			if (MoviePlaying)
 			{
-				Input.Mouse.Reflesh();
+				Dalverex.Input.Mouse.Reflesh();
 				// A press of mouse button 0 skips the movie; Reflesh runs first so Pressed
 				// reflects the current state.
-				if (Input.Mouse.Pressed[0])
+				if (Dalverex.Input.Mouse.Pressed[0])
 				{
 					StopMovieImp();
 				}

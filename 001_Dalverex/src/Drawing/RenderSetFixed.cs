@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SlimDX;
 using SlimDX.Direct3D9;
 using System.Drawing;
-using Dalverex.Base;
 
 namespace Dalverex.Drawing
 {

@@ -1,0 +1,738 @@
+// Stand-in for SlimDX (DirectX wrapper): the Direct3D 9 object, adapter queries and the device. The device keeps what is set on it and draws/presents nothing; adapter answers are computed for the one screen there is (primary screen bounds, X8R8G8B8, 60 Hz).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace SlimDX.Direct3D9
+{
+	/// <summary>The result codes the project compares with (HRESULT values of d3d9.h).</summary>
+	public static class ResultCode
+	{
+		public static readonly Result Success = new Result(0);
+		public static readonly Result DeviceLost = new Result(unchecked((int)0x88760868));
+		public static readonly Result DeviceNotReset = new Result(unchecked((int)0x88760869));
+		public static readonly Result DriverInternalError = new Result(unchecked((int)0x88760827));
+
+		internal static readonly Result Failure = new Result(unchecked((int)0x80004005));
+		internal static readonly Result NotAvailable = new Result(unchecked((int)0x8876086A));
+		internal static readonly Result InvalidCall = new Result(unchecked((int)0x8876086C));
+		internal static readonly Result InvalidData = new Result(unchecked((int)0x88760B59));
+	}
+
+	/// <summary>Thrown by a failing call while Configuration.ThrowOnError is true.</summary>
+	public class Direct3D9Exception : SlimDXException
+	{
+		internal Direct3D9Exception(Result result)
+			: base(result)
+		{
+		}
+	}
+
+	/// <summary>Records each call's result in Result.Last and turns failures into exceptions when asked to.</summary>
+	internal static class Call
+	{
+		public static Result Ok()
+		{
+			return Result.Record(ResultCode.Success);
+		}
+
+		public static Result Fail(Result code)
+		{
+			Result.Record(code);
+			if (Configuration.ThrowOnError)
+				throw new Direct3D9Exception(code);
+			return code;
+		}
+
+		/// <summary>For constructors, which cannot return a failure.</summary>
+		public static Direct3D9Exception Exception(Result code)
+		{
+			Result.Record(code);
+			return new Direct3D9Exception(code);
+		}
+	}
+
+	/// <summary>Per-format facts the stand-in needs.</summary>
+	internal static class FormatInfo
+	{
+		public static int BytesPerPixel(Format format)
+		{
+			switch (format)
+			{
+				case Format.R8G8B8:
+					return 3;
+				case Format.R5G6B5:
+				case Format.X1R5G5B5:
+				case Format.A1R5G5B5:
+				case Format.A8L8:
+				case Format.D15S1:
+				case Format.D16:
+					return 2;
+				default:
+					return 4;
+			}
+		}
+
+		public static bool IsDepth(Format format)
+		{
+			switch (format)
+			{
+				case Format.D32:
+				case Format.D15S1:
+				case Format.D24S8:
+				case Format.D24X8:
+				case Format.D24X4S4:
+				case Format.D16:
+					return true;
+				default:
+					return false;
+			}
+		}
+
+		public static bool IsKnown(Format format)
+		{
+			return format != Format.Unknown && Enum.IsDefined(typeof(Format), format);
+		}
+	}
+
+	/// <summary>The one screen: its size, name and the modes offered for it.</summary>
+	internal static class ScreenInfo
+	{
+		public const Format DisplayFormat = Format.X8R8G8B8;
+		public const int RefreshRate = 60;
+
+		static readonly Size[] commonSizes =
+		{
+			new Size(640, 480), new Size(800, 600), new Size(1024, 768), new Size(1152, 864),
+			new Size(1280, 720), new Size(1280, 768), new Size(1280, 800), new Size(1280, 960),
+			new Size(1280, 1024), new Size(1360, 768), new Size(1366, 768), new Size(1440, 900),
+			new Size(1600, 900), new Size(1600, 1200), new Size(1680, 1050), new Size(1920, 1080),
+			new Size(1920, 1200), new Size(2560, 1440), new Size(2560, 1600), new Size(3840, 2160),
+		};
+
+		/// <summary>Primary screen bounds; 1024x768 when no screen can be asked (no display at all).</summary>
+		public static Size Size
+		{
+			get
+			{
+				try
+				{
+					Rectangle bounds = Screen.PrimaryScreen.Bounds;
+					if (bounds.Width > 0 && bounds.Height > 0)
+						return bounds.Size;
+				}
+				catch (Exception)
+				{
+				}
+				return new Size(1024, 768);
+			}
+		}
+
+		public static string DeviceName
+		{
+			get
+			{
+				try
+				{
+					string name = Screen.PrimaryScreen.DeviceName;
+					if (!string.IsNullOrEmpty(name))
+						return name;
+				}
+				catch (Exception)
+				{
+				}
+				return "\\\\.\\DISPLAY1";
+			}
+		}
+
+		public static DisplayMode CurrentMode
+		{
+			get
+			{
+				Size size = Size;
+				return new DisplayMode { Width = size.Width, Height = size.Height, RefreshRate = RefreshRate, Format = DisplayFormat };
+			}
+		}
+
+		/// <summary>The common sizes that fit the screen plus the screen's own, by width then height.</summary>
+		public static List<DisplayMode> Modes(Format format)
+		{
+			var modes = new List<DisplayMode>();
+			if (format != DisplayFormat)
+				return modes;
+			Size screen = Size;
+			var sizes = new List<Size>();
+			foreach (Size s in commonSizes)
+			{
+				if (s.Width <= screen.Width && s.Height <= screen.Height)
+					sizes.Add(s);
+			}
+			if (!sizes.Contains(screen))
+				sizes.Add(screen);
+			sizes.Sort((a, b) => a.Width != b.Width ? a.Width.CompareTo(b.Width) : a.Height.CompareTo(b.Height));
+			foreach (Size s in sizes)
+				modes.Add(new DisplayMode { Width = s.Width, Height = s.Height, RefreshRate = RefreshRate, Format = format });
+			return modes;
+		}
+	}
+
+	/// <summary>The Direct3D 9 object: one adapter, driving the primary screen.</summary>
+	public class Direct3D : IDisposable
+	{
+		public Direct3D()
+		{
+			Call.Ok();
+		}
+
+		public int AdapterCount
+		{
+			get { return 1; }
+		}
+
+		public AdapterCollection Adapters
+		{
+			get { return new AdapterCollection(); }
+		}
+
+		public DisplayMode GetAdapterDisplayMode(int adapter)
+		{
+			if (adapter != 0)
+			{
+				Call.Fail(ResultCode.InvalidCall);
+				return new DisplayMode();
+			}
+			Call.Ok();
+			return ScreenInfo.CurrentMode;
+		}
+
+		public int GetAdapterModeCount(int adapter, Format format)
+		{
+			if (adapter != 0)
+				return 0;
+			return ScreenInfo.Modes(format).Count;
+		}
+
+		public DisplayMode EnumerateAdapterModes(int adapter, Format format, int modeIndex)
+		{
+			List<DisplayMode> modes = adapter == 0 ? ScreenInfo.Modes(format) : new List<DisplayMode>();
+			if (modeIndex < 0 || modeIndex >= modes.Count)
+			{
+				Call.Fail(ResultCode.InvalidCall);
+				return new DisplayMode();
+			}
+			Call.Ok();
+			return modes[modeIndex];
+		}
+
+		/// <summary>A fixed non-zero handle standing for the one monitor.</summary>
+		public IntPtr GetAdapterMonitor(int adapter)
+		{
+			return adapter == 0 ? new IntPtr(1) : IntPtr.Zero;
+		}
+
+		public Capabilities GetDeviceCaps(int adapter, DeviceType deviceType)
+		{
+			if (adapter != 0)
+			{
+				Call.Fail(ResultCode.InvalidCall);
+				return null;
+			}
+			Call.Ok();
+			return new Capabilities();
+		}
+
+		/// <summary>True for a hardware device on the display format with an X8R8G8B8 or A8R8G8B8 back buffer.</summary>
+		public bool CheckDeviceType(int adapter, DeviceType deviceType, Format adapterFormat, Format backBufferFormat, bool windowed)
+		{
+			bool ok = adapter == 0 && deviceType == DeviceType.Hardware
+				&& adapterFormat == ScreenInfo.DisplayFormat
+				&& (backBufferFormat == Format.X8R8G8B8 || backBufferFormat == Format.A8R8G8B8);
+			return Answer(ok);
+		}
+
+		/// <summary>Depth formats pass as depth-stencil surfaces, every other known format as anything else.</summary>
+		public bool CheckDeviceFormat(int adapter, DeviceType deviceType, Format adapterFormat, Usage usage, ResourceType resourceType, Format checkFormat)
+		{
+			bool depth = (usage & Usage.DepthStencil) != 0;
+			bool ok = adapter == 0 && deviceType == DeviceType.Hardware
+				&& adapterFormat == ScreenInfo.DisplayFormat
+				&& FormatInfo.IsKnown(checkFormat)
+				&& FormatInfo.IsDepth(checkFormat) == depth;
+			return Answer(ok);
+		}
+
+		/// <summary>Only None and NonMaskable are offered, each with one quality level.</summary>
+		public bool CheckDeviceMultisampleType(int adapter, DeviceType deviceType, Format surfaceFormat, bool windowed, MultisampleType multisampleType, out int qualityLevels)
+		{
+			bool ok = adapter == 0 && deviceType == DeviceType.Hardware && FormatInfo.IsKnown(surfaceFormat)
+				&& (multisampleType == MultisampleType.None || multisampleType == MultisampleType.NonMaskable);
+			qualityLevels = ok ? 1 : 0;
+			return Answer(ok);
+		}
+
+		public bool CheckDepthStencilMatch(int adapter, DeviceType deviceType, Format adapterFormat, Format renderTargetFormat, Format depthStencilFormat)
+		{
+			bool ok = adapter == 0 && deviceType == DeviceType.Hardware
+				&& FormatInfo.IsKnown(renderTargetFormat) && FormatInfo.IsDepth(depthStencilFormat);
+			return Answer(ok);
+		}
+
+		public void Dispose()
+		{
+		}
+
+		static bool Answer(bool ok)
+		{
+			Result.Record(ok ? ResultCode.Success : ResultCode.NotAvailable);
+			return ok;
+		}
+	}
+
+	public class Direct3DEx : Direct3D
+	{
+		public Direct3DEx()
+		{
+		}
+	}
+
+	public class AdapterCollection : IEnumerable<AdapterInformation>
+	{
+		internal AdapterCollection()
+		{
+		}
+
+		public int Count
+		{
+			get { return 1; }
+		}
+
+		public AdapterInformation this[int index]
+		{
+			get
+			{
+				if (index != 0)
+					throw new ArgumentOutOfRangeException("index");
+				return new AdapterInformation(0);
+			}
+		}
+
+		public IEnumerator<AdapterInformation> GetEnumerator()
+		{
+			yield return new AdapterInformation(0);
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
+		}
+	}
+
+	public class AdapterInformation
+	{
+		internal AdapterInformation(int adapter)
+		{
+			Adapter = adapter;
+			Details = new AdapterDetails();
+		}
+
+		/// <summary>The adapter ordinal.</summary>
+		public int Adapter { get; private set; }
+
+		public AdapterDetails Details { get; private set; }
+
+		public DisplayMode CurrentDisplayMode
+		{
+			get { return ScreenInfo.CurrentMode; }
+		}
+	}
+
+	public class AdapterDetails
+	{
+		internal AdapterDetails()
+		{
+			DeviceName = ScreenInfo.DeviceName;
+			Description = "Stand-in Direct3D 9 adapter";
+		}
+
+		/// <summary>The display device name, the same as the primary Screen's DeviceName.</summary>
+		public string DeviceName { get; private set; }
+
+		public string Description { get; private set; }
+	}
+
+	/// <summary>What the stand-in device reports: a modern hardware device without power-of-two limits.</summary>
+	public class Capabilities
+	{
+		internal Capabilities()
+		{
+			Caps2 = Capabilities2.AutoGenerateMipMap;
+			TextureCaps = TextureCaps.None;
+			DeviceCaps = DeviceCaps.HWTransformAndLight | DeviceCaps.PureDevice;
+			MaxTextureWidth = 8192;
+			MaxTextureHeight = 8192;
+			VertexShaderVersion = new Version(3, 0);
+			PixelShaderVersion = new Version(3, 0);
+			PresentationIntervals = PresentInterval.One | PresentInterval.Immediate;
+		}
+
+		public Capabilities2 Caps2 { get; private set; }
+
+		public TextureCaps TextureCaps { get; private set; }
+
+		public DeviceCaps DeviceCaps { get; private set; }
+
+		public int MaxTextureWidth { get; private set; }
+
+		public int MaxTextureHeight { get; private set; }
+
+		public Version VertexShaderVersion { get; private set; }
+
+		public Version PixelShaderVersion { get; private set; }
+
+		public PresentInterval PresentationIntervals { get; private set; }
+	}
+
+	public struct DisplayMode
+	{
+		public int Width { get; set; }
+		public int Height { get; set; }
+		public int RefreshRate { get; set; }
+		public Format Format { get; set; }
+	}
+
+	public struct Viewport
+	{
+		public int X { get; set; }
+		public int Y { get; set; }
+		public int Width { get; set; }
+		public int Height { get; set; }
+		public float MinZ { get; set; }
+		public float MaxZ { get; set; }
+	}
+
+	/// <summary>Plain storage for the presentation settings of a device.</summary>
+	public class PresentParameters : ICloneable
+	{
+		public PresentParameters()
+		{
+			Windowed = true;
+			BackBufferCount = 1;
+			SwapEffect = SwapEffect.Discard;
+		}
+
+		public int BackBufferWidth { get; set; }
+		public int BackBufferHeight { get; set; }
+		public Format BackBufferFormat { get; set; }
+		public int BackBufferCount { get; set; }
+		public MultisampleType Multisample { get; set; }
+		public int MultisampleQuality { get; set; }
+		public SwapEffect SwapEffect { get; set; }
+		public IntPtr DeviceWindowHandle { get; set; }
+		public bool Windowed { get; set; }
+		public bool EnableAutoDepthStencil { get; set; }
+		public Format AutoDepthStencilFormat { get; set; }
+		public PresentFlags PresentFlags { get; set; }
+		public int FullScreenRefreshRateInHertz { get; set; }
+		public PresentInterval PresentationInterval { get; set; }
+
+		public PresentParameters Clone()
+		{
+			return (PresentParameters)MemberwiseClone();
+		}
+
+		object ICloneable.Clone()
+		{
+			return Clone();
+		}
+	}
+
+	/// <summary>
+	/// A Direct3D 9 device that keeps every state set on it and draws and presents nothing. Like
+	/// Direct3D 9, it fills in a zero back-buffer size from the window's client area and an Unknown
+	/// windowed back-buffer format from the display format, writing them back into the
+	/// PresentParameters it was given.
+	/// </summary>
+	public class Device : IDisposable
+	{
+		readonly IntPtr focusWindow;
+		PresentParameters presentParameters;
+		Viewport viewport;
+		Surface backBuffer;
+		readonly Surface[] renderTargets = new Surface[4];
+
+		readonly Dictionary<RenderState, int> renderStates = new Dictionary<RenderState, int>();
+		readonly Dictionary<TransformState, Matrix> transforms = new Dictionary<TransformState, Matrix>();
+		readonly Dictionary<int, BaseTexture> textures = new Dictionary<int, BaseTexture>();
+		readonly Dictionary<long, int> samplerStates = new Dictionary<long, int>();
+		readonly Dictionary<long, int> textureStageStates = new Dictionary<long, int>();
+		readonly Dictionary<int, VertexBuffer> streams = new Dictionary<int, VertexBuffer>();
+
+		public Device(Direct3D direct3D, int adapter, DeviceType deviceType, IntPtr controlHandle, CreateFlags createFlags, params PresentParameters[] presentParameters)
+		{
+			if (direct3D == null)
+				throw new ArgumentNullException("direct3D");
+			if (presentParameters == null || presentParameters.Length == 0 || presentParameters[0] == null)
+				throw new ArgumentNullException("presentParameters");
+			if (adapter != 0)
+				throw Call.Exception(ResultCode.InvalidCall);
+
+			focusWindow = controlHandle;
+			if (!Apply(presentParameters[0]))
+				throw Call.Exception(ResultCode.InvalidCall);
+			Call.Ok();
+		}
+
+		public Capabilities Capabilities
+		{
+			get { return new Capabilities(); }
+		}
+
+		/// <summary>Starts as the whole back buffer; setting render target 0 resets it to that target's size.</summary>
+		public Viewport Viewport
+		{
+			get { return viewport; }
+			set { viewport = value; }
+		}
+
+		public Rectangle ScissorRect { get; set; }
+
+		public IndexBuffer Indices { get; set; }
+
+		public VertexFormat VertexFormat { get; set; }
+
+		public Result Present()
+		{
+			return Call.Ok();
+		}
+
+		public Result TestCooperativeLevel()
+		{
+			return Call.Ok();
+		}
+
+		public Result Reset(params PresentParameters[] presentParameters)
+		{
+			if (presentParameters == null || presentParameters.Length == 0 || presentParameters[0] == null)
+				return Call.Fail(ResultCode.InvalidCall);
+			if (!Apply(presentParameters[0]))
+				return Call.Fail(ResultCode.InvalidCall);
+			return Call.Ok();
+		}
+
+		public Result BeginScene()
+		{
+			return Call.Ok();
+		}
+
+		public Result EndScene()
+		{
+			return Call.Ok();
+		}
+
+		public Result Clear(ClearFlags clearFlags, Color4 color, float zdepth, int stencil)
+		{
+			return Call.Ok();
+		}
+
+		public Result Clear(ClearFlags clearFlags, int color, float zdepth, int stencil)
+		{
+			return Call.Ok();
+		}
+
+		/// <summary>A new reference to the current render target; disposing it leaves the device's own.</summary>
+		public Surface GetRenderTarget(int index)
+		{
+			if (index < 0 || index >= renderTargets.Length)
+			{
+				Call.Fail(ResultCode.InvalidCall);
+				return null;
+			}
+			Surface current = renderTargets[index];
+			if (current == null)
+			{
+				Call.Fail(ResultCode.NotAvailable);
+				return null;
+			}
+			Call.Ok();
+			return current.NewReference();
+		}
+
+		public Result SetRenderTarget(int index, Surface target)
+		{
+			if (index < 0 || index >= renderTargets.Length || (index == 0 && target == null))
+				return Call.Fail(ResultCode.InvalidCall);
+			renderTargets[index] = target;
+			if (index == 0)
+				viewport = FullViewport(target.Width, target.Height);
+			return Call.Ok();
+		}
+
+		public Surface GetBackBuffer(int swapChain, int backBuffer)
+		{
+			if (swapChain != 0 || backBuffer < 0 || backBuffer >= presentParameters.BackBufferCount)
+			{
+				Call.Fail(ResultCode.InvalidCall);
+				return null;
+			}
+			Call.Ok();
+			return this.backBuffer.NewReference();
+		}
+
+		public Result SetStreamSource(int stream, VertexBuffer streamData, int offsetInBytes, int stride)
+		{
+			streams[stream] = streamData;
+			return Call.Ok();
+		}
+
+		public Result DrawIndexedPrimitives(PrimitiveType primitiveType, int baseVertexIndex, int minimumVertexIndex, int vertexCount, int startIndex, int primitiveCount)
+		{
+			return Call.Ok();
+		}
+
+		public Result SetRenderState(RenderState state, bool value)
+		{
+			renderStates[state] = value ? 1 : 0;
+			return Call.Ok();
+		}
+
+		public Result SetRenderState(RenderState state, int value)
+		{
+			renderStates[state] = value;
+			return Call.Ok();
+		}
+
+		public Result SetRenderState<T>(RenderState state, T value) where T : struct, Enum
+		{
+			renderStates[state] = unchecked((int)Convert.ToInt64(value));
+			return Call.Ok();
+		}
+
+		public Result SetTransform(TransformState state, Matrix value)
+		{
+			transforms[state] = value;
+			return Call.Ok();
+		}
+
+		public Result SetTexture(int sampler, BaseTexture texture)
+		{
+			textures[sampler] = texture;
+			return Call.Ok();
+		}
+
+		public Result SetSamplerState(int sampler, SamplerState type, TextureFilter textureFilter)
+		{
+			samplerStates[Key(sampler, (int)type)] = (int)textureFilter;
+			return Call.Ok();
+		}
+
+		public Result SetSamplerState(int sampler, SamplerState type, TextureAddress textureAddress)
+		{
+			samplerStates[Key(sampler, (int)type)] = (int)textureAddress;
+			return Call.Ok();
+		}
+
+		public Result SetTextureStageState(int stage, TextureStage type, TextureArgument textureArgument)
+		{
+			textureStageStates[Key(stage, (int)type)] = (int)textureArgument;
+			return Call.Ok();
+		}
+
+		public Result SetTextureStageState(int stage, TextureStage type, TextureOperation textureOperation)
+		{
+			textureStageStates[Key(stage, (int)type)] = (int)textureOperation;
+			return Call.Ok();
+		}
+
+		public Result SetTextureStageState(int stage, TextureStage type, int value)
+		{
+			textureStageStates[Key(stage, (int)type)] = value;
+			return Call.Ok();
+		}
+
+		/// <summary>Copies the source's texture memory into the destination where the levels match in size and format.</summary>
+		public Result UpdateTexture(BaseTexture sourceTexture, BaseTexture destinationTexture)
+		{
+			if (sourceTexture == null || destinationTexture == null)
+				return Call.Fail(ResultCode.InvalidCall);
+			var source = sourceTexture as Texture;
+			var destination = destinationTexture as Texture;
+			if (source != null && destination != null)
+				Texture.CopyLevels(source, destination);
+			return Call.Ok();
+		}
+
+		public void Dispose()
+		{
+			renderStates.Clear();
+			transforms.Clear();
+			textures.Clear();
+			streams.Clear();
+			Indices = null;
+		}
+
+		bool Apply(PresentParameters pp)
+		{
+			if (pp.Windowed)
+			{
+				if (pp.BackBufferWidth <= 0 || pp.BackBufferHeight <= 0)
+				{
+					Size client = ClientSize(pp.DeviceWindowHandle != IntPtr.Zero ? pp.DeviceWindowHandle : focusWindow);
+					if (pp.BackBufferWidth <= 0)
+						pp.BackBufferWidth = client.Width;
+					if (pp.BackBufferHeight <= 0)
+						pp.BackBufferHeight = client.Height;
+				}
+				if (pp.BackBufferFormat == Format.Unknown)
+					pp.BackBufferFormat = ScreenInfo.DisplayFormat;
+			}
+			else if (pp.BackBufferWidth <= 0 || pp.BackBufferHeight <= 0)
+			{
+				return false;
+			}
+			if (pp.BackBufferCount <= 0)
+				pp.BackBufferCount = 1;
+
+			presentParameters = pp.Clone();
+			backBuffer = new Surface(this, pp.BackBufferWidth, pp.BackBufferHeight, pp.BackBufferFormat);
+			for (int i = 0; i < renderTargets.Length; i++)
+				renderTargets[i] = null;
+			renderTargets[0] = backBuffer;
+			viewport = FullViewport(pp.BackBufferWidth, pp.BackBufferHeight);
+			return true;
+		}
+
+		static Size ClientSize(IntPtr window)
+		{
+			try
+			{
+				Control control = window != IntPtr.Zero ? Control.FromHandle(window) : null;
+				if (control != null && control.ClientSize.Width > 0 && control.ClientSize.Height > 0)
+					return control.ClientSize;
+			}
+			catch (Exception)
+			{
+			}
+			return ScreenInfo.Size;
+		}
+
+		static Viewport FullViewport(int width, int height)
+		{
+			return new Viewport { X = 0, Y = 0, Width = width, Height = height, MinZ = 0, MaxZ = 1 };
+		}
+
+		static long Key(int index, int type)
+		{
+			return ((long)index << 32) | (uint)type;
+		}
+	}
+
+	public class DeviceEx : Device
+	{
+		public DeviceEx(Direct3DEx direct3D, int adapter, DeviceType deviceType, IntPtr controlHandle, CreateFlags createFlags, params PresentParameters[] presentParameters)
+			: base(direct3D, adapter, deviceType, controlHandle, createFlags, presentParameters)
+		{
+		}
+	}
+}

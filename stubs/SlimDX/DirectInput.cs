@@ -1,0 +1,310 @@
+// Stand-in for SlimDX (DirectX wrapper): DirectInput. Devices are created and keep their settings; the mouse reports the real Windows Forms button state, pointer movement and wheel, the keyboard reports no key down (the project reads keys through Windows Forms).
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace SlimDX.DirectInput
+{
+	public class DirectInput : IDisposable
+	{
+		public DirectInput()
+		{
+			Result.Record(default(Result));
+		}
+
+		public void Dispose()
+		{
+		}
+	}
+
+	[Flags]
+	public enum CooperativeLevel
+	{
+		Nonexclusive = 0x2,
+		Foreground = 0x4,
+	}
+
+	/// <summary>Device properties (plain storage).</summary>
+	public class DeviceProperties
+	{
+		internal DeviceProperties()
+		{
+		}
+
+		public int BufferSize { get; set; }
+	}
+
+	/// <summary>One mouse reading: X and Y are the movement since the previous reading, Z the wheel movement (120 per notch).</summary>
+	public class MouseState
+	{
+		readonly bool[] buttons;
+
+		internal MouseState(int x, int y, int z, bool[] buttons)
+		{
+			X = x;
+			Y = y;
+			Z = z;
+			this.buttons = buttons;
+		}
+
+		public int X { get; private set; }
+
+		public int Y { get; private set; }
+
+		public int Z { get; private set; }
+
+		/// <summary>Button 0 is the left, 1 the right, 2 the middle, 3 and 4 the extra buttons.</summary>
+		public bool IsPressed(int button)
+		{
+			return button >= 0 && button < buttons.Length && buttons[button];
+		}
+	}
+
+	/// <summary>The system mouse, read through Windows Forms.</summary>
+	public class Mouse : IDisposable
+	{
+		Control window;
+		Point lastPosition;
+		bool hasLastPosition;
+		int wheel;
+
+		public Mouse(DirectInput directInput)
+		{
+			if (directInput == null)
+				throw new ArgumentNullException("directInput");
+			Properties = new DeviceProperties();
+			Result.Record(default(Result));
+		}
+
+		public DeviceProperties Properties { get; private set; }
+
+		/// <summary>Keeps the window and counts its wheel movement from now on.</summary>
+		public Result SetCooperativeLevel(Control control, CooperativeLevel flags)
+		{
+			if (control == null)
+				throw new ArgumentNullException("control");
+			Unhook();
+			window = control;
+			window.MouseWheel += OnMouseWheel;
+			return Result.Record(default(Result));
+		}
+
+		public Result Acquire()
+		{
+			return Result.Record(default(Result));
+		}
+
+		public Result Unacquire()
+		{
+			return Result.Record(default(Result));
+		}
+
+		public Result Poll()
+		{
+			return Result.Record(default(Result));
+		}
+
+		public MouseState GetCurrentState()
+		{
+			Point position = lastPosition;
+			MouseButtons pressed = MouseButtons.None;
+			try
+			{
+				position = Control.MousePosition;
+				pressed = Control.MouseButtons;
+			}
+			catch (Exception)
+			{
+				// No window system to ask: no movement, no button.
+			}
+			int dx = hasLastPosition ? position.X - lastPosition.X : 0;
+			int dy = hasLastPosition ? position.Y - lastPosition.Y : 0;
+			lastPosition = position;
+			hasLastPosition = true;
+
+			var buttons = new bool[8];
+			buttons[0] = (pressed & MouseButtons.Left) != 0;
+			buttons[1] = (pressed & MouseButtons.Right) != 0;
+			buttons[2] = (pressed & MouseButtons.Middle) != 0;
+			buttons[3] = (pressed & MouseButtons.XButton1) != 0;
+			buttons[4] = (pressed & MouseButtons.XButton2) != 0;
+
+			Result.Record(default(Result));
+			return new MouseState(dx, dy, Interlocked.Exchange(ref wheel, 0), buttons);
+		}
+
+		public void Dispose()
+		{
+			Unhook();
+		}
+
+		void OnMouseWheel(object sender, MouseEventArgs e)
+		{
+			Interlocked.Add(ref wheel, e.Delta);
+		}
+
+		void Unhook()
+		{
+			if (window != null)
+			{
+				window.MouseWheel -= OnMouseWheel;
+				window = null;
+			}
+		}
+	}
+
+	/// <summary>One keyboard reading.</summary>
+	public class KeyboardState
+	{
+		readonly List<Key> pressed;
+
+		internal KeyboardState(List<Key> pressed)
+		{
+			this.pressed = pressed;
+		}
+
+		public IList<Key> PressedKeys
+		{
+			get { return pressed.AsReadOnly(); }
+		}
+
+		public bool IsPressed(Key key)
+		{
+			return pressed.Contains(key);
+		}
+
+		public bool IsReleased(Key key)
+		{
+			return !pressed.Contains(key);
+		}
+	}
+
+	/// <summary>The system keyboard. It reports no key down: the project reads keys through Windows Forms.</summary>
+	public class Keyboard : IDisposable
+	{
+		public Keyboard(DirectInput directInput)
+		{
+			if (directInput == null)
+				throw new ArgumentNullException("directInput");
+			Properties = new DeviceProperties();
+			Result.Record(default(Result));
+		}
+
+		public DeviceProperties Properties { get; private set; }
+
+		public Result SetCooperativeLevel(Control control, CooperativeLevel flags)
+		{
+			if (control == null)
+				throw new ArgumentNullException("control");
+			return Result.Record(default(Result));
+		}
+
+		public Result Acquire()
+		{
+			return Result.Record(default(Result));
+		}
+
+		public Result Unacquire()
+		{
+			return Result.Record(default(Result));
+		}
+
+		public Result Poll()
+		{
+			return Result.Record(default(Result));
+		}
+
+		public KeyboardState GetCurrentState()
+		{
+			Result.Record(default(Result));
+			return new KeyboardState(new List<Key>());
+		}
+
+		public void Dispose()
+		{
+		}
+	}
+
+	/// <summary>
+	/// Keys, numbered in sequence from D0 = 0 (digits, letters, then the other names roughly
+	/// alphabetically; Unknown = 144 is the last, so an array of 145 covers them). The project
+	/// indexes a bool[] with these numbers and hard-codes several of them, so the values must not
+	/// change. Only the keys the project needs are named; the gaps belong to keys it does not use.
+	/// </summary>
+	public enum Key
+	{
+		D0 = 0,
+		D1 = 1,
+		D2 = 2,
+		D3 = 3,
+		D4 = 4,
+		D5 = 5,
+		D6 = 6,
+		D7 = 7,
+		D8 = 8,
+		D9 = 9,
+		A = 10,
+		B = 11,
+		C = 12,
+		D = 13,
+		E = 14,
+		F = 15,
+		G = 16,
+		H = 17,
+		I = 18,
+		J = 19,
+		K = 20,
+		L = 21,
+		M = 22,
+		N = 23,
+		O = 24,
+		P = 25,
+		Q = 26,
+		R = 27,
+		S = 28,
+		T = 29,
+		U = 30,
+		V = 31,
+		W = 32,
+		X = 33,
+		Y = 34,
+		Z = 35,
+		Backspace = 42,
+		Delete = 49,
+		DownArrow = 50,
+		End = 51,
+		Escape = 53,
+		F1 = 54,
+		F2 = 55,
+		F3 = 56,
+		F4 = 57,
+		F5 = 58,
+		F6 = 59,
+		F7 = 60,
+		F8 = 61,
+		F9 = 62,
+		F10 = 63,
+		F11 = 64,
+		F12 = 65,
+		Home = 70,
+		Insert = 71,
+		LeftControl = 75,
+		LeftArrow = 76,
+		LeftAlt = 77,
+		LeftShift = 78,
+		NumberPadEnter = 100,
+		PageDown = 108,
+		PageUp = 109,
+		RightControl = 116,
+		Return = 117,
+		RightArrow = 118,
+		RightAlt = 119,
+		RightShift = 120,
+		Space = 126,
+		Tab = 129,
+		UpArrow = 132,
+		Unknown = 144,
+	}
+}
