@@ -59,41 +59,7 @@ namespace SlimDX.Direct3D9
 	{
 		public static int BytesPerPixel(Format format)
 		{
-			switch (format)
-			{
-				case Format.R8G8B8:
-					return 3;
-				case Format.R5G6B5:
-				case Format.X1R5G5B5:
-				case Format.A1R5G5B5:
-				case Format.A8L8:
-				case Format.D15S1:
-				case Format.D16:
-					return 2;
-				default:
-					return 4;
-			}
-		}
-
-		public static bool IsDepth(Format format)
-		{
-			switch (format)
-			{
-				case Format.D32:
-				case Format.D15S1:
-				case Format.D24S8:
-				case Format.D24X8:
-				case Format.D24X4S4:
-				case Format.D16:
-					return true;
-				default:
-					return false;
-			}
-		}
-
-		public static bool IsKnown(Format format)
-		{
-			return format != Format.Unknown && Enum.IsDefined(typeof(Format), format);
+			return format == Format.A8L8 ? 2 : 4;
 		}
 	}
 
@@ -186,11 +152,6 @@ namespace SlimDX.Direct3D9
 			Call.Ok();
 		}
 
-		public int AdapterCount
-		{
-			get { return 1; }
-		}
-
 		public AdapterCollection Adapters
 		{
 			get { return new AdapterCollection(); }
@@ -232,50 +193,12 @@ namespace SlimDX.Direct3D9
 			return adapter == 0 ? new IntPtr(1) : IntPtr.Zero;
 		}
 
-		public Capabilities GetDeviceCaps(int adapter, DeviceType deviceType)
-		{
-			if (adapter != 0)
-			{
-				Call.Fail(ResultCode.InvalidCall);
-				return null;
-			}
-			Call.Ok();
-			return new Capabilities();
-		}
-
 		/// <summary>True for a hardware device on the display format with an X8R8G8B8 or A8R8G8B8 back buffer.</summary>
 		public bool CheckDeviceType(int adapter, DeviceType deviceType, Format adapterFormat, Format backBufferFormat, bool windowed)
 		{
 			bool ok = adapter == 0 && deviceType == DeviceType.Hardware
 				&& adapterFormat == ScreenInfo.DisplayFormat
 				&& (backBufferFormat == Format.X8R8G8B8 || backBufferFormat == Format.A8R8G8B8);
-			return Answer(ok);
-		}
-
-		/// <summary>Depth formats pass as depth-stencil surfaces, every other known format as anything else.</summary>
-		public bool CheckDeviceFormat(int adapter, DeviceType deviceType, Format adapterFormat, Usage usage, ResourceType resourceType, Format checkFormat)
-		{
-			bool depth = (usage & Usage.DepthStencil) != 0;
-			bool ok = adapter == 0 && deviceType == DeviceType.Hardware
-				&& adapterFormat == ScreenInfo.DisplayFormat
-				&& FormatInfo.IsKnown(checkFormat)
-				&& FormatInfo.IsDepth(checkFormat) == depth;
-			return Answer(ok);
-		}
-
-		/// <summary>Only None and NonMaskable are offered, each with one quality level.</summary>
-		public bool CheckDeviceMultisampleType(int adapter, DeviceType deviceType, Format surfaceFormat, bool windowed, MultisampleType multisampleType, out int qualityLevels)
-		{
-			bool ok = adapter == 0 && deviceType == DeviceType.Hardware && FormatInfo.IsKnown(surfaceFormat)
-				&& (multisampleType == MultisampleType.None || multisampleType == MultisampleType.NonMaskable);
-			qualityLevels = ok ? 1 : 0;
-			return Answer(ok);
-		}
-
-		public bool CheckDepthStencilMatch(int adapter, DeviceType deviceType, Format adapterFormat, Format renderTargetFormat, Format depthStencilFormat)
-		{
-			bool ok = adapter == 0 && deviceType == DeviceType.Hardware
-				&& FormatInfo.IsKnown(renderTargetFormat) && FormatInfo.IsDepth(depthStencilFormat);
 			return Answer(ok);
 		}
 
@@ -341,11 +264,6 @@ namespace SlimDX.Direct3D9
 		public int Adapter { get; private set; }
 
 		public AdapterDetails Details { get; private set; }
-
-		public DisplayMode CurrentDisplayMode
-		{
-			get { return ScreenInfo.CurrentMode; }
-		}
 	}
 
 	public class AdapterDetails
@@ -369,29 +287,11 @@ namespace SlimDX.Direct3D9
 		{
 			Caps2 = Capabilities2.AutoGenerateMipMap;
 			TextureCaps = TextureCaps.None;
-			DeviceCaps = DeviceCaps.HWTransformAndLight | DeviceCaps.PureDevice;
-			MaxTextureWidth = 8192;
-			MaxTextureHeight = 8192;
-			VertexShaderVersion = new Version(3, 0);
-			PixelShaderVersion = new Version(3, 0);
-			PresentationIntervals = PresentInterval.One | PresentInterval.Immediate;
 		}
 
 		public Capabilities2 Caps2 { get; private set; }
 
 		public TextureCaps TextureCaps { get; private set; }
-
-		public DeviceCaps DeviceCaps { get; private set; }
-
-		public int MaxTextureWidth { get; private set; }
-
-		public int MaxTextureHeight { get; private set; }
-
-		public Version VertexShaderVersion { get; private set; }
-
-		public Version PixelShaderVersion { get; private set; }
-
-		public PresentInterval PresentationIntervals { get; private set; }
 	}
 
 	public struct DisplayMode

@@ -66,13 +66,6 @@ namespace SlimDX.Direct3D9
 			}
 		}
 
-		public static Effect FromString(Device device, string code, ShaderFlags flags)
-		{
-			if (code == null)
-				throw new ArgumentNullException("code");
-			return FromMemory(device, System.Text.Encoding.UTF8.GetBytes(code), flags);
-		}
-
 		/// <summary>The device the effect was created on.</summary>
 		public Device Device { get; private set; }
 

@@ -7,20 +7,9 @@ namespace SlimDX.Direct3D9
 	public enum Format
 	{
 		Unknown = 0,
-		R8G8B8 = 20,
 		A8R8G8B8 = 21,
 		X8R8G8B8 = 22,
-		R5G6B5 = 23,
-		X1R5G5B5 = 24,
-		A1R5G5B5 = 25,
-		A2R10G10B10 = 35,
 		A8L8 = 51,
-		D32 = 71,
-		D15S1 = 73,
-		D24S8 = 75,
-		D24X8 = 77,
-		D24X4S4 = 79,
-		D16 = 80,
 	}
 
 	[Flags]
@@ -62,7 +51,6 @@ namespace SlimDX.Direct3D9
 	{
 		None = 0,
 		RenderTarget = 0x1,
-		DepthStencil = 0x2,
 		WriteOnly = 0x8,
 		Dynamic = 0x200,
 		AutoGenerateMipMap = 0x400,
@@ -159,7 +147,6 @@ namespace SlimDX.Direct3D9
 	public enum SwapEffect
 	{
 		Discard = 1,
-		Flip = 2,
 		Copy = 3,
 	}
 
@@ -168,14 +155,6 @@ namespace SlimDX.Direct3D9
 	{
 		None = 0,
 		Target = 0x1,
-		ZBuffer = 0x2,
-		Stencil = 0x4,
-	}
-
-	public enum ResourceType
-	{
-		Surface = 1,
-		Texture = 3,
 	}
 
 	public enum RenderState
@@ -284,13 +263,5 @@ namespace SlimDX.Direct3D9
 	{
 		None = 0,
 		AutoGenerateMipMap = 0x40000000,
-	}
-
-	[Flags]
-	public enum DeviceCaps
-	{
-		None = 0,
-		HWTransformAndLight = 0x10000,
-		PureDevice = 0x100000,
 	}
 }

@@ -96,11 +96,6 @@ namespace SlimDX.DirectInput
 			return Result.Record(default(Result));
 		}
 
-		public Result Unacquire()
-		{
-			return Result.Record(default(Result));
-		}
-
 		public Result Poll()
 		{
 			return Result.Record(default(Result));
@@ -169,16 +164,6 @@ namespace SlimDX.DirectInput
 		{
 			get { return pressed.AsReadOnly(); }
 		}
-
-		public bool IsPressed(Key key)
-		{
-			return pressed.Contains(key);
-		}
-
-		public bool IsReleased(Key key)
-		{
-			return !pressed.Contains(key);
-		}
 	}
 
 	/// <summary>The system keyboard. It reports no key down: the project reads keys through Windows Forms.</summary>
@@ -188,11 +173,8 @@ namespace SlimDX.DirectInput
 		{
 			if (directInput == null)
 				throw new ArgumentNullException("directInput");
-			Properties = new DeviceProperties();
 			Result.Record(default(Result));
 		}
-
-		public DeviceProperties Properties { get; private set; }
 
 		public Result SetCooperativeLevel(Control control, CooperativeLevel flags)
 		{
@@ -202,11 +184,6 @@ namespace SlimDX.DirectInput
 		}
 
 		public Result Acquire()
-		{
-			return Result.Record(default(Result));
-		}
-
-		public Result Unacquire()
 		{
 			return Result.Record(default(Result));
 		}
@@ -228,83 +205,22 @@ namespace SlimDX.DirectInput
 	}
 
 	/// <summary>
-	/// Keys, numbered in sequence from D0 = 0 (digits, letters, then the other names roughly
-	/// alphabetically; Unknown = 144 is the last, so an array of 145 covers them). The project
-	/// indexes a bool[] with these numbers and hard-codes several of them, so the values must not
-	/// change. Only the keys the project needs are named; the gaps belong to keys it does not use.
+	/// Keys, numbered as DirectInput's sequence from D0 = 0 (digits, letters, then the other names
+	/// in order). The project indexes a bool[] with these numbers and hard-codes several of them,
+	/// so the values must not change. Only the keys the project names are here.
 	/// </summary>
 	public enum Key
 	{
-		D0 = 0,
-		D1 = 1,
-		D2 = 2,
-		D3 = 3,
-		D4 = 4,
-		D5 = 5,
-		D6 = 6,
-		D7 = 7,
-		D8 = 8,
-		D9 = 9,
-		A = 10,
-		B = 11,
-		C = 12,
-		D = 13,
-		E = 14,
-		F = 15,
-		G = 16,
-		H = 17,
-		I = 18,
-		J = 19,
-		K = 20,
-		L = 21,
-		M = 22,
-		N = 23,
-		O = 24,
-		P = 25,
-		Q = 26,
-		R = 27,
-		S = 28,
-		T = 29,
-		U = 30,
-		V = 31,
-		W = 32,
-		X = 33,
-		Y = 34,
-		Z = 35,
 		Backspace = 42,
-		Delete = 49,
 		DownArrow = 50,
-		End = 51,
-		Escape = 53,
-		F1 = 54,
-		F2 = 55,
-		F3 = 56,
-		F4 = 57,
-		F5 = 58,
-		F6 = 59,
-		F7 = 60,
-		F8 = 61,
-		F9 = 62,
-		F10 = 63,
-		F11 = 64,
-		F12 = 65,
-		Home = 70,
-		Insert = 71,
 		LeftControl = 75,
 		LeftArrow = 76,
-		LeftAlt = 77,
-		LeftShift = 78,
-		NumberPadEnter = 100,
 		PageDown = 108,
 		PageUp = 109,
 		RightControl = 116,
 		Return = 117,
 		RightArrow = 118,
-		RightAlt = 119,
-		RightShift = 120,
 		Space = 126,
-		Tab = 129,
 		UpArrow = 132,
-		Unknown = 144,
 	}
 }

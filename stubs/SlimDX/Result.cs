@@ -35,11 +35,6 @@ namespace SlimDX
 			get { return code; }
 		}
 
-		public bool IsSuccess
-		{
-			get { return code >= 0; }
-		}
-
 		public bool IsFailure
 		{
 			get { return code < 0; }

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Threading;
 using Dalverex.Collections;
 using Xunit;
@@ -26,6 +27,7 @@ namespace Dalverex.Tests
 			CancelEventHandler start = (sender, e) => { starts++; e.Cancel = cancel; };
 			System.EventHandler end = (sender, e) => ends++;
 
+			var watch = new Stopwatch();
 			GameHost.Run(() =>
 			{
 				game.TimeManager.Frequency = 20;
@@ -33,6 +35,7 @@ namespace Dalverex.Tests
 				game.FrameStart += start;
 				game.FrameEnd += end;
 				game.TimeManager.ResetElapsedTime();
+				watch.Start();
 				game.TimeManager.Tick();
 				counter.Updates = 0;
 				starts = ends = 0;
@@ -41,7 +44,8 @@ namespace Dalverex.Tests
 			{
 				Thread.Sleep(120);
 				GameHost.Run(game.TimeManager.Tick);
-				Assert.InRange(counter.Updates, 2, 3);
+				// 50 ms steps: at least the 120 ms slept, at most what the watch saw.
+				Assert.InRange(counter.Updates, 2, watch.ElapsedMilliseconds / 50);
 				Assert.Equal(1, counter.Draws);
 				Assert.Equal(1, starts);
 				Assert.Equal(1, ends);
