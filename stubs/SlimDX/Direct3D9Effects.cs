@@ -154,16 +154,6 @@ namespace SlimDX.Direct3D9
 			return Call.Ok();
 		}
 
-		public Result OnLostDevice()
-		{
-			return Call.Ok();
-		}
-
-		public Result OnResetDevice()
-		{
-			return Call.Ok();
-		}
-
 		public void Dispose()
 		{
 		}
@@ -199,16 +189,6 @@ namespace SlimDX.Direct3D9
 		{
 			Call.Ok();
 			return new Rectangle(Point.Empty, Measure(text));
-		}
-
-		public Result OnLostDevice()
-		{
-			return Call.Ok();
-		}
-
-		public Result OnResetDevice()
-		{
-			return Call.Ok();
 		}
 
 		public void Dispose()
