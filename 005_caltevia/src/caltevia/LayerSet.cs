@@ -417,11 +417,11 @@ namespace caltevia
 		public void ClearTransition()
 		{
 			if(transition != null) {
-				transition.Finalize();
+				transition.Dispose();
 				transition = null;
 			}
 			if(transition_prepare != null) {
-				transition_prepare.Finalize();
+				transition_prepare.Dispose();
 				transition_prepare = null;
 			}
 		}

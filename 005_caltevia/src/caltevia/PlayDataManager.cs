@@ -6,11 +6,10 @@ using System.Xml.Serialization;
 using Boo.Lang;
 using System.Data.SQLite;
 using System.Text;
-using Dalverex.Game.Core;
 using dalverex;
 using Dalverex.Scripting;
-using Dalverex.Config;
-using Dalverex.Game;
+using static Dalverex.Config;
+using static Dalverex.Game;
 using Dalverex.Tools;
 using SlimORM;
 namespace caltevia

@@ -4,9 +4,8 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using Boo.Lang;
 using System.Data.SQLite;
-using Dalverex.Game.Core;
 using dalverex;
-using Dalverex.Game;
+using static Dalverex.Game;
 
 namespace caltevia
 {

@@ -5,8 +5,7 @@ using System.Text;
 using System.Windows.Forms;
 using Boo.Lang;
 using Drawing=System.Drawing;
-using Dalverex.Game;
-using Dalverex.Game.Core;
+using static Dalverex.Game;
 using Dalverex.Drawing;
 using Dalverex.Scripting;
 using System.Security.Principal;
@@ -33,6 +32,8 @@ namespace caltevia
 		protected bool disposed;
 		bool hr;
 		
+		public Transition(CalteviaSystem system,caltevia.Image.ImageSet _back,double _timing):this(system,_back,_timing,null){
+		}
 		public Transition(CalteviaSystem system,caltevia.Image.ImageSet _back,double _timing,String _rule):base(system){
 			CalteviaTrace.Verbose("Transition.__init__!");
 			// The hr flag guards the defaults, and the later assignments then overwrite timing, so

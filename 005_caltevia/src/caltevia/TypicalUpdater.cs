@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Boo.Lang;
 using Boo.Lang.Runtime;
-using Dalverex.Game.Core;
 using Dalverex.Drawing;
 using Dalverex.Scripting;
 using Dalverex.Sound;
@@ -319,7 +318,7 @@ namespace caltevia
 				int chars;
 
 				rest = this.wait * 0.001;
-				last = TimeManager.GameTime.TotalGameTime;
+				last = Dalverex.Game.Core.TimeManager.GameTime.TotalGameTime;
 
 				// rest starts at one character's worth, so at least one character shows on the
 				// first frame when the wait is positive.
@@ -401,8 +400,8 @@ namespace caltevia
 						yield return null;
 						// Adds real elapsed game time, so the reveal speed does not depend on the
 						// frame rate.
-						rest += TimeManager.GameTime.TotalGameTime - last;
-						last = TimeManager.GameTime.TotalGameTime;
+						rest += Dalverex.Game.Core.TimeManager.GameTime.TotalGameTime - last;
+						last = Dalverex.Game.Core.TimeManager.GameTime.TotalGameTime;
 						if (chars_per_a_second > 0)
 						{
 							chars = checked((int)(rest / chars_per_a_second));
@@ -440,7 +439,7 @@ namespace caltevia
 			
 			public override IEnumerator GetEnumerator()
 			{
-				double last = TimeManager.GameTime.TotalGameTime;
+				double last = Dalverex.Game.Core.TimeManager.GameTime.TotalGameTime;
 				double b;
 				double char_latency = b = this.wait * 0.001;
 				double rest = b;
@@ -461,8 +460,8 @@ namespace caltevia
 				while(this.text.ResetTextForTotalWait(rest))
 				{
 					yield return true;
-					rest += TimeManager.GameTime.TotalGameTime - last;
-					last = TimeManager.GameTime.TotalGameTime;
+					rest += Dalverex.Game.Core.TimeManager.GameTime.TotalGameTime - last;
+					last = Dalverex.Game.Core.TimeManager.GameTime.TotalGameTime;
 				}
 			}
 		}

@@ -19,7 +19,7 @@ namespace caltevia {
         /// <summary>
         /// The list itself is the lock object, so adding and popping never overlap.
         /// </summary>
-        public void AddModifier(System.Action<dalverex.IDrawable> modifier)
+        public void AddModifier(System.Delegate modifier)
         {
             global::Boo.Lang.List modifiers = this.modifiers_;
             global::System.Threading.Monitor.Enter(modifiers);

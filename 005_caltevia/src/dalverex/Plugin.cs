@@ -541,7 +541,7 @@ namespace dalverex
 
 		protected int selection = -1;
 
-		protected global::Boo.Lang.List<global::dalverex.Button> Buttons = new global::Boo.Lang.List<global::dalverex.Button>();
+		protected internal global::Boo.Lang.List<global::dalverex.Button> Buttons = new global::Boo.Lang.List<global::dalverex.Button>();
 
 		protected global::Boo.Lang.List<global::dalverex.Static> Statics = new global::Boo.Lang.List<global::dalverex.Static>();
 
@@ -551,7 +551,7 @@ namespace dalverex
 
 		protected global::Boo.Lang.List<global::dalverex.Button> AnimateChips = new global::Boo.Lang.List<global::dalverex.Button>();
 
-		protected global::dalverex.SheetParams config;
+		protected internal global::dalverex.SheetParams config;
 
 		protected global::dalverex.ScrollBarBase ScrollBar;
 
@@ -1059,9 +1059,10 @@ namespace dalverex
 
 		public override object GetPrimitive()
 		{
+			// A scroll bar's up and down areas have no chips: they take clicks and draw nothing.
 			if (((global::Boo.Lang.List<object>)(StatePrimitives)).Count == 0)
 			{
-				throw new global::System.InvalidOperationException();
+				return null;
 			}
 			return ((object)(((global::Boo.Lang.List<object>)(StatePrimitives))[State]));
 		}
@@ -1114,7 +1115,7 @@ namespace dalverex
 			return ((bool)(selected));
 		}
 
-		public bool IsHoverCursor(double[] point)
+		public virtual bool IsHoverCursor(double[] point)
 		{
 			double[] Start = this.Location;
 			double[] End = new double[]
@@ -1135,7 +1136,13 @@ namespace dalverex
 			try
 			{
 				// A ClickProc that returns bool can stop the caller's loop by returning false. A
-				// plain Action, or any other object, counts as handled and returns true.
+				// plain Action or ay handler, or any other object, counts as handled and returns
+				// true.
+				if (ClickProc is global::dalverex.CompilerGenerated.ay)
+				{
+					((global::dalverex.CompilerGenerated.ay)(ClickProc))();
+					return true;
+				}
 				click_func = ((global::System.Func<bool>)(ClickProc));
 				done = ((bool)(click_func()));
 				return done;
@@ -1154,5 +1161,13 @@ namespace dalverex
 			done = ((bool)(true));
 			return ((bool)(done));
 		}
+	}
+
+	/// <summary>
+	/// Holds the handler type that some sheets register for their buttons.
+	/// </summary>
+	public static class CompilerGenerated
+	{
+		public delegate void ay();
 	}
 }

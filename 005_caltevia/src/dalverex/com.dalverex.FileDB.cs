@@ -4,7 +4,7 @@ namespace dalverex {
     using System.Text;
     using System.Data.SQLite;
     using Dalverex.Scripting;
-    using Dalverex.Config;
+    using static Dalverex.Config;
     using SlimORM;
 
     [Serializable]

@@ -4,7 +4,7 @@ namespace dalverex {
     using System.Text;
     using Dalverex.Scripting;
     using Dalverex.IO;
-    using Dalverex.Config;
+    using static Dalverex.Config;
     using System.IO;
     using SlimORM;
     using System.Data.SQLite;

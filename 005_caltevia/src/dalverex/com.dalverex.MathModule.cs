@@ -8,31 +8,28 @@ namespace dalverex {
 	public sealed class MathModule {
 
         /// <summary>
-        /// For count 5, d is 1/3. The head yields 1/3 and the tail yields 0 and -3, so after the
-        /// first item is dropped the result is [0, -3].
+        /// Frame weights from 0 to count that ease in and out, one per frame: the head rises as
+        /// 2i²/count and the tail mirrors it. For count 5 they are 0.4, 1.6, 3.4, 4.6 and 5; count 0
+        /// gives none.
         /// </summary>
         public static List<double> parabola_range(int count) {
-            double d = 2.0 / checked(count + 1);
-            List<double> l = new List<double>(new List(ParabolaHead(d, count)));
-            List<double> result;
-            if (count % 2 != 0)
-                result = l + new List<double>(new List(ParabolaTail(count)));
-            else
-                result = l + new List<double>((int)(count/2)) + new List<double>(new List(ParabolaTail(count)));
+            double d = 2.0 / count;
+            List<double> result = new List<double>(new List(ParabolaHead(d, count))) + new List<double>(new List(ParabolaTail(d, count)));
             result.RemoveAt(0);
             return result;
         }
 
         private static System.Collections.Generic.IEnumerable<double> ParabolaHead(double d, int count) {
-            for (int i = 1; i < count / 2; i++) {
-                yield return d * i;
+            for (int i = 0; i < (count + 1) / 2; i++) {
+                yield return d * i * i;
             }
         }
 
-        private static System.Collections.Generic.IEnumerable<double> ParabolaTail(int count) {
-            for (int t = -1; t > -1 - count / 2; t--) {
-                yield return 1.0 - t * t;
+        private static System.Collections.Generic.IEnumerable<double> ParabolaTail(double d, int count) {
+            for (int i = count / 2; i > 0; i--) {
+                yield return count - d * i * i;
             }
+            yield return count;
         }
 
         public static Vector2 single2Vector2(float[] arr) {

@@ -11,7 +11,7 @@ namespace dalverex
     using Boo.Lang.Runtime;
     using Dalverex.Drawing;
     using System.Text;
-    using Dalverex.Config;
+    using static Dalverex.Config;
 
     [Serializable]
     public class Baggage : IDisposable
@@ -424,9 +424,9 @@ namespace dalverex
             foreach (KeyValuePair<int, IDrawable> keyValuePair in this.currentList)
             {
                 IDrawable drawable = keyValuePair.Value;
-                // Update runs only for Running or later states, while draw accepts Activated or
+                // Update runs only for Updatable or later states, while draw accepts Activated or
                 // later. An activated item can therefore be drawn without being updated.
-                if (drawable.State >= IGameState.Running)
+                if (drawable.State >= DrawableState.Updatable)
                 {
                     drawable.update();
                 }
@@ -450,7 +450,7 @@ namespace dalverex
             foreach (KeyValuePair<int, IDrawable> keyValuePair in this.currentList)
             {
                 IDrawable drawable = keyValuePair.Value;
-                if (drawable.State >= IGameState.Activated)
+                if (drawable.State >= DrawableState.Activated)
                 {
                     drawable.draw();
                 }
@@ -494,6 +494,13 @@ namespace dalverex
             this.removeList = new System.Collections.Generic.List<int>();
             this.currentList = new SortedList<int, IDrawable>();
         }
+    }
+
+    public enum SafeWriterMode
+    {
+        none,
+        renew,
+        copied,
     }
 
     /// <summary>
@@ -608,6 +615,17 @@ namespace dalverex
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binaryFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
                 binaryFormatter.Serialize(memoryStream, obj);
                 return memoryStream.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// The reverse of Serialize; data is the blob as SQLite hands it back.
+        /// </summary>
+        public static T DeSerialize<T>(object data)
+        {
+            using (MemoryStream memoryStream = new MemoryStream((byte[])data))
+            {
+                return (T)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(memoryStream);
             }
         }
     }

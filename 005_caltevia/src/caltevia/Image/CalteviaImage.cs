@@ -3,7 +3,7 @@ using static dalverex.MathModule;
 using Dalverex.Drawing;
 using System.Drawing;
 using Dalverex.Scripting;
-using Dalverex.Config;
+using static Dalverex.Config;
 using System.Text;
 namespace caltevia.Image
 {
@@ -356,10 +356,10 @@ namespace caltevia.Image
 				system.Actings.Remove(this);
 				this.Updater=null;
 				this.src=null;
-				// A pending work set that was never applied is finalized here, not disposed
-				// through the modifier path.
+				// A pending work set that was never applied is disposed here, not through the
+				// modifier path.
 				if ( (this.NextStatus is not null) ){
-					this.NextStatus.Finalize();
+					this.NextStatus.Dispose();
 					this.NextStatus=null;
 				}
 			}

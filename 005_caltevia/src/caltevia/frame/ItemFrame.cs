@@ -1,12 +1,11 @@
 using System;
-using System.Threading;
 using Boo.Lang;
 using Boo.Lang.Runtime;
 using Boo.Lang.PatternMatching;
 using Dalverex;
 using Dalverex.Scripting;
 using Dalverex.Input;
-using Dalverex.Config;
+using static Dalverex.Config;
 using dalverex;
 
 namespace caltevia.frame
@@ -117,7 +116,7 @@ namespace caltevia.frame
 					button.RenderSet.Location = MathModule.single2Vector2(locations[i] as int[]);
 					// The lambda captures a per-iteration copy of i, so each button passes its own
 					// position in the item list, not the last one.
-					button.Clicked = () => this.OnItemButton(i);
+					button.Clicked = new ClickedCallable(() => this.OnItemButton(i));
 					buttons.Add(button);
 					button.ResetTexture();
 				}
@@ -210,6 +209,25 @@ namespace caltevia.frame
 		{
 			get { return visible; }
 			set { visible = value; }
+		}
+
+		/// <summary>
+		/// Hands a handler to ButtonFrame.Clicked, which takes a Boo callable.
+		/// </summary>
+		class ClickedCallable : ICallable
+		{
+			System.Action action;
+
+			public ClickedCallable(System.Action action)
+			{
+				this.action = action;
+			}
+
+			public object Call(object[] args)
+			{
+				action();
+				return null;
+			}
 		}
 		
 	}

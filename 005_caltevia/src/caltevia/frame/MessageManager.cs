@@ -191,12 +191,12 @@ namespace caltevia.frame
         /// </summary>
         public dalverex.Coroutine build_telop2(int wait)
         {
-            return new dalverex.Coroutine(new global::TypicalUpdater.create_telop2(this.text, this.messages, this.messageformat, wait));
+            return new dalverex.Coroutine(new TypicalUpdater.create_telop2(this.text, this.messages, this.messageformat, wait));
         }
 
         public dalverex.Coroutine build_telop3(int wait)
         {
-            return new dalverex.Coroutine(new global::TypicalUpdater.create_telop3(this.text, this.messages, this.messageformat, wait));
+            return new dalverex.Coroutine(new TypicalUpdater.create_telop3(this.text, this.messages, this.messageformat, wait));
         }
 
         /// <summary>

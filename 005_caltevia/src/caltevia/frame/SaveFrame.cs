@@ -635,6 +635,19 @@ namespace caltevia.frame
 			system.SkipManager.ResumeSkipping();
 		}
 
+		/// <summary>
+		/// A choice is not saved open: a save made before it runs its page again on load.
+		/// </summary>
+		public Hash getmeta()
+		{
+			return new Hash { { "OnSelection", OnSelection } };
+		}
+
+		public void setmeta(Hash data)
+		{
+			Clear();
+		}
+
 		public void SetVisible(bool enable)
 		{
 			// Visible only while a choice is open, so SetVisible(true) before End keeps it hidden.

@@ -3,7 +3,6 @@ using dalverex;
 using dalverex.Enums;
 using dalverex.Extensions;
 using dalverex.Drawing;
-using System.Threading;
 using dalverex.Diagnostics;
 using dalverex_ast;
 using dalverex.CompilerServices;
@@ -12,7 +11,7 @@ using Boo.Lang;
 using Boo.Lang.Compiler.Steps;
 using Dalverex;
 using Dalverex.Plugin;
-using Dalverex.Config;
+using static Dalverex.Config;
 using Dalverex.Scripting;
 
 namespace caltevia.frame

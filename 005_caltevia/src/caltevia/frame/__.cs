@@ -8,7 +8,7 @@ namespace caltevia.frame {
     [System.Serializable]
     public class BaseFrame : dalverex.ClickableSheet
     {
-        protected CalteviaSystem system;
+        protected internal CalteviaSystem system;
         protected bool visible;
         public bool Visible
         {
@@ -181,7 +181,7 @@ namespace caltevia.frame {
     [System.Serializable]
     public partial class ThumbButtons : BaseFrame
     {
-        protected CGModeFrame parent;
+        protected CGModeFrame parent = building;
         /// <summary>
         /// Runs from the BaseFrame constructor, so parent must already be assigned by then.
         /// </summary>

@@ -1,0 +1,132 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Dalverex.Plugin;
+using caltevia;
+using dalverex;
+using Xunit;
+
+namespace Dalverex.Tests
+{
+	/// <summary>
+	/// Loads the game plug-in into the test host as Program.Main does, once, and steps its frames
+	/// on the window thread. Clicks and keys reach the game view as Windows Forms hands them on.
+	/// </summary>
+	static class GamePlay
+	{
+		static CalteviaPlugin plugin;
+
+		/// <summary>
+		/// Each frame's state right after InitializeComponent.
+		/// </summary>
+		public static DrawableState[] StatesAtStart;
+
+		public static CalteviaPlugin Plugin
+		{
+			get { Start(); return plugin; }
+		}
+
+		public static CalteviaSystem System
+		{
+			get { return Plugin.System; }
+		}
+
+		static void Start()
+		{
+			lock (typeof(GamePlay))
+			{
+				if (plugin != null)
+					return;
+				var game = GameHost.Sample;
+				var info = PluginInfo.LoadPlugin(Path.Combine(Path.GetDirectoryName(typeof(GamePlay).Assembly.Location), "Dalverex.Plugin.dll"));
+				var loaded = (CalteviaPlugin)info.CreateInstance();
+				GameHost.Run(() =>
+				{
+					loaded.Window = game.Window;
+					game.Plugin = loaded;
+					loaded.GetMessage();
+					loaded.InitializeComponent();
+				});
+				var s = loaded.System;
+				StatesAtStart = Array.ConvertAll(new IDrawable[] { s.MessageFrame, s.HistoryFrame, s.Selective, s.StaffRollFrame, s.SaveFrame, s.LoadFrame, s.TitleFrame, s.CGModeFrame, s.SceneModeFrame, s.BGMModeFrame, s.TokutenModeFrame }, f => f.State);
+				plugin = loaded;
+			}
+		}
+
+		/// <summary>
+		/// Runs n updates and draws of the host, as its timer does.
+		/// </summary>
+		public static void Frames(int n)
+		{
+			var game = GameHost.Sample;
+			for (int i = 0; i < n; i++)
+			{
+				GameHost.Run(() =>
+				{
+					game.Update(game.TimeManager.GameTime);
+					game.DrawFrame();
+				});
+				Thread.Sleep(1);
+			}
+		}
+
+		/// <summary>
+		/// Steps frames until done holds, for at most max frames.
+		/// </summary>
+		public static void Until(Func<bool> done, int max = 3000)
+		{
+			for (int i = 0; i < max; i++)
+			{
+				if (done())
+					return;
+				Frames(1);
+			}
+			Assert.True(done(), "the game did not get there in " + max + " frames");
+		}
+
+		/// <summary>
+		/// Plays the opening to the title screen.
+		/// </summary>
+		public static void Title()
+		{
+			Until(() => System.CurrentFrame == System.TitleFrame);
+			Frames(2);
+		}
+
+		static void Raise(string handler, EventArgs e)
+		{
+			var view = GameHost.Sample.GameView;
+			GameHost.Run(() => view.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { e }));
+		}
+
+		/// <summary>
+		/// Presses and releases a mouse button at x, y of the game's base size.
+		/// </summary>
+		public static void Click(int x, int y, MouseButtons button = MouseButtons.Left)
+		{
+			var game = GameHost.Sample;
+			GameHost.Run(() =>
+			{
+				var area = game.Window.GameSize;
+				var view = game.GameView;
+				var point = new Point((view.Width - area.Width) / 2 + x * area.Width / 800, (view.Height - area.Height) / 2 + y * area.Height / 600);
+				Cursor.Position = view.PointToScreen(point);
+			});
+			Raise("OnMouseDown", new MouseEventArgs(button, 1, 0, 0, 0));
+			Frames(1);
+			Raise("OnMouseUp", new MouseEventArgs(button, 1, 0, 0, 0));
+			Frames(2);
+		}
+
+		public static void Key(Keys key)
+		{
+			Raise("OnKeyDown", new KeyEventArgs(key));
+			Frames(1);
+			Raise("OnKeyUp", new KeyEventArgs(key));
+			Frames(1);
+		}
+	}
+}
