@@ -470,9 +470,9 @@ namespace dalverex_sample
 
 			if (this.DummyParentForm == null)
 			{
-				// A borderless form is created here only when HidedFrame is off. With HidedFrame
-				// on and no form yet, the view stays in the normal frame.
-				if (!Config.Current.HidedFrame)
+				// A borderless form is created here only when HidedFrame is on, as at start; with it
+				// off the view stays in the normal frame.
+				if (Config.Current.HidedFrame)
 				{
 					this.InitDummyFrame();
 					this.MainForm_LocationChanged(this, EventArgs.Empty);

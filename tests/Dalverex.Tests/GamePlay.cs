@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Dalverex.Drawing;
 using Dalverex.Plugin;
 using caltevia;
 using dalverex;
@@ -76,24 +77,77 @@ namespace Dalverex.Tests
 		/// <summary>
 		/// Steps frames until done holds, for at most max frames.
 		/// </summary>
-		public static void Until(Func<bool> done, int max = 3000)
+		public static void Until(Func<bool> done, int max = 3000, double seconds = 0)
 		{
 			for (int i = 0; i < max; i++)
 			{
 				if (done())
 					return;
-				Frames(1);
+				Wait(seconds);
 			}
 			Assert.True(done(), "the game did not get there in " + max + " frames");
 		}
 
 		/// <summary>
-		/// Plays the opening to the title screen.
+		/// Brings the game to its title screen: plays the opening the first time, and goes back
+		/// from a play as the menu's Back to Title does.
 		/// </summary>
-		public static void Title()
+		public static void ToTitle()
 		{
-			Until(() => System.CurrentFrame == System.TitleFrame);
+			var system = System;
+			if (system.CurrentFrame != null && system.CurrentFrame != system.TitleFrame)
+				GameHost.Run(() => Config.Volatile.BackToTitle = ConfigState.Lock);
+			Until(() => system.CurrentFrame == system.TitleFrame && system.TitleFrame.Visible);
 			Frames(2);
+		}
+
+		public static T Field<T>(object owner, string name)
+		{
+			for (var type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				var field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+				if (field != null)
+					return (T)field.GetValue(owner);
+			}
+			throw new MissingFieldException(owner.GetType().Name, name);
+		}
+
+		/// <summary>
+		/// The text records of the message window.
+		/// </summary>
+		public static TextRecords MessageRecords
+		{
+			get { return Field<caltevia.TextSheet>(Field<object>(System.MessageFrame, "manager"), "text").records; }
+		}
+
+		public static string MessageText
+		{
+			get
+			{
+				lock (MessageRecords)
+					return string.Concat(MessageRecords.List.ConvertAll(s => s.Text));
+			}
+		}
+
+		/// <summary>
+		/// Whether the message window shows every character of its page.
+		/// </summary>
+		public static bool Typed
+		{
+			get
+			{
+				var records = MessageRecords;
+				return records.Chars4Waits != null && records.VertexBufferEx != null && records.VertexBufferEx.PrimitiveLength == 2 * records.Chars4Waits[records.Chars4Waits.Length - 1].Count;
+			}
+		}
+
+		/// <summary>
+		/// Lets seconds of game time pass, then runs a frame.
+		/// </summary>
+		public static void Wait(double seconds)
+		{
+			GameHost.Run(() => GameHost.Sample.TimeManager.GameTime.TotalGameTime += (float)seconds);
+			Frames(1);
 		}
 
 		static void Raise(string handler, EventArgs e)
@@ -105,7 +159,7 @@ namespace Dalverex.Tests
 		/// <summary>
 		/// Presses and releases a mouse button at x, y of the game's base size.
 		/// </summary>
-		public static void Click(int x, int y, MouseButtons button = MouseButtons.Left)
+		public static void Click(int x, int y, MouseButtons button = MouseButtons.Left, int after = 2)
 		{
 			var game = GameHost.Sample;
 			GameHost.Run(() =>
@@ -118,7 +172,7 @@ namespace Dalverex.Tests
 			Raise("OnMouseDown", new MouseEventArgs(button, 1, 0, 0, 0));
 			Frames(1);
 			Raise("OnMouseUp", new MouseEventArgs(button, 1, 0, 0, 0));
-			Frames(2);
+			Frames(after);
 		}
 
 		public static void Key(Keys key)

@@ -108,8 +108,9 @@ namespace Dalverex.Input
 		{
 			Trace.Verbose("WinKeyboardオブジェクトの作成...");
 			var view = Game.Core.GameView;
-			// Arrow keys reach KeyDown only as input keys.
-			view.PreviewKeyDown += (sender, e) => e.IsInputKey = true;
+			// Arrow keys reach KeyDown only as input keys; any other key stays free for the
+			// window's menu shortcuts (F2 to F12).
+			view.PreviewKeyDown += (sender, e) => e.IsInputKey = e.KeyCode >= Keys.Left && e.KeyCode <= Keys.Down;
 			view.KeyDown += (sender, e) => SetKey(e.KeyCode, true);
 			view.KeyUp += (sender, e) => SetKey(e.KeyCode, false);
 			view.LostFocus += (sender, e) =>

@@ -223,12 +223,19 @@ namespace caltevia
 		}
 
 		/// <summary>
-		/// Forgets a stage_pulse that no stage_wait took yet.
+		/// The script thread's wait for its next page: a stage_pulse from before this call does not
+		/// count, and the wait ends at once when done holds, which the thread that changes it
+		/// follows with a stage_pulse.
 		/// </summary>
-		public void stage_reset()
+		public void stage_wait(Func<bool> done)
 		{
 			lock (stageSync)
+			{
 				pulsed = false;
+				while (!pulsed && !done() && !shuttingdown)
+					Monitor.Wait(stageSync);
+				pulsed = false;
+			}
 		}
 
 		/// <summary>

@@ -166,15 +166,17 @@ namespace caltevia
 		}
 
 		/// <summary>
-		/// Queues the scene to run next; "local.next_scene" means the scene in Local.next_scene. The
-		/// caller wakes the script thread, or leaves the running scene by throwing
-		/// ExitFromScriptException.
+		/// Queues the scene to run next; "local.next_scene" means the scene in Local.next_scene, and
+		/// when that is empty the running scene goes on. The caller wakes the script thread, or
+		/// leaves the running scene by throwing ExitFromScriptException.
 		/// </summary>
 		public void NextScene(string target, bool unused)
 		{
 			if (target == "local.next_scene")
 				target = Local.next_scene;
 			CalteviaTrace.Info("NextScene: " + target);
+			if (string.IsNullOrEmpty(target))
+				return;
 			// A replay chosen in the gallery begins with the scene it jumps to.
 			if (Local.state == "scene_repeat_begin")
 				Local.state = "scene_repeat";
@@ -280,7 +282,7 @@ namespace caltevia
 				}
 				if (string.IsNullOrEmpty(target))
 				{
-					system.stage_wait();
+					system.stage_wait(() => next != null);
 					continue;
 				}
 				try
@@ -333,25 +335,24 @@ namespace caltevia
 				}
 				if (system.SkipManager.Skipping() && !Readed() && !Dalverex.Config.Current.ForceTextSkip)
 					system.SkipManager.DisableSkipping();
-				// A click that came while the last page was being left does not pass this one.
-				system.stage_reset();
 				if (!Run(shot.prepared) || !Run(shot.commands))
 					return false;
-				system.stage_wait();
-				Shared.lines[scn_path + ":" + lastline] = true;
+				// A click that came while the page was being built does not turn it.
+				system.stage_wait(() => Interrupted);
 				if (Interrupted)
 					return false;
+				Shared.lines[scn_path + ":" + lastline] = true;
 			}
 			return true;
 		}
 
 		/// <summary>
 		/// Runs each [name, params] entry of a shot's blob through IsnCommands; false when the scene
-		/// must stop.
+		/// must stop. A shot without prepare_ calls stores NULL.
 		/// </summary>
 		protected bool Run(object blob)
 		{
-			if (blob == null)
+			if (!(blob is byte[]))
 				return true;
 			foreach (List command in SerializeSupport.DeSerialize<List>(blob))
 			{

@@ -456,8 +456,8 @@ namespace caltevia
 				}
 
 				// The sheet decides from total elapsed seconds how much text to show. It returns
-				// false once everything is shown.
-				while(this.text.ResetTextForTotalWait(rest))
+				// false once everything is shown, at once when the typing is canceled.
+				while(this.text.ResetTextForTotalWait(Canceled ? double.MaxValue : rest))
 				{
 					yield return true;
 					rest += Dalverex.Game.Core.TimeManager.GameTime.TotalGameTime - last;

@@ -127,6 +127,16 @@ namespace caltevia.frame {
 			manager.draw();
 		}
 
+		// Actings.Clear cancels the typing: the coroutine is stepped once more as canceled, so it
+		// shows the whole page and ends.
+		public override void cancel_updater() {
+			if(Updater == null) return;
+			Updater.Canceled = true;
+			lock(system.DrawSync) {
+				if(Updater != null && !Updater.next()) Updater = null;
+			}
+		}
+
 		public override void updateconfig() {
 			manager.updateconfig();
 			if(Config.Current.MessageFrameOpacity != Config.Prev.MessageFrameOpacity) this.ResetOpacityStatic(Config.Current.MessageFrameOpacity / 5);

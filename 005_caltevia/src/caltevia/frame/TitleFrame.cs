@@ -279,9 +279,10 @@ namespace caltevia.frame
 		{
 			system.MessageFrame.ClearText();
 			system.HistoryFrame.Clear();
+			system.Selective.Clear();
 			system.Actings.Clear();
-			// Clears the message text, history and actings before this frame is pushed, so nothing
-			// from the last scene stays on screen.
+			// Clears the message text, history, an open choice and actings before this frame is
+			// pushed, so nothing from the last scene stays on screen.
 			system.ClearFrame();
 
 			// 背景テクスチャーを作れ

@@ -1,0 +1,133 @@
+using System;
+using Boo.Lang;
+using caltevia;
+using Xunit;
+using static Dalverex.Tests.TestScenario;
+
+namespace Dalverex.Tests
+{
+	[Collection("Game")]
+	public class ScenarioTests
+	{
+		/// <summary>
+		/// Three pages, the second spoken, then a choice of two scenes that both lead to the end,
+		/// which goes back to the title.
+		/// </summary>
+		static void NewGame()
+		{
+			Write("90_play",
+				new object[] { "start",
+					new List { Command("command_bgm_start", "src", "kisei_bgm01.ogg") } + Page("一ページ目です。"),
+					Page("二ページ目です。", "アイラ", "c01_0001"),
+					Page("三ページ目です。"),
+					Page("どちらにする？") + new List {
+						Command("command_select_begin"),
+						Command("command_link", "target", "90_play.a"), Command("command_link_message", "text", "A"),
+						Command("command_link", "target", "90_play.b"), Command("command_link_message", "text", "B"),
+						Command("command_select_end") } },
+				new object[] { "a", Page("Aの道です。"), new List { Command("command_next_scene", "target", "90_play.end") } },
+				new object[] { "b", Page("Bの道です。"), new List { Command("command_next_scene", "target", "90_play.end") } },
+				new object[] { "end", Page("おわり。"), new List { Command("command_title_back") } });
+			GamePlay.ToTitle();
+			app.config.FirstScenario = "90_play.start";
+			GamePlay.Click(660, 295);
+			GamePlay.Until(() => GamePlay.MessageText.Contains("一ページ目"));
+		}
+
+		/// <summary>
+		/// The first click finishes the typing, the next one turns the page.
+		/// </summary>
+		static void Next(string text)
+		{
+			if (!GamePlay.Typed)
+				GamePlay.Click(400, 500);
+			GamePlay.Click(400, 500);
+			GamePlay.Until(() => GamePlay.MessageText.Contains(text));
+		}
+
+		[Fact]
+		public void NewGameShowsItsPagesWithSpeakerVoiceAndMusic()
+		{
+			NewGame();
+			var system = GamePlay.System;
+			Assert.False(GamePlay.Typed);
+			GamePlay.Click(400, 500);
+			Assert.True(GamePlay.Typed);
+			Assert.Contains("一ページ目", GamePlay.MessageText);
+			GamePlay.Click(400, 500);
+			GamePlay.Until(() => GamePlay.MessageText.Contains("二ページ目"));
+			Assert.Contains("アイラ", GamePlay.MessageText);
+			GamePlay.Until(() => system.Voice.sound != null && (string)system.Voice.src == "c01_0001");
+			Assert.Equal("kisei_bgm01.ogg", system.Bgm.getmeta());
+		}
+
+		[Fact]
+		public void AutoTurnsThePagesByItselfAndStopsAtTheChoice()
+		{
+			NewGame();
+			var system = GamePlay.System;
+			GameHost.Run(() => Config.Volatile.AutoPlay = ConfigState.Use);
+			GamePlay.Until(() => system.Selective.OnSelection, seconds: 0.5);
+			for (int i = 0; i < 20; i++)
+				GamePlay.Wait(0.5);
+			Assert.True(system.Selective.OnSelection);
+			Assert.Contains("どちらにする", GamePlay.MessageText);
+			GameHost.Run(() => Config.Volatile.AutoPlay = ConfigState.Unuse);
+		}
+
+		[Fact]
+		public void SkipPassesReadPagesAndStopsAtUnreadOnesUnlessForcedAndAtTheChoice()
+		{
+			NewGame();
+			Next("二ページ目");
+			Next("三ページ目");
+			NewGame();
+			var system = GamePlay.System;
+			GameHost.Run(() => Config.Volatile.Skipping = ConfigState.Use);
+			GamePlay.Until(() => Config.Volatile.Skipping != ConfigState.Use);
+			Assert.Contains("三ページ目", GamePlay.MessageText);
+
+			Config.Current.ForceTextSkip = true;
+			GameHost.Run(() => Config.Volatile.Skipping = ConfigState.Use);
+			GamePlay.Until(() => system.Selective.OnSelection);
+			Config.Current.ForceTextSkip = false;
+			Assert.NotEqual(ConfigState.Use, Config.Volatile.Skipping);
+		}
+
+		[Fact]
+		public void TheSecondChoiceRunsItsSceneAndTheEndReturnsToTheTitle()
+		{
+			NewGame();
+			var system = GamePlay.System;
+			Next("二ページ目");
+			Next("三ページ目");
+			Next("どちらにする");
+			GamePlay.Until(() => system.Selective.OnSelection);
+			GamePlay.Click(400, 290);
+			GamePlay.Until(() => GamePlay.MessageText.Contains("Bの道"));
+			Next("おわり");
+			GamePlay.Click(400, 500);
+			GamePlay.Click(400, 500);
+			GamePlay.Until(() => system.CurrentFrame == system.TitleFrame);
+		}
+
+		[Fact]
+		public void NextSceneGoesOnlyWhenItsConditionHolds()
+		{
+			var system = GamePlay.System;
+			system.ScenarioManager.SetLocalVariable("count", 3);
+			system.ScenarioManager.SetSharedVariable("seen", true);
+			system.Commands.Invoke("command_next_scene", new Hash { { "target", "90_play.b" }, { "cond", "local.count < 3" } });
+			Assert.Throws<ExitFromScriptException>(() => system.Commands.Invoke("command_next_scene", new Hash { { "target", "90_play.b" }, { "cond", "local.count >= 3" } }));
+			Assert.True(system.ScenarioManager.CheckCondition("shared.seen"));
+			Assert.False(system.ScenarioManager.CheckCondition("local.none"));
+			system.ScenarioManager.ClearScenario();
+		}
+
+		[Fact]
+		public void AnUnknownCommandFails()
+		{
+			Assert.Throws<NullReferenceException>(() => GamePlay.System.Commands.Invoke("command_nothing", new Hash()));
+		}
+	}
+}
