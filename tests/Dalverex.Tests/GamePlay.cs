@@ -85,7 +85,7 @@ namespace Dalverex.Tests
 					return;
 				Wait(seconds);
 			}
-			Assert.True(done(), "the game did not get there in " + max + " frames");
+			Assert.True(done(), "the game did not get there in " + max + " frames: " + System.CurrentFrame + " " + Config.Volatile.ErrorMessage);
 		}
 
 		/// <summary>
@@ -173,6 +173,46 @@ namespace Dalverex.Tests
 			Frames(1);
 			Raise("OnMouseUp", new MouseEventArgs(button, 1, 0, 0, 0));
 			Frames(after);
+		}
+
+		/// <summary>
+		/// Turns the mouse wheel by one notch, away from the user when up.
+		/// </summary>
+		public static void Wheel(bool up)
+		{
+			Raise("OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 0, 0, up ? 120 : -120));
+			Frames(2);
+		}
+
+		/// <summary>
+		/// Starts a new game at scene first and waits until its first page types.
+		/// </summary>
+		public static void Play(string first)
+		{
+			ToTitle();
+			app.config.FirstScenario = first;
+			Click(660, 295);
+			Until(() => System.CurrentFrame == System.MessageFrame && MessageText.Length > 0 && (!System.Actings.Empty || Typed));
+		}
+
+		/// <summary>
+		/// Clicks on the message window until done holds: a click finishes the typing, or turns a
+		/// page once the script waits for it.
+		/// </summary>
+		public static void ClickUntil(Func<bool> done)
+		{
+			for (int i = 0; i < 20 && !done(); i++)
+			{
+				Click(400, 500);
+				for (int frame = 0; frame < 100 && !done(); frame++)
+					Frames(1);
+			}
+			Assert.True(done(), "clicks did not get the game there: " + System.CurrentFrame + " " + MessageText);
+		}
+
+		public static void Next(string text)
+		{
+			ClickUntil(() => MessageText.Contains(text));
 		}
 
 		public static void Key(Keys key)

@@ -28,21 +28,7 @@ namespace Dalverex.Tests
 				new object[] { "a", Page("Aの道です。"), new List { Command("command_next_scene", "target", "90_play.end") } },
 				new object[] { "b", Page("Bの道です。"), new List { Command("command_next_scene", "target", "90_play.end") } },
 				new object[] { "end", Page("おわり。"), new List { Command("command_title_back") } });
-			GamePlay.ToTitle();
-			app.config.FirstScenario = "90_play.start";
-			GamePlay.Click(660, 295);
-			GamePlay.Until(() => GamePlay.MessageText.Contains("一ページ目"));
-		}
-
-		/// <summary>
-		/// The first click finishes the typing, the next one turns the page.
-		/// </summary>
-		static void Next(string text)
-		{
-			if (!GamePlay.Typed)
-				GamePlay.Click(400, 500);
-			GamePlay.Click(400, 500);
-			GamePlay.Until(() => GamePlay.MessageText.Contains(text));
+			GamePlay.Play("90_play.start");
 		}
 
 		[Fact]
@@ -54,8 +40,7 @@ namespace Dalverex.Tests
 			GamePlay.Click(400, 500);
 			Assert.True(GamePlay.Typed);
 			Assert.Contains("一ページ目", GamePlay.MessageText);
-			GamePlay.Click(400, 500);
-			GamePlay.Until(() => GamePlay.MessageText.Contains("二ページ目"));
+			GamePlay.Next("二ページ目");
 			Assert.Contains("アイラ", GamePlay.MessageText);
 			GamePlay.Until(() => system.Voice.sound != null && (string)system.Voice.src == "c01_0001");
 			Assert.Equal("kisei_bgm01.ogg", system.Bgm.getmeta());
@@ -79,8 +64,8 @@ namespace Dalverex.Tests
 		public void SkipPassesReadPagesAndStopsAtUnreadOnesUnlessForcedAndAtTheChoice()
 		{
 			NewGame();
-			Next("二ページ目");
-			Next("三ページ目");
+			GamePlay.Next("二ページ目");
+			GamePlay.Next("三ページ目");
 			NewGame();
 			var system = GamePlay.System;
 			GameHost.Run(() => Config.Volatile.Skipping = ConfigState.Use);
@@ -99,16 +84,14 @@ namespace Dalverex.Tests
 		{
 			NewGame();
 			var system = GamePlay.System;
-			Next("二ページ目");
-			Next("三ページ目");
-			Next("どちらにする");
+			GamePlay.Next("二ページ目");
+			GamePlay.Next("三ページ目");
+			GamePlay.Next("どちらにする");
 			GamePlay.Until(() => system.Selective.OnSelection);
 			GamePlay.Click(400, 290);
 			GamePlay.Until(() => GamePlay.MessageText.Contains("Bの道"));
-			Next("おわり");
-			GamePlay.Click(400, 500);
-			GamePlay.Click(400, 500);
-			GamePlay.Until(() => system.CurrentFrame == system.TitleFrame);
+			GamePlay.Next("おわり");
+			GamePlay.ClickUntil(() => system.CurrentFrame == system.TitleFrame);
 		}
 
 		[Fact]

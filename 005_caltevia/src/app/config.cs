@@ -127,7 +127,7 @@ namespace app
 		/// Page of the CG gallery: its thumbnail sheet, and for each thumbnail a storage selector
 		/// ("" is ev, anything else evh) and the pictures it shows.
 		/// </summary>
-		public static Hash EventCGMapping = Pages(6, "cg_base.png", new List { Entry("", "ev01.png"), Entry("", "ev02.png") });
+		public static Hash EventCGMapping = Pages(6, "cg_base.png", new List { Entry("", "ev01.png", "ev02.png"), Entry("", "ev02.png") });
 
 		public static Hash EventCGMappingReverse = new Hash();
 
@@ -234,7 +234,7 @@ namespace app
 			layout.Add(Button("Exit", 640, 560, 140, 30));
 			return new SheetParams { Layout = layout }
 				.With("SavesPerPage", 10).With("SaveMax", 100).With("ThumbLocations", thumbs).With("ThumbSize", new int[] { 96, 72 })
-				.With("SummaryLocation", new int[] { 120, 40 }).With("SummaryWidth", 200).With("SaveLocations", slots)
+				.With("SummaryLocation", new int[] { 12, 60 }).With("SummaryWidth", 230).With("SaveLocations", slots)
 				.Group("SaveIndex", index);
 		}
 

@@ -243,6 +243,8 @@ namespace caltevia.frame
 			tf.LineWidth = 600;
 			tf.FontHeight = 20;
 			TextFormat text_format = tf.Init();
+			TextFormat summary_format = tf.Clone();
+			summary_format.LineWidth = SummaryWidth;
 			foreach( object[] vars in Builtins.enumerate(save_location) )
 			{
 				int idx = Runtime.RuntimeServices.UnboxInt32(vars[0]);
@@ -262,6 +264,13 @@ namespace caltevia.frame
 				if( !File.Exists(savepath) ) message_2 = "----/--/--  --:--:--";
 				else message_2 = dalverex.FileModule.GetFileOfMtime(savepath);
 				text.Add( message_2, text_format );
+
+				// A save also shows the summary of its page, at SummaryLocation in the slot.
+				if( File.Exists(savepath) )
+				{
+					summary_format.Location = new SlimDX.Vector2(spos[0] / 2 + SummaryLocation[0], spos[1] / 2 + SummaryLocation[1]);
+					text.Add( ((PlayData) SavefileModule.GetSaveHeader(savepath)).summary, summary_format );
+				}
 			}
 			text.ShouldBeUpdated();
 		}

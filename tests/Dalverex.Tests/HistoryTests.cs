@@ -1,0 +1,89 @@
+using System.Linq;
+using System.Windows.Forms;
+using Boo.Lang;
+using Xunit;
+using static Dalverex.Tests.TestScenario;
+
+namespace Dalverex.Tests
+{
+	[Collection("Game")]
+	public class HistoryTests
+	{
+		/// <summary>
+		/// Reads eight pages, the third one spoken.
+		/// </summary>
+		static void ReadEightPages()
+		{
+			var start = new List { "start" };
+			for (int i = 1; i <= 8; i++)
+				start.Add(i == 3 ? Page("記録3", "アイラ", "c01_0001") : Page("記録" + i));
+			Write("92_log", start.ToArray());
+			GamePlay.Play("92_log.start");
+			for (int i = 2; i <= 8; i++)
+				GamePlay.Next("記録" + i);
+		}
+
+		static string Log
+		{
+			get
+			{
+				var records = GamePlay.Field<caltevia.TextSheet>(GamePlay.Field<object>(GamePlay.System.HistoryFrame, "manager"), "text").records;
+				return string.Concat(records.List.Select(s => s.Text));
+			}
+		}
+
+		static bool Shows(int first, int last)
+		{
+			string log = Log;
+			return Enumerable.Range(1, 8).All(i => log.Contains("記録" + i) == (first <= i && i <= last)) && log.IndexOf("記録" + first) < log.IndexOf("記録" + last);
+		}
+
+		[Fact]
+		public void HistoryShowsFiveReadPagesNewestLastAndMovesThroughThem()
+		{
+			ReadEightPages();
+			var system = GamePlay.System;
+			GamePlay.Wheel(true);
+			Assert.Same(system.HistoryFrame, system.CurrentFrame);
+			Assert.True(Shows(4, 8));
+			GamePlay.Click(740, 75);
+			Assert.True(Shows(3, 7));
+			GamePlay.Click(740, 115);
+			Assert.True(Shows(1, 5));
+			GamePlay.Click(160, 272);
+			GamePlay.Until(() => system.Voice.sound != null && (string)system.Voice.src == "c01_0001");
+			GamePlay.Click(740, 525);
+			Assert.True(Shows(4, 8));
+			GamePlay.Click(740, 485);
+			Assert.True(Shows(4, 8));
+			GamePlay.Click(750, 260);
+			Assert.True(Shows(1, 5));
+			GamePlay.Click(740, 565);
+			Assert.Same(system.MessageFrame, system.CurrentFrame);
+		}
+
+		[Fact]
+		public void HistoryOpensFromMenuAndKeyAndClosesByRightClickOrPastEitherEnd()
+		{
+			ReadEightPages();
+			var system = GamePlay.System;
+			GameHost.Run(() => Config.Volatile.ViewLog = ConfigState.Use);
+			GamePlay.Frames(2);
+			Assert.Same(system.HistoryFrame, system.CurrentFrame);
+			GamePlay.Click(400, 300, MouseButtons.Right);
+			Assert.Same(system.MessageFrame, system.CurrentFrame);
+
+			GamePlay.Key(Keys.PageUp);
+			Assert.Same(system.HistoryFrame, system.CurrentFrame);
+			GamePlay.Key(Keys.PageUp);
+			GamePlay.Key(Keys.PageUp);
+			Assert.True(Shows(1, 5));
+			GamePlay.Wheel(false);
+			Assert.True(Shows(2, 6));
+			GamePlay.Key(Keys.PageDown);
+			Assert.True(Shows(4, 8));
+			GamePlay.Wheel(false);
+			Assert.Same(system.MessageFrame, system.CurrentFrame);
+		}
+	}
+}
