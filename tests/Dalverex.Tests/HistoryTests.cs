@@ -58,8 +58,10 @@ namespace Dalverex.Tests
 			Assert.True(Shows(4, 8));
 			GamePlay.Click(750, 260);
 			Assert.True(Shows(1, 5));
+			Assert.Equal(ConfigState.Disable, Config.Volatile.QuickSave);
 			GamePlay.Click(740, 565);
 			Assert.Same(system.MessageFrame, system.CurrentFrame);
+			Assert.Equal(ConfigState.Enable, Config.Volatile.QuickSave);
 		}
 
 		[Fact]

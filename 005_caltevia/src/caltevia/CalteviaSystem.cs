@@ -49,6 +49,7 @@ namespace caltevia
 
 		protected BaseUpdater baseUpdater;
 		protected System.Collections.Generic.List<IDrawable> frames = new System.Collections.Generic.List<IDrawable>();
+		protected System.Collections.Generic.List<ConfigState[]> menuStates = new System.Collections.Generic.List<ConfigState[]>();
 		protected IDrawable[] allFrames;
 		protected object stageSync = new object();
 		protected bool pulsed;
@@ -151,7 +152,8 @@ namespace caltevia
 
 		/// <summary>
 		/// The pushed frame takes input. An exclusive frame leaves the ones below drawn only; an
-		/// overlay leaves them as they are.
+		/// overlay leaves them as they are. The menu's save, load and title states from before the
+		/// frame are kept for its pop.
 		/// </summary>
 		public void PushFrame(IDrawable frame, bool exclusive)
 		{
@@ -160,14 +162,21 @@ namespace caltevia
 				if (exclusive)
 					foreach (IDrawable below in frames)
 						below.State = DrawableState.Activated;
-				frames.Remove(frame);
+				int at = frames.IndexOf(frame);
+				if (at >= 0)
+				{
+					frames.RemoveAt(at);
+					menuStates.RemoveAt(at);
+				}
 				frames.Add(frame);
+				menuStates.Add(new ConfigState[] { Config.Volatile.QuickSave, Config.Volatile.QuickLoad, Config.Volatile.Save, Config.Volatile.Load, Config.Volatile.BackToTitle });
 				frame.State = DrawableState.Editable;
 			}
 		}
 
 		/// <summary>
-		/// The top frame leaves at None, and the one below takes input again.
+		/// The top frame leaves at None, the one below takes input again, and the menu's states
+		/// return to what they were before the top frame came.
 		/// </summary>
 		public void PopFrame()
 		{
@@ -177,9 +186,16 @@ namespace caltevia
 					return;
 				IDrawable top = frames[frames.Count - 1];
 				frames.RemoveAt(frames.Count - 1);
+				ConfigState[] menu = menuStates[menuStates.Count - 1];
+				menuStates.RemoveAt(menuStates.Count - 1);
 				top.State = DrawableState.None;
 				if (frames.Count > 0)
 					frames[frames.Count - 1].State = DrawableState.Editable;
+				Config.Volatile.QuickSave = menu[0];
+				Config.Volatile.QuickLoad = menu[1];
+				Config.Volatile.Save = menu[2];
+				Config.Volatile.Load = menu[3];
+				Config.Volatile.BackToTitle = menu[4];
 			}
 		}
 
