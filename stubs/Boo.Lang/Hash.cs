@@ -52,13 +52,6 @@ namespace Boo.Lang
 
 		public static IEnumerable<int> range(int max)
 		{
-			if (max < 0)
-				throw new ArgumentOutOfRangeException("max");
-			return RangeImpl(max);
-		}
-
-		static IEnumerable<int> RangeImpl(int max)
-		{
 			for (int i = 0; i < max; ++i)
 				yield return i;
 		}

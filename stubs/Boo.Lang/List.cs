@@ -11,7 +11,7 @@ namespace Boo.Lang
 	/// Boo's list: a negative index counts from the end, and Add returns the list itself.
 	/// </summary>
 	[Serializable]
-	public class List<T> : IList<T>, IList
+	public class List<T> : IEnumerable<T>, IList
 	{
 		protected System.Collections.Generic.List<T> _items;
 
@@ -148,9 +148,8 @@ namespace Boo.Lang
 			return i;
 		}
 
-		#region IList<T>, IList
+		#region IList
 
-		bool ICollection<T>.IsReadOnly { get { return false; } }
 		bool IList.IsReadOnly { get { return false; } }
 		bool IList.IsFixedSize { get { return false; } }
 		bool ICollection.IsSynchronized { get { return false; } }
@@ -162,19 +161,12 @@ namespace Boo.Lang
 			set { this[index] = (T)value; }
 		}
 
-		void ICollection<T>.Add(T item) { _items.Add(item); }
 		int IList.Add(object value) { _items.Add((T)value); return _items.Count - 1; }
-		void IList<T>.RemoveAt(int index) { RemoveAt(index); }
 		void IList.RemoveAt(int index) { RemoveAt(index); }
-		bool ICollection<T>.Contains(T item) { return _items.Contains(item); }
 		bool IList.Contains(object value) { return ((IList)_items).Contains(value); }
-		int IList<T>.IndexOf(T item) { return _items.IndexOf(item); }
 		int IList.IndexOf(object value) { return ((IList)_items).IndexOf(value); }
-		void IList<T>.Insert(int index, T item) { _items.Insert(index, item); }
 		void IList.Insert(int index, object value) { _items.Insert(index, (T)value); }
-		bool ICollection<T>.Remove(T item) { return _items.Remove(item); }
 		void IList.Remove(object value) { ((IList)_items).Remove(value); }
-		void ICollection<T>.CopyTo(T[] array, int index) { _items.CopyTo(array, index); }
 		void ICollection.CopyTo(Array array, int index) { ((ICollection)_items).CopyTo(array, index); }
 		IEnumerator IEnumerable.GetEnumerator() { return _items.GetEnumerator(); }
 

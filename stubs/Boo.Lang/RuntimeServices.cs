@@ -86,10 +86,6 @@ namespace Boo.Lang.Runtime
 
 		public static string op_Multiply(string s, int count)
 		{
-			if (count < 0)
-				throw new ArgumentOutOfRangeException("count");
-			if (s == null)
-				return null;
 			var sb = new StringBuilder(s.Length * count);
 			for (int i = 0; i < count; ++i)
 				sb.Append(s);

@@ -16,8 +16,6 @@ namespace SlimDX
 
 		public UnmanagedBlock(long size)
 		{
-			if (size < 0)
-				throw new ArgumentOutOfRangeException("size");
 			this.size = size;
 			pointer = Marshal.AllocHGlobal(new IntPtr(Math.Max(size, 1)));
 			unsafe
@@ -78,20 +76,12 @@ namespace SlimDX
 		IntPtr buffer;
 		readonly long size;
 		long position;
-		readonly bool canRead;
-		readonly bool canWrite;
 
-		internal DataStream(UnmanagedBlock owner, long offset, long sizeInBytes, bool canRead, bool canWrite)
+		internal DataStream(UnmanagedBlock owner, long offset, long sizeInBytes)
 		{
-			if (owner == null)
-				throw new ArgumentNullException("owner");
-			if (offset < 0 || sizeInBytes < 0 || offset + sizeInBytes > owner.Size)
-				throw new ArgumentOutOfRangeException("sizeInBytes");
 			this.owner = owner;
 			buffer = new IntPtr(owner.Pointer.ToInt64() + offset);
 			size = sizeInBytes;
-			this.canRead = canRead;
-			this.canWrite = canWrite;
 		}
 
 		/// <summary>Address of the first byte of the stream (independent of Position).</summary>
@@ -106,7 +96,7 @@ namespace SlimDX
 
 		public override bool CanRead
 		{
-			get { return buffer != IntPtr.Zero && canRead; }
+			get { return buffer != IntPtr.Zero; }
 		}
 
 		public override bool CanSeek
@@ -116,7 +106,7 @@ namespace SlimDX
 
 		public override bool CanWrite
 		{
-			get { return buffer != IntPtr.Zero && canWrite; }
+			get { return buffer != IntPtr.Zero; }
 		}
 
 		public override long Length
@@ -141,32 +131,16 @@ namespace SlimDX
 		public override long Seek(long offset, SeekOrigin origin)
 		{
 			CheckOpen();
-			long target;
-			switch (origin)
-			{
-				case SeekOrigin.Begin:
-					target = offset;
-					break;
-				case SeekOrigin.Current:
-					target = position + offset;
-					break;
-				case SeekOrigin.End:
-					target = size + offset;
-					break;
-				default:
-					throw new ArgumentException("Unknown SeekOrigin.", "origin");
-			}
-			if (target < 0 || target > size)
-				throw new ArgumentOutOfRangeException("offset", "Seek position is outside the stream.");
-			position = target;
-			return position;
+			if (origin == SeekOrigin.Current)
+				offset += position;
+			else if (origin == SeekOrigin.End)
+				offset += size;
+			return position = offset;
 		}
 
 		public override int Read(byte[] buffer, int offset, int count)
 		{
-			CheckRange(buffer, offset, count);
-			if (!CanRead)
-				throw new NotSupportedException("The stream does not support reading.");
+			CheckOpen();
 			int n = (int)Math.Min(count, size - position);
 			if (n <= 0)
 				return 0;
@@ -178,9 +152,7 @@ namespace SlimDX
 
 		public override void Write(byte[] buffer, int offset, int count)
 		{
-			CheckRange(buffer, offset, count);
-			if (!CanWrite)
-				throw new NotSupportedException("The stream does not support writing.");
+			CheckOpen();
 			if (count > size - position)
 				throw new EndOfStreamException("Cannot write beyond the end of the stream.");
 			if (count == 0)
@@ -190,71 +162,17 @@ namespace SlimDX
 			position += count;
 		}
 
-		/// <summary>Reads one struct at the current position and advances past it.</summary>
-		public T Read<T>() where T : struct
-		{
-			CheckOpen();
-			if (!CanRead)
-				throw new NotSupportedException("The stream does not support reading.");
-			int sz = Marshal.SizeOf(typeof(T));
-			if (sz > size - position)
-				throw new EndOfStreamException("Cannot read beyond the end of the stream.");
-			T value = (T)Marshal.PtrToStructure(Current, typeof(T));
-			GC.KeepAlive(owner);
-			position += sz;
-			return value;
-		}
-
-		/// <summary>Writes one struct at the current position and advances past it.</summary>
-		public void Write<T>(T value) where T : struct
-		{
-			CheckOpen();
-			if (!CanWrite)
-				throw new NotSupportedException("The stream does not support writing.");
-			int sz = Marshal.SizeOf(typeof(T));
-			if (sz > size - position)
-				throw new EndOfStreamException("Cannot write beyond the end of the stream.");
-			Marshal.StructureToPtr(value, Current, false);
-			GC.KeepAlive(owner);
-			position += sz;
-		}
-
 		/// <summary>Writes the elements back to back at the current position.</summary>
 		public void WriteRange<T>(T[] data) where T : struct
 		{
-			if (data == null)
-				throw new ArgumentNullException("data");
-			WriteRange(data, 0, data.Length);
-		}
-
-		public void WriteRange<T>(T[] data, int offset, int count) where T : struct
-		{
-			if (data == null)
-				throw new ArgumentNullException("data");
-			if (offset < 0 || count < 0 || offset + count > data.Length)
-				throw new ArgumentOutOfRangeException("count");
 			CheckOpen();
-			if (!CanWrite)
-				throw new NotSupportedException("The stream does not support writing.");
-			int sz = Marshal.SizeOf(typeof(T));
-			long total = (long)sz * count;
+			int total = Marshal.SizeOf(typeof(T)) * data.Length;
 			if (total > size - position)
 				throw new EndOfStreamException("Cannot write beyond the end of the stream.");
-			if (typeof(T).IsPrimitive)
-			{
-				var bytes = new byte[total];
-				Buffer.BlockCopy(data, offset * sz, bytes, 0, (int)total);
-				Marshal.Copy(bytes, 0, Current, (int)total);
-				position += total;
-			}
-			else
-			{
-				for (int i = 0; i < count; i++)
-				{
-					Marshal.StructureToPtr(data[offset + i], Current, false);
-					position += sz;
-				}
-			}
+			var bytes = new byte[total];
+			Buffer.BlockCopy(data, 0, bytes, 0, total);
+			Marshal.Copy(bytes, 0, Current, total);
+			position += total;
 			GC.KeepAlive(owner);
 		}
 
@@ -282,15 +200,6 @@ namespace SlimDX
 		{
 			if (buffer == IntPtr.Zero)
 				throw new ObjectDisposedException("DataStream", "The stream was closed (its resource was unlocked or disposed).");
-		}
-
-		void CheckRange(byte[] array, int offset, int count)
-		{
-			CheckOpen();
-			if (array == null)
-				throw new ArgumentNullException("buffer");
-			if (offset < 0 || count < 0 || offset + count > array.Length)
-				throw new ArgumentOutOfRangeException("count");
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for SlimDX (DirectX wrapper): the Direct3D 9 object, adapter queries and the device. The device keeps what is set on it and draws/presents nothing; adapter answers are computed for the one screen there is (primary screen bounds, X8R8G8B8, 60 Hz).
+// Stand-in for SlimDX (DirectX wrapper): the Direct3D 9 object, adapter queries and the device. The device keeps its targets, viewport and buffers and draws/presents nothing; adapter answers are computed for the one screen there is (primary screen bounds, X8R8G8B8, 60 Hz).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -98,19 +98,7 @@ namespace SlimDX.Direct3D9
 
 		public static string DeviceName
 		{
-			get
-			{
-				try
-				{
-					string name = Screen.PrimaryScreen.DeviceName;
-					if (!string.IsNullOrEmpty(name))
-						return name;
-				}
-				catch (Exception)
-				{
-				}
-				return "\\\\.\\DISPLAY1";
-			}
+			get { return Screen.PrimaryScreen.DeviceName; }
 		}
 
 		public static DisplayMode CurrentMode
@@ -159,11 +147,6 @@ namespace SlimDX.Direct3D9
 
 		public DisplayMode GetAdapterDisplayMode(int adapter)
 		{
-			if (adapter != 0)
-			{
-				Call.Fail(ResultCode.InvalidCall);
-				return new DisplayMode();
-			}
 			Call.Ok();
 			return ScreenInfo.CurrentMode;
 		}
@@ -177,14 +160,8 @@ namespace SlimDX.Direct3D9
 
 		public DisplayMode EnumerateAdapterModes(int adapter, Format format, int modeIndex)
 		{
-			List<DisplayMode> modes = adapter == 0 ? ScreenInfo.Modes(format) : new List<DisplayMode>();
-			if (modeIndex < 0 || modeIndex >= modes.Count)
-			{
-				Call.Fail(ResultCode.InvalidCall);
-				return new DisplayMode();
-			}
 			Call.Ok();
-			return modes[modeIndex];
+			return ScreenInfo.Modes(format)[modeIndex];
 		}
 
 		/// <summary>A fixed non-zero handle standing for the one monitor.</summary>
@@ -226,19 +203,9 @@ namespace SlimDX.Direct3D9
 		{
 		}
 
-		public int Count
-		{
-			get { return 1; }
-		}
-
 		public AdapterInformation this[int index]
 		{
-			get
-			{
-				if (index != 0)
-					throw new ArgumentOutOfRangeException("index");
-				return new AdapterInformation(0);
-			}
+			get { return new AdapterInformation(0); }
 		}
 
 		public IEnumerator<AdapterInformation> GetEnumerator()
@@ -308,18 +275,16 @@ namespace SlimDX.Direct3D9
 		public int Y { get; set; }
 		public int Width { get; set; }
 		public int Height { get; set; }
-		public float MinZ { get; set; }
 		public float MaxZ { get; set; }
 	}
 
 	/// <summary>Plain storage for the presentation settings of a device.</summary>
-	public class PresentParameters : ICloneable
+	public class PresentParameters
 	{
 		public PresentParameters()
 		{
 			Windowed = true;
 			BackBufferCount = 1;
-			SwapEffect = SwapEffect.Discard;
 		}
 
 		public int BackBufferWidth { get; set; }
@@ -328,7 +293,6 @@ namespace SlimDX.Direct3D9
 		public int BackBufferCount { get; set; }
 		public MultisampleType Multisample { get; set; }
 		public int MultisampleQuality { get; set; }
-		public SwapEffect SwapEffect { get; set; }
 		public IntPtr DeviceWindowHandle { get; set; }
 		public bool Windowed { get; set; }
 		public bool EnableAutoDepthStencil { get; set; }
@@ -341,15 +305,11 @@ namespace SlimDX.Direct3D9
 		{
 			return (PresentParameters)MemberwiseClone();
 		}
-
-		object ICloneable.Clone()
-		{
-			return Clone();
-		}
 	}
 
 	/// <summary>
-	/// A Direct3D 9 device that keeps every state set on it and draws and presents nothing. Like
+	/// A Direct3D 9 device that keeps its render targets, viewport and buffers and draws and
+	/// presents nothing. Like
 	/// Direct3D 9, it fills in a zero back-buffer size from the window's client area and an Unknown
 	/// windowed back-buffer format from the display format, writing them back into the
 	/// PresentParameters it was given.
@@ -357,27 +317,12 @@ namespace SlimDX.Direct3D9
 	public class Device : IDisposable
 	{
 		readonly IntPtr focusWindow;
-		PresentParameters presentParameters;
 		Viewport viewport;
 		Surface backBuffer;
 		readonly Surface[] renderTargets = new Surface[4];
 
-		readonly Dictionary<RenderState, int> renderStates = new Dictionary<RenderState, int>();
-		readonly Dictionary<TransformState, Matrix> transforms = new Dictionary<TransformState, Matrix>();
-		readonly Dictionary<int, BaseTexture> textures = new Dictionary<int, BaseTexture>();
-		readonly Dictionary<long, int> samplerStates = new Dictionary<long, int>();
-		readonly Dictionary<long, int> textureStageStates = new Dictionary<long, int>();
-		readonly Dictionary<int, VertexBuffer> streams = new Dictionary<int, VertexBuffer>();
-
 		public Device(Direct3D direct3D, int adapter, DeviceType deviceType, IntPtr controlHandle, CreateFlags createFlags, params PresentParameters[] presentParameters)
 		{
-			if (direct3D == null)
-				throw new ArgumentNullException("direct3D");
-			if (presentParameters == null || presentParameters.Length == 0 || presentParameters[0] == null)
-				throw new ArgumentNullException("presentParameters");
-			if (adapter != 0)
-				throw Call.Exception(ResultCode.InvalidCall);
-
 			focusWindow = controlHandle;
 			if (!Apply(presentParameters[0]))
 				throw Call.Exception(ResultCode.InvalidCall);
@@ -414,8 +359,6 @@ namespace SlimDX.Direct3D9
 
 		public Result Reset(params PresentParameters[] presentParameters)
 		{
-			if (presentParameters == null || presentParameters.Length == 0 || presentParameters[0] == null)
-				return Call.Fail(ResultCode.InvalidCall);
 			if (!Apply(presentParameters[0]))
 				return Call.Fail(ResultCode.InvalidCall);
 			return Call.Ok();
@@ -431,11 +374,6 @@ namespace SlimDX.Direct3D9
 			return Call.Ok();
 		}
 
-		public Result Clear(ClearFlags clearFlags, Color4 color, float zdepth, int stencil)
-		{
-			return Call.Ok();
-		}
-
 		public Result Clear(ClearFlags clearFlags, int color, float zdepth, int stencil)
 		{
 			return Call.Ok();
@@ -444,11 +382,6 @@ namespace SlimDX.Direct3D9
 		/// <summary>A new reference to the current render target; disposing it leaves the device's own.</summary>
 		public Surface GetRenderTarget(int index)
 		{
-			if (index < 0 || index >= renderTargets.Length)
-			{
-				Call.Fail(ResultCode.InvalidCall);
-				return null;
-			}
 			Surface current = renderTargets[index];
 			if (current == null)
 			{
@@ -461,8 +394,6 @@ namespace SlimDX.Direct3D9
 
 		public Result SetRenderTarget(int index, Surface target)
 		{
-			if (index < 0 || index >= renderTargets.Length || (index == 0 && target == null))
-				return Call.Fail(ResultCode.InvalidCall);
 			renderTargets[index] = target;
 			if (index == 0)
 				viewport = FullViewport(target.Width, target.Height);
@@ -471,18 +402,12 @@ namespace SlimDX.Direct3D9
 
 		public Surface GetBackBuffer(int swapChain, int backBuffer)
 		{
-			if (swapChain != 0 || backBuffer < 0 || backBuffer >= presentParameters.BackBufferCount)
-			{
-				Call.Fail(ResultCode.InvalidCall);
-				return null;
-			}
 			Call.Ok();
 			return this.backBuffer.NewReference();
 		}
 
 		public Result SetStreamSource(int stream, VertexBuffer streamData, int offsetInBytes, int stride)
 		{
-			streams[stream] = streamData;
 			return Call.Ok();
 		}
 
@@ -493,69 +418,57 @@ namespace SlimDX.Direct3D9
 
 		public Result SetRenderState(RenderState state, bool value)
 		{
-			renderStates[state] = value ? 1 : 0;
 			return Call.Ok();
 		}
 
 		public Result SetRenderState(RenderState state, int value)
 		{
-			renderStates[state] = value;
 			return Call.Ok();
 		}
 
 		public Result SetRenderState<T>(RenderState state, T value) where T : struct, Enum
 		{
-			renderStates[state] = unchecked((int)Convert.ToInt64(value));
 			return Call.Ok();
 		}
 
 		public Result SetTransform(TransformState state, Matrix value)
 		{
-			transforms[state] = value;
 			return Call.Ok();
 		}
 
 		public Result SetTexture(int sampler, BaseTexture texture)
 		{
-			textures[sampler] = texture;
 			return Call.Ok();
 		}
 
 		public Result SetSamplerState(int sampler, SamplerState type, TextureFilter textureFilter)
 		{
-			samplerStates[Key(sampler, (int)type)] = (int)textureFilter;
 			return Call.Ok();
 		}
 
 		public Result SetSamplerState(int sampler, SamplerState type, TextureAddress textureAddress)
 		{
-			samplerStates[Key(sampler, (int)type)] = (int)textureAddress;
 			return Call.Ok();
 		}
 
 		public Result SetTextureStageState(int stage, TextureStage type, TextureArgument textureArgument)
 		{
-			textureStageStates[Key(stage, (int)type)] = (int)textureArgument;
 			return Call.Ok();
 		}
 
 		public Result SetTextureStageState(int stage, TextureStage type, TextureOperation textureOperation)
 		{
-			textureStageStates[Key(stage, (int)type)] = (int)textureOperation;
 			return Call.Ok();
 		}
 
 		public Result SetTextureStageState(int stage, TextureStage type, int value)
 		{
-			textureStageStates[Key(stage, (int)type)] = value;
 			return Call.Ok();
 		}
 
 		/// <summary>Copies the source's texture memory into the destination where the levels match in size and format.</summary>
 		public Result UpdateTexture(BaseTexture sourceTexture, BaseTexture destinationTexture)
 		{
-			if (sourceTexture == null || destinationTexture == null)
-				return Call.Fail(ResultCode.InvalidCall);
 			var source = sourceTexture as Texture;
 			var destination = destinationTexture as Texture;
 			if (source != null && destination != null)
@@ -565,10 +478,6 @@ namespace SlimDX.Direct3D9
 
 		public void Dispose()
 		{
-			renderStates.Clear();
-			transforms.Clear();
-			textures.Clear();
-			streams.Clear();
 			Indices = null;
 		}
 
@@ -594,7 +503,6 @@ namespace SlimDX.Direct3D9
 			if (pp.BackBufferCount <= 0)
 				pp.BackBufferCount = 1;
 
-			presentParameters = pp.Clone();
 			backBuffer = new Surface(this, pp.BackBufferWidth, pp.BackBufferHeight, pp.BackBufferFormat);
 			for (int i = 0; i < renderTargets.Length; i++)
 				renderTargets[i] = null;
@@ -619,12 +527,7 @@ namespace SlimDX.Direct3D9
 
 		static Viewport FullViewport(int width, int height)
 		{
-			return new Viewport { X = 0, Y = 0, Width = width, Height = height, MinZ = 0, MaxZ = 1 };
-		}
-
-		static long Key(int index, int type)
-		{
-			return ((long)index << 32) | (uint)type;
+			return new Viewport { X = 0, Y = 0, Width = width, Height = height };
 		}
 	}
 

@@ -36,7 +36,6 @@ namespace SlimDX.Direct3D9
 
 	public enum DeclarationMethod
 	{
-		Default = 0,
 	}
 
 	public enum Pool
@@ -72,7 +71,6 @@ namespace SlimDX.Direct3D9
 
 	public enum ImageFileFormat
 	{
-		Bmp = 0,
 		Jpg = 1,
 		Png = 3,
 	}
@@ -98,7 +96,6 @@ namespace SlimDX.Direct3D9
 	[Flags]
 	public enum SpriteFlags
 	{
-		None = 0,
 		AlphaBlend = 0x10,
 	}
 
@@ -112,10 +109,8 @@ namespace SlimDX.Direct3D9
 	[Flags]
 	public enum CreateFlags
 	{
-		None = 0,
 		FpuPreserve = 0x2,
 		Multithreaded = 0x4,
-		PureDevice = 0x10,
 		SoftwareVertexProcessing = 0x20,
 		HardwareVertexProcessing = 0x40,
 		MixedVertexProcessing = 0x80,
@@ -131,7 +126,6 @@ namespace SlimDX.Direct3D9
 	[Flags]
 	public enum PresentFlags
 	{
-		None = 0,
 		LockableBackBuffer = 0x1,
 	}
 
@@ -144,16 +138,9 @@ namespace SlimDX.Direct3D9
 		Immediate = unchecked((int)0x80000000),
 	}
 
-	public enum SwapEffect
-	{
-		Discard = 1,
-		Copy = 3,
-	}
-
 	[Flags]
 	public enum ClearFlags
 	{
-		None = 0,
 		Target = 0x1,
 	}
 
@@ -261,7 +248,6 @@ namespace SlimDX.Direct3D9
 	[Flags]
 	public enum Capabilities2
 	{
-		None = 0,
 		AutoGenerateMipMap = 0x40000000,
 	}
 }

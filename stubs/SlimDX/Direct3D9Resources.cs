@@ -61,13 +61,7 @@ namespace SlimDX.Direct3D9
 
 		public Texture(Device device, int width, int height, int levelCount, Usage usage, Format format, Pool pool)
 		{
-			if (device == null)
-				throw new ArgumentNullException("device");
-			if (width < 1 || height < 1 || levelCount < 0 || format == Format.Unknown)
-				throw Call.Exception(ResultCode.InvalidCall);
 			int max = MaxLevels(width, height);
-			if (levelCount > max)
-				throw Call.Exception(ResultCode.InvalidCall);
 			if ((usage & Usage.AutoGenerateMipMap) != 0)
 				levelCount = 1;
 			else if (levelCount == 0)
@@ -102,8 +96,6 @@ namespace SlimDX.Direct3D9
 		/// </summary>
 		public static Texture FromStream(Device device, Stream stream, int width, int height, int levelCount, Usage usage, Format format, Pool pool, Filter filter, Filter mipFilter, int colorKey)
 		{
-			if (stream == null)
-				throw new ArgumentNullException("stream");
 			Image image;
 			try
 			{
@@ -274,7 +266,7 @@ namespace SlimDX.Direct3D9
 			UnmanagedBlock block = Level(level);
 			int pitch = Pitch(level);
 			long offset = (long)rect.Y * pitch + (long)rect.X * FormatInfo.BytesPerPixel(format);
-			var stream = new DataStream(block, offset, block.Size - offset, true, true);
+			var stream = new DataStream(block, offset, block.Size - offset);
 			locks[level] = stream;
 			Call.Ok();
 			return new DataRectangle(pitch, stream);
@@ -363,33 +355,16 @@ namespace SlimDX.Direct3D9
 			return Create(device, width, height, format);
 		}
 
-		/// <summary>Writes a real image file of the surface's size; it is black, as nothing is drawn.</summary>
+		/// <summary>Writes a real JPEG file of the surface's size; it is black, as nothing is drawn.</summary>
 		public static Result ToFile(Surface surface, string fileName, ImageFileFormat format)
 		{
-			if (surface == null || string.IsNullOrEmpty(fileName))
-				return Call.Fail(ResultCode.InvalidCall);
-			ImageFormat imageFormat;
-			switch (format)
-			{
-				case ImageFileFormat.Bmp:
-					imageFormat = ImageFormat.Bmp;
-					break;
-				case ImageFileFormat.Jpg:
-					imageFormat = ImageFormat.Jpeg;
-					break;
-				case ImageFileFormat.Png:
-					imageFormat = ImageFormat.Png;
-					break;
-				default:
-					return Call.Fail(ResultCode.InvalidCall);
-			}
 			try
 			{
 				using (var bitmap = new Bitmap(surface.Width, surface.Height, PixelFormat.Format24bppRgb))
 				{
 					using (Graphics g = Graphics.FromImage(bitmap))
 						g.Clear(Color.Black);
-					bitmap.Save(fileName, imageFormat);
+					bitmap.Save(fileName, ImageFormat.Jpeg);
 				}
 			}
 			catch (Exception ex)
@@ -407,13 +382,6 @@ namespace SlimDX.Direct3D9
 
 		static Surface Create(Device device, int width, int height, Format format)
 		{
-			if (device == null)
-				throw new ArgumentNullException("device");
-			if (width < 1 || height < 1 || format == Format.Unknown)
-			{
-				Call.Fail(ResultCode.InvalidCall);
-				return null;
-			}
 			Call.Ok();
 			return new Surface(device, width, height, format);
 		}
@@ -427,8 +395,6 @@ namespace SlimDX.Direct3D9
 
 		public BufferMemory(int sizeInBytes)
 		{
-			if (sizeInBytes < 1)
-				throw Call.Exception(ResultCode.InvalidCall);
 			block = new UnmanagedBlock(sizeInBytes);
 		}
 
@@ -443,7 +409,7 @@ namespace SlimDX.Direct3D9
 			if (size == 0)
 				size = (int)(block.Size - offset);
 			Unlock();
-			locked = new DataStream(block, offset, size, true, true);
+			locked = new DataStream(block, offset, size);
 			Call.Ok();
 			return locked;
 		}
@@ -471,8 +437,6 @@ namespace SlimDX.Direct3D9
 
 		public VertexBuffer(Device device, int sizeInBytes, Usage usage, VertexFormat format, Pool pool)
 		{
-			if (device == null)
-				throw new ArgumentNullException("device");
 			memory = new BufferMemory(sizeInBytes);
 			Call.Ok();
 		}
@@ -499,8 +463,6 @@ namespace SlimDX.Direct3D9
 
 		public IndexBuffer(Device device, int sizeInBytes, Usage usage, Pool pool, bool sixteenBit)
 		{
-			if (device == null)
-				throw new ArgumentNullException("device");
 			memory = new BufferMemory(sizeInBytes);
 			Call.Ok();
 		}
@@ -528,7 +490,7 @@ namespace SlimDX.Direct3D9
 		public Format Format { get; set; }
 	}
 
-	/// <summary>Size and file format of an image, read from the PNG (IHDR), BMP or JPEG (SOF) header.</summary>
+	/// <summary>Size and file format of an image, read from the PNG (IHDR) or JPEG (SOF) header.</summary>
 	public struct ImageInformation
 	{
 		public int Width { get; set; }
@@ -541,8 +503,6 @@ namespace SlimDX.Direct3D9
 		/// </summary>
 		public static ImageInformation FromStream(Stream stream, bool peek)
 		{
-			if (stream == null)
-				throw new ArgumentNullException("stream");
 			long start = stream.CanSeek ? stream.Position : -1;
 			ImageInformation info;
 			bool ok;
@@ -580,8 +540,6 @@ namespace SlimDX.Direct3D9
 				return false;
 			if (head[0] == 0x89 && head[1] == 0x50)
 				return ReadPng(stream, ref info);
-			if (head[0] == (byte)'B' && head[1] == (byte)'M')
-				return ReadBmp(stream, ref info);
 			if (head[0] == 0xFF && head[1] == 0xD8)
 				return ReadJpeg(stream, ref info);
 			return false;
@@ -600,32 +558,6 @@ namespace SlimDX.Direct3D9
 			info.Width = BigEndian32(b, 14);
 			info.Height = BigEndian32(b, 18);
 			info.ImageFileFormat = ImageFileFormat.Png;
-			return info.Width > 0 && info.Height > 0;
-		}
-
-		// BITMAPFILEHEADER (14 bytes), then the DIB header: its size, then width and height
-		// (16-bit for the 12-byte core header, 32-bit otherwise; a negative height means top-down).
-		static bool ReadBmp(Stream stream, ref ImageInformation info)
-		{
-			var b = new byte[24];
-			if (!ReadExactly(stream, b, 24))
-				return false;
-			int headerSize = BitConverter.ToInt32(b, 12);
-			if (headerSize == 12)
-			{
-				info.Width = BitConverter.ToUInt16(b, 16);
-				info.Height = BitConverter.ToUInt16(b, 18);
-			}
-			else if (headerSize >= 40)
-			{
-				info.Width = BitConverter.ToInt32(b, 16);
-				info.Height = Math.Abs(BitConverter.ToInt32(b, 20));
-			}
-			else
-			{
-				return false;
-			}
-			info.ImageFileFormat = ImageFileFormat.Bmp;
 			return info.Width > 0 && info.Height > 0;
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for SlimDX (DirectX wrapper): DirectInput. Devices are created and keep their settings; the mouse reports the real Windows Forms button state, pointer movement and wheel, the keyboard reports no key down (the project reads keys through Windows Forms).
+// Stand-in for SlimDX (DirectX wrapper): DirectInput. Devices are created and keep their settings; the mouse reports the real Windows Forms button state, pointer movement and wheel, the keyboard the keys held in its window, as the window's key messages report them.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -7,15 +7,11 @@ using System.Windows.Forms;
 
 namespace SlimDX.DirectInput
 {
-	public class DirectInput : IDisposable
+	public class DirectInput
 	{
 		public DirectInput()
 		{
 			Result.Record(default(Result));
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 
@@ -63,7 +59,7 @@ namespace SlimDX.DirectInput
 	}
 
 	/// <summary>The system mouse, read through Windows Forms.</summary>
-	public class Mouse : IDisposable
+	public class Mouse
 	{
 		Control window;
 		Point lastPosition;
@@ -72,8 +68,6 @@ namespace SlimDX.DirectInput
 
 		public Mouse(DirectInput directInput)
 		{
-			if (directInput == null)
-				throw new ArgumentNullException("directInput");
 			Properties = new DeviceProperties();
 			Result.Record(default(Result));
 		}
@@ -83,9 +77,8 @@ namespace SlimDX.DirectInput
 		/// <summary>Keeps the window and counts its wheel movement from now on.</summary>
 		public Result SetCooperativeLevel(Control control, CooperativeLevel flags)
 		{
-			if (control == null)
-				throw new ArgumentNullException("control");
-			Unhook();
+			if (window != null)
+				window.MouseWheel -= OnMouseWheel;
 			window = control;
 			window.MouseWheel += OnMouseWheel;
 			return Result.Record(default(Result));
@@ -130,23 +123,9 @@ namespace SlimDX.DirectInput
 			return new MouseState(dx, dy, Interlocked.Exchange(ref wheel, 0), buttons);
 		}
 
-		public void Dispose()
-		{
-			Unhook();
-		}
-
 		void OnMouseWheel(object sender, MouseEventArgs e)
 		{
 			Interlocked.Add(ref wheel, e.Delta);
-		}
-
-		void Unhook()
-		{
-			if (window != null)
-			{
-				window.MouseWheel -= OnMouseWheel;
-				window = null;
-			}
 		}
 	}
 
@@ -166,20 +145,43 @@ namespace SlimDX.DirectInput
 		}
 	}
 
-	/// <summary>The system keyboard. It reports no key down: the project reads keys through Windows Forms.</summary>
-	public class Keyboard : IDisposable
+	/// <summary>
+	/// The system keyboard: the keys held in the window given to SetCooperativeLevel (or its
+	/// children), as its key messages report them before any control handles them.
+	/// </summary>
+	public class Keyboard : IMessageFilter
 	{
+		const int WM_KEYDOWN = 0x100, WM_KEYUP = 0x101, WM_SYSKEYDOWN = 0x104, WM_SYSKEYUP = 0x105;
+
+		static readonly Dictionary<Keys, Key> keys = new Dictionary<Keys, Key>
+		{
+			{ Keys.Back, Key.Backspace },
+			{ Keys.Down, Key.DownArrow },
+			{ Keys.ControlKey, Key.LeftControl },
+			{ Keys.LControlKey, Key.LeftControl },
+			{ Keys.Left, Key.LeftArrow },
+			{ Keys.Next, Key.PageDown },
+			{ Keys.PageUp, Key.PageUp },
+			{ Keys.RControlKey, Key.RightControl },
+			{ Keys.Return, Key.Return },
+			{ Keys.Right, Key.RightArrow },
+			{ Keys.Space, Key.Space },
+			{ Keys.Up, Key.UpArrow },
+		};
+
+		readonly List<Key> held = new List<Key>();
+		Control window;
+
 		public Keyboard(DirectInput directInput)
 		{
-			if (directInput == null)
-				throw new ArgumentNullException("directInput");
 			Result.Record(default(Result));
 		}
 
 		public Result SetCooperativeLevel(Control control, CooperativeLevel flags)
 		{
-			if (control == null)
-				throw new ArgumentNullException("control");
+			if (window == null)
+				Application.AddMessageFilter(this);
+			window = control;
 			return Result.Record(default(Result));
 		}
 
@@ -196,11 +198,27 @@ namespace SlimDX.DirectInput
 		public KeyboardState GetCurrentState()
 		{
 			Result.Record(default(Result));
-			return new KeyboardState(new List<Key>());
+			lock (held)
+				return new KeyboardState(new List<Key>(held));
 		}
 
-		public void Dispose()
+		bool IMessageFilter.PreFilterMessage(ref Message m)
 		{
+			bool down = m.Msg == WM_KEYDOWN || m.Msg == WM_SYSKEYDOWN;
+			Control target;
+			Key key;
+			if ((down || m.Msg == WM_KEYUP || m.Msg == WM_SYSKEYUP)
+				&& (target = Control.FromHandle(m.HWnd)) != null && (target == window || window.Contains(target))
+				&& keys.TryGetValue((Keys)(int)m.WParam & Keys.KeyCode, out key))
+			{
+				lock (held)
+				{
+					held.Remove(key);
+					if (down)
+						held.Add(key);
+				}
+			}
+			return false;
 		}
 	}
 

@@ -23,11 +23,6 @@ namespace SlimDX
 		{
 			return new Vector2(-value.X, -value.Y);
 		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.CurrentCulture, "X:{0} Y:{1}", X, Y);
-		}
 	}
 
 	/// <summary>Three floats, exactly 12 bytes (vertex layouts depend on it).</summary>
@@ -129,11 +124,6 @@ namespace SlimDX
 			Y = value.Y;
 			Z = z;
 			W = w;
-		}
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.CurrentCulture, "X:{0} Y:{1} Z:{2} W:{3}", X, Y, Z, W);
 		}
 	}
 

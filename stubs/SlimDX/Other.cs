@@ -1,4 +1,4 @@
-// Stand-in for SlimDX (DirectX wrapper): the DXGI and Direct3D 10 types the project only names, and one internal type for each namespace it only imports (Multimedia, Windows, Direct2D); nothing here computes.
+// Stand-in for SlimDX (DirectX wrapper): the DXGI and Direct3D 10 types the project only names, and one internal type for each namespace it only imports (Windows, Direct2D); nothing here computes.
 
 namespace SlimDX.DXGI
 {
@@ -36,14 +36,6 @@ namespace SlimDX.Direct3D10
 	{
 		Hardware = 0,
 		Reference = 1,
-	}
-}
-
-namespace SlimDX.Multimedia
-{
-	/// <summary>Only here so that the namespace exists; the project imports it and uses nothing from it.</summary>
-	internal static class NamespaceMarker
-	{
 	}
 }
 

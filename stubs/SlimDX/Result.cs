@@ -6,7 +6,7 @@ using System.Globalization;
 namespace SlimDX
 {
 	/// <summary>An HRESULT code. default(Result) is success (0); codes below zero are failures.</summary>
-	public struct Result : IEquatable<Result>
+	public struct Result
 	{
 		[ThreadStatic]
 		static Result last;
@@ -28,11 +28,6 @@ namespace SlimDX
 		internal Result(int code)
 		{
 			this.code = code;
-		}
-
-		public int Code
-		{
-			get { return code; }
 		}
 
 		public bool IsFailure
@@ -73,11 +68,6 @@ namespace SlimDX
 			return left.code != right.code;
 		}
 
-		public bool Equals(Result other)
-		{
-			return code == other.code;
-		}
-
 		public override bool Equals(object obj)
 		{
 			return obj is Result && ((Result)obj).code == code;
@@ -113,9 +103,6 @@ namespace SlimDX
 		internal SlimDXException(Result result)
 			: base(result.Description)
 		{
-			ResultCode = result;
 		}
-
-		public Result ResultCode { get; private set; }
 	}
 }

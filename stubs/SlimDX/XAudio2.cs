@@ -1,4 +1,4 @@
-// Stand-in for SlimDX (DirectX wrapper): XAudio2, the audio device. Voices check their arguments and keep their volume; they play nothing. AudioBuffer.AudioData is a plain Stream here (a DataStream in SlimDX).
+// Stand-in for SlimDX (DirectX wrapper): XAudio2, the audio device. Voices keep their volume; they play nothing. AudioBuffer.AudioData is a plain Stream here (a DataStream in SlimDX).
 using System;
 using System.IO;
 using SlimDX.Multimedia;
@@ -56,8 +56,6 @@ namespace SlimDX.XAudio2
 	{
 		public MasteringVoice(XAudio2 device)
 		{
-			if (device == null)
-				throw new ArgumentNullException("device");
 		}
 	}
 
@@ -65,19 +63,11 @@ namespace SlimDX.XAudio2
 	{
 		public SourceVoice(XAudio2 device, WaveFormat format)
 		{
-			if (device == null)
-				throw new ArgumentNullException("device");
-			if (format == null)
-				throw new ArgumentNullException("format");
 		}
 
 		public Result SubmitSourceBuffer(AudioBuffer buffer)
 		{
 			CheckDisposed();
-			if (buffer == null)
-				throw new ArgumentNullException("buffer");
-			if (buffer.AudioData == null || buffer.AudioBytes <= 0)
-				throw new ArgumentException("The buffer holds no audio data.", "buffer");
 			return Result.Record(default(Result));
 		}
 

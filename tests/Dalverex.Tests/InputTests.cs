@@ -61,5 +61,43 @@ namespace Dalverex.Tests
 				Assert.False(Mouse.Pressed[(int)MouseButton.Right]);
 			});
 		}
+	
+		/// <summary>
+		/// Puts a key message in the window thread's queue, as the window system does.
+		/// </summary>
+		static void Post(Control view, int message, Keys key)
+		{
+			var xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+			var msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+			xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(System.IntPtr), msg, typeof(System.IntPtr), typeof(System.IntPtr) }, null)
+				.Invoke(null, new object[] { view.Handle, System.Enum.ToObject(msg, message), (System.IntPtr)(int)key, System.IntPtr.Zero });
+			Application.DoEvents();
+		}
+
+		[Fact]
+		public void DirectInputKeyboardSeesTheKeysHeldInTheWindow()
+		{
+			var view = GameHost.Sample.GameView;
+			var initialized = typeof(Keyboard).GetField("DKeyboardInitialized", BindingFlags.Static | BindingFlags.NonPublic);
+			GameHost.Run(() =>
+			{
+				Config.Current.UseDirectInput = true;
+				Keyboard.Initialize();
+				try
+				{
+					Post(view, 0x100, Keys.Down);
+					Keyboard.Reflesh();
+					Assert.True(Keyboard.Current[(int)Key.DownArrow]);
+					Post(view, 0x101, Keys.Down);
+					Keyboard.Reflesh();
+					Assert.False(Keyboard.Current[(int)Key.DownArrow]);
+				}
+				finally
+				{
+					Config.Current.UseDirectInput = false;
+					initialized.SetValue(null, false);
+				}
+			});
+		}
 	}
 }

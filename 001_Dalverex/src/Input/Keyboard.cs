@@ -72,11 +72,6 @@ namespace Dalverex.Input
 			get { return keyStateCurrent; }
 		}
 
-		public static bool[] Before
-		{
-			get { return keyStateBefore; }
-		}
-
 		public static bool[] Pressed
 		{
 			get { return keyStatePressed; }

@@ -14,14 +14,7 @@ namespace Dalverex.Rendering
     /// </summary>
     public class Direct3D9Manager
     {
-        readonly GraphicsDeviceManager2 manager;
-
         public Device Device { get; set; }
-
-        public Direct3D9Manager(GraphicsDeviceManager2 manager)
-        {
-            this.manager = manager;
-        }
     }
 
     public class AdapterInfo9

@@ -97,7 +97,7 @@ namespace Dalverex.Rendering
             game.FrameEnd += game_FrameEnd;
 
             // Init the state variables
-            Direct3D9 = new Direct3D9Manager(this);
+            Direct3D9 = new Direct3D9Manager();
             IsWindowed = true;
         }
 

@@ -181,8 +181,7 @@ namespace Dalverex.Sound
 				return DecodeWave(bytes);
 			}
 			throw new InvalidDataException(string.Format(
-				"Sound.FromStream: the data ({0} bytes, starting with {1}) is neither Ogg Vorbis nor WAV.",
-				bytes.Length, BitConverter.ToString(bytes, 0, Math.Min(bytes.Length, 4))));
+				"Sound.FromStream: the data ({0} bytes) is neither Ogg Vorbis nor WAV.", bytes.Length));
 		}
 
 		/// <summary>

@@ -84,21 +84,16 @@ namespace Dalverex.Win32
 		static readonly IntPtr PrimaryMonitor = (IntPtr)1;
 
 		/// <summary>
-		/// Describes the one display adapter there is: index 0 fills lpDisplayDevice and returns 1,
-		/// any other index (or a query about an adapter's monitors) returns 0.
+		/// Describes the one display adapter there is, named as Windows Forms names the primary
+		/// screen: index 0 fills lpDisplayDevice and returns 1, any other index (or a query about an
+		/// adapter's monitors) returns 0.
 		/// </summary>
 		public static int EnumDisplayDevices(string lpDevice, uint iDevNum,
 			Structures.DISPLAY_DEVICE lpDisplayDevice, uint dwFlags)
 		{
-			if (lpDevice != null || iDevNum != 0 || lpDisplayDevice == null)
+			if (lpDevice != null || iDevNum != 0)
 				return 0;
-			lpDisplayDevice.DeviceName = "\\\\.\\DISPLAY1";
-			lpDisplayDevice.DeviceString = "Primary display";
-			lpDisplayDevice.StateFlags =
-				Structures.DISPLAY_DEVICE_StateFlags.DISPLAY_DEVICE_ATTACHED_TO_DESKTOP
-				| Structures.DISPLAY_DEVICE_StateFlags.DISPLAY_DEVICE_PRIMARY_DEVICE;
-			lpDisplayDevice.DeviceID = "";
-			lpDisplayDevice.DeviceKey = "";
+			lpDisplayDevice.DeviceName = Screen.PrimaryScreen.DeviceName;
 			return 1;
 		}
 
@@ -145,7 +140,6 @@ namespace Dalverex.Win32
 		{
 			public IntPtr Selected;
 			public Font Font;
-			public Structures.TEXTMETRIC? Metrics;
 			public Glyph LastGlyph;
 
 			public void Select(IntPtr hfont, Font font)
@@ -154,7 +148,6 @@ namespace Dalverex.Win32
 					Font.Dispose();
 				Selected = hfont;
 				Font = font;
-				Metrics = null;
 				LastGlyph = null;
 			}
 		}
@@ -232,9 +225,8 @@ namespace Dalverex.Win32
 		}
 
 		/// <summary>
-		/// Ascent, descent and height in pixels from the family's design metrics, the width of
-		/// 'x' as average and the widest printable ASCII character as maximum width; the other
-		/// fields are 0. False, with tm zeroed, when hdc is unknown or has no font.
+		/// The ascent in pixels from the family's design metrics; the other fields are 0. False,
+		/// with tm zeroed, when hdc is unknown or has no font.
 		/// </summary>
 		public static bool GetTextMetrics(IntPtr hdc, out Structures.TEXTMETRIC lptm)
 		{
@@ -244,9 +236,9 @@ namespace Dalverex.Win32
 				DeviceContext dc;
 				if (!contexts.TryGetValue(hdc, out dc) || dc.Font == null)
 					return false;
-				if (dc.Metrics == null)
-					dc.Metrics = MeasureTextMetrics(dc.Font);
-				lptm = dc.Metrics.Value;
+				var family = dc.Font.FontFamily;
+				var style = dc.Font.Style;
+				lptm.tmAscent = (int)Math.Round(family.GetCellAscent(style) * EmPixels(dc.Font) / family.GetEmHeight(style), MidpointRounding.AwayFromZero);
 				return true;
 			}
 		}
@@ -377,26 +369,6 @@ namespace Dalverex.Win32
 			var width = graphics.MeasureString(text, font, PointF.Empty, format).Width;
 			return (int)Math.Round(width, MidpointRounding.AwayFromZero);
 		}
-
-		static Structures.TEXTMETRIC MeasureTextMetrics(Font font)
-		{
-			var family = font.FontFamily;
-			var style = font.Style;
-			var scale = EmPixels(font) / family.GetEmHeight(style);
-			var tm = new Structures.TEXTMETRIC();
-			tm.tmAscent = (int)Math.Round(family.GetCellAscent(style) * scale, MidpointRounding.AwayFromZero);
-			tm.tmDescent = (int)Math.Round(family.GetCellDescent(style) * scale, MidpointRounding.AwayFromZero);
-			tm.tmHeight = tm.tmAscent + tm.tmDescent;
-			using (var bitmap = new Bitmap(1, 1))
-			using (var graphics = Graphics.FromImage(bitmap))
-			using (var format = TypographicFormat())
-			{
-				tm.tmAveCharWidth = Advance(graphics, font, format, "x");
-				for (char c = ' '; c <= '~'; ++c)
-					tm.tmMaxCharWidth = Math.Max(tm.tmMaxCharWidth, Advance(graphics, font, format, c.ToString()));
-			}
-			return tm;
-		}
 		#endregion
 
 		#region Glyph bitmaps
@@ -459,7 +431,6 @@ namespace Dalverex.Win32
 				baseline = points.Length > 0 ? Baseline(text, points, family, style, em, format) : 0;
 			}
 			glyph.Metrics.gmCellIncX = (short)Math.Round(advance * m11, MidpointRounding.AwayFromZero);
-			glyph.Metrics.gmCellIncY = (short)Math.Round(advance * m12, MidpointRounding.AwayFromZero);
 
 			// y grows downward here, upward in MAT2.
 			for (int i = 0; i < points.Length; ++i)

@@ -22,11 +22,6 @@ namespace Dalverex.Options.Properties
 		public static Bitmap launch { get { return (Bitmap)ResourceManager.GetObject("launch"); } }
 		public static Bitmap fullscreen { get { return (Bitmap)ResourceManager.GetObject("fullscreen"); } }
 		public static Bitmap Config { get { return (Bitmap)ResourceManager.GetObject("Config"); } }
-		public static Bitmap tb_1_sumire { get { return (Bitmap)ResourceManager.GetObject("tb_1_sumire"); } }
-		public static Bitmap tb_2_maria { get { return (Bitmap)ResourceManager.GetObject("tb_2_maria"); } }
-		public static Bitmap tb_3_kana { get { return (Bitmap)ResourceManager.GetObject("tb_3_kana"); } }
-		public static Bitmap tb_4_yui { get { return (Bitmap)ResourceManager.GetObject("tb_4_yui"); } }
-		public static Bitmap tb_5_ryouko { get { return (Bitmap)ResourceManager.GetObject("tb_5_ryouko"); } }
 
 		public static string ToolTip_ChangeCharTextColor { get { return ResourceManager.GetString("ToolTip_ChangeCharTextColor"); } }
 		public static string ToolTip_ChangeCharVolume { get { return ResourceManager.GetString("ToolTip_ChangeCharVolume"); } }
@@ -45,8 +40,6 @@ namespace Dalverex.Options.Properties
 				{ "launch", new Size(240, 150) },
 				{ "fullscreen", new Size(16, 16) },
 				{ "Config", new Size(16, 16) },
-				{ "tb_1_sumire", chip }, { "tb_2_maria", chip }, { "tb_3_kana", chip },
-				{ "tb_4_yui", chip }, { "tb_5_ryouko", chip },
 				// VoicePage.cs looks these up by name.
 				{ "tb_aika", chip }, { "tb_chika", chip }, { "tb_izumi", chip }, { "tb_lin", chip },
 				{ "tb_jun", chip }, { "tb_kanae", chip }, { "tb_kei", chip }, { "tb_maki", chip },

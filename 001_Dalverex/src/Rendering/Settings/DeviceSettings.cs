@@ -7,7 +7,7 @@ namespace Dalverex.Rendering.Settings
     /// What the game asks of the graphics device. The flat fields are the request and, after
     /// creation, what the device uses; Direct3D9 holds the creation parameters.
     /// </summary>
-    public class DeviceSettings : ICloneable
+    public class DeviceSettings
     {
         public DeviceVersion DeviceVersion { get; set; }
         public int AdapterOrdinal { get; set; }
@@ -45,11 +45,6 @@ namespace Dalverex.Rendering.Settings
             if (Direct3D9 != null)
                 clone.Direct3D9 = Direct3D9.Clone();
             return clone;
-        }
-
-        object ICloneable.Clone()
-        {
-            return Clone();
         }
 
         /// <summary>
@@ -100,7 +95,7 @@ namespace Dalverex.Rendering.Settings
     /// <summary>
     /// The parameters a Direct3D 9 device is created with.
     /// </summary>
-    public class Direct3D9Settings : ICloneable
+    public class Direct3D9Settings
     {
         public int AdapterOrdinal { get; set; }
         public DeviceType DeviceType { get; set; }
@@ -113,11 +108,6 @@ namespace Dalverex.Rendering.Settings
             var clone = (Direct3D9Settings)MemberwiseClone();
             clone.PresentParameters = PresentParameters.Clone();
             return clone;
-        }
-
-        object ICloneable.Clone()
-        {
-            return Clone();
         }
     }
 }
