@@ -28,11 +28,7 @@ namespace Dalverex.Tests
 					new List { Command("command_bgm_start", "src", "kisei_bgm02.ogg"), new List { "prepare_bg", new caltevia.SetLayerParams { src = "bg01.png" } }, Command("command_bg") } + Page("セーブ一", "アイラ"),
 					Page("セーブ二"),
 					Page("セーブ三"),
-					Page("どっち？") + new List {
-						Command("command_select_begin"),
-						Command("command_link", "target", "91_save.a"), Command("command_link_message", "text", "A"),
-						Command("command_link", "target", "91_save.a"), Command("command_link_message", "text", "B"),
-						Command("command_select_end") } },
+					Choice("どっち？", "91_save.a", "91_save.a") },
 				new object[] { "a", Page("エー") });
 			foreach (var file in Directory.GetFiles(Config.Base.SaveFolderPath, "*.sav"))
 				File.Delete(file);

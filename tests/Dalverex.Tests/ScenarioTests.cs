@@ -20,11 +20,7 @@ namespace Dalverex.Tests
 					new List { Command("command_bgm_start", "src", "kisei_bgm01.ogg") } + Page("一ページ目です。"),
 					Page("二ページ目です。", "アイラ", "c01_0001"),
 					Page("三ページ目です。"),
-					Page("どちらにする？") + new List {
-						Command("command_select_begin"),
-						Command("command_link", "target", "90_play.a"), Command("command_link_message", "text", "A"),
-						Command("command_link", "target", "90_play.b"), Command("command_link_message", "text", "B"),
-						Command("command_select_end") } },
+					Choice("どちらにする？", "90_play.a", "90_play.b") },
 				new object[] { "a", Page("Aの道です。"), new List { Command("command_next_scene", "target", "90_play.end") } },
 				new object[] { "b", Page("Bの道です。"), new List { Command("command_next_scene", "target", "90_play.end") } },
 				new object[] { "end", Page("おわり。"), new List { Command("command_title_back") } });

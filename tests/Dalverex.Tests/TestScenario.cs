@@ -35,6 +35,18 @@ namespace Dalverex.Tests
 		}
 
 		/// <summary>
+		/// A page asking question, then a choice of two links: to scene a as "A" and to b as "B".
+		/// </summary>
+		public static List Choice(string question, string a, string b)
+		{
+			return (List)(Page(question) + new List {
+				Command("command_select_begin"),
+				Command("command_link", "target", a), Command("command_link_message", "text", "A"),
+				Command("command_link", "target", b), Command("command_link_message", "text", "B"),
+				Command("command_select_end") });
+		}
+
+		/// <summary>
 		/// Writes scenario name to the game's scenario storage; scenes holds each scene's name and
 		/// then its shots.
 		/// </summary>
