@@ -1,4 +1,4 @@
-// Stand-in for SlimDX (DirectX wrapper): the Direct3D 9 enumerations the project uses; numbers follow the Direct3D 9 / D3DX headers wherever the project's logic tests them (flags, Format names, MultisampleType, PresentInterval).
+// Stand-in for SlimDX (DirectX wrapper): the Direct3D 9 enumerations the project uses; numbers follow the Direct3D 9 / D3DX headers wherever the project's logic tests them (flags, Format names, MultisampleType).
 using System;
 
 namespace SlimDX.Direct3D9
@@ -129,13 +129,10 @@ namespace SlimDX.Direct3D9
 		LockableBackBuffer = 0x1,
 	}
 
-	/// <summary>Immediate is 0x80000000 and reads as Int32.MinValue once cast to int.</summary>
+	/// <summary>No code names a value; the project tests for Immediate, 0x80000000.</summary>
 	[Flags]
 	public enum PresentInterval
 	{
-		Default = 0,
-		One = 0x1,
-		Immediate = unchecked((int)0x80000000),
 	}
 
 	[Flags]

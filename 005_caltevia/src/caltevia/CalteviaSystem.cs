@@ -1,10 +1,8 @@
 using System;
 using System.Threading;
-using Boo.Lang;
 using Dalverex;
 using Dalverex.Collections;
 using Dalverex.Drawing;
-using Dalverex.Scripting;
 using dalverex;
 using caltevia.frame;
 
@@ -56,7 +54,6 @@ namespace caltevia
 		protected long begun;
 		protected long updates;
 		protected bool shuttingdown;
-		protected Thread scriptThread;
 
 		/// <summary>
 		/// Builds the parts in the order their constructors read each other; the frames need the
@@ -100,8 +97,7 @@ namespace caltevia
 		/// </summary>
 		public void Start()
 		{
-			scriptThread = new Thread(ScenarioManager.run) { IsBackground = true, Name = "script" };
-			scriptThread.Start();
+			new Thread(ScenarioManager.run) { IsBackground = true, Name = "script" }.Start();
 		}
 
 		public void Update(GameTime gameTime)
