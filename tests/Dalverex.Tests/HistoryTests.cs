@@ -10,16 +10,16 @@ namespace Dalverex.Tests
 	public class HistoryTests
 	{
 		/// <summary>
-		/// Reads eight pages, the third one spoken.
+		/// Reads count pages, the one numbered spoken with a voice.
 		/// </summary>
-		static void ReadEightPages()
+		static void ReadPages(int count = 8, int spoken = 3)
 		{
 			var start = new List { "start" };
-			for (int i = 1; i <= 8; i++)
-				start.Add(i == 3 ? Page("記録3", "アイラ", "c01_0001") : Page("記録" + i));
+			for (int i = 1; i <= count; i++)
+				start.Add(i == spoken ? Page("記録" + i, "アイラ", "c01_0001") : Page("記録" + i));
 			Write("92_log", start.ToArray());
 			GamePlay.Play("92_log.start");
-			for (int i = 2; i <= 8; i++)
+			for (int i = 2; i <= count; i++)
 				GamePlay.Next("記録" + i);
 		}
 
@@ -41,8 +41,14 @@ namespace Dalverex.Tests
 		[Fact]
 		public void HistoryShowsFiveReadPagesNewestLastAndMovesThroughThem()
 		{
-			ReadEightPages();
 			var system = GamePlay.System;
+			ReadPages(3, 2);
+			GamePlay.Wheel(true);
+			GamePlay.Click(160, 172);
+			GamePlay.Until(() => system.Voice.sound != null && (string)system.Voice.src == "c01_0001");
+			GamePlay.Click(400, 300, MouseButtons.Right);
+
+			ReadPages();
 			GamePlay.Wheel(true);
 			Assert.Same(system.HistoryFrame, system.CurrentFrame);
 			Assert.True(Shows(4, 8));
@@ -67,7 +73,7 @@ namespace Dalverex.Tests
 		[Fact]
 		public void HistoryOpensFromMenuAndKeyAndClosesByRightClickOrPastEitherEnd()
 		{
-			ReadEightPages();
+			ReadPages();
 			var system = GamePlay.System;
 			GameHost.Run(() => Config.Volatile.ViewLog = ConfigState.Use);
 			GamePlay.Frames(2);

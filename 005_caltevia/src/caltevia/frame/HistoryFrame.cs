@@ -258,7 +258,7 @@ namespace caltevia.frame
 		{
 			CalteviaTrace.Info(new StringBuilder("OnPlayVoice! : ").Append(idx).ToString());
 			List<History> m = db.Messages;
-			int messages_begin = 0 - history_back_count - messages_of_view;
+			int messages_begin = 0 - history_back_count - Math.Min(messages_of_view, m.Count);
 			int messages_idx = messages_begin + idx;
 			string voice = m[messages_idx].voice;
 			CalteviaTrace.Info(new StringBuilder("voice: ").Append(voice).ToString());
