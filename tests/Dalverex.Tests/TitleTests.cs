@@ -86,12 +86,16 @@ namespace Dalverex.Tests
 			GameHost.Run(() => GamePlay.Field<ToolStripMenuItem>(form, "bgmToolStripMenuItem").PerformClick());
 			GamePlay.Until(() => system.Bgm.sound.Volume > 0);
 
-			// What the options dialog's OK hands on: the message window takes the new opacity.
+			// What the options dialog's OK hands on: the message window takes the new opacity, and
+			// the text cache of the font it replaces leaves the game's resources.
+			var font = system.Font;
 			GameHost.Run(() =>
 			{
 				Config.Current.MessageFrameOpacity = 50;
+				Config.Current.TextFont = "DejaVu Sans";
 				Config.CheckUpdated();
 			});
+			Assert.DoesNotContain(font, Game.Core.Resources);
 			Assert.Equal(10, GamePlay.Field<Boo.Lang.List<OpacityStatic>>(system.MessageFrame, "OpacityStatics")[0].State);
 		}
 

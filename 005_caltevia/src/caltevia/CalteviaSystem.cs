@@ -325,17 +325,21 @@ namespace caltevia
 		}
 
 		/// <summary>
-		/// The options dialog changed the settings: a new font first, then every part.
+		/// The options dialog changed the settings: a new font first, then every part, then the font
+		/// it replaced goes.
 		/// </summary>
 		protected void OnUpdateConfig(object sender, EventArgs e)
 		{
 			lock (PresentSync)
 			{
+				GlyphCache replaced = Font;
 				if (Config.Current.TextFont != Config.Prev.TextFont)
 					Font = new GlyphCache(Config.Current.TextFont);
 				foreach (IDrawable frame in allFrames)
 					frame.updateconfig();
 				ImageFrame.updateconfig();
+				if (replaced != Font)
+					replaced.Dispose();
 			}
 		}
 
