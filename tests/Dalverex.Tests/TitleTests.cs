@@ -92,7 +92,7 @@ namespace Dalverex.Tests
 			GameHost.Run(() =>
 			{
 				Config.Current.MessageFrameOpacity = 50;
-				Config.Current.TextFont = "DejaVu Sans";
+				Config.Current.TextFont = "DejaVu Serif";
 				Config.CheckUpdated();
 			});
 			Assert.DoesNotContain(font, Game.Core.Resources);

@@ -123,6 +123,10 @@ namespace Dalverex.Forms
 
 		protected void SetWindowMenu(AutoHideMenuStrip menu, ToolStripContainer container, Control view)
 		{
+			// A tool strip panel whose strips all hid is left unmapped by Mono, so the container
+			// lays out again whenever the menu shows or hides.
+			if (this.menu != menu)
+				menu.VisibleChanged += (sender, e) => container.PerformLayout();
 			this.menu = menu;
 			this.view = view;
 		}
