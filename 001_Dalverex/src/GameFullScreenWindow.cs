@@ -147,7 +147,7 @@ namespace Dalverex
 				case 0x0105: // WM_SYSKEYUP
 					int key = m.WParam.ToInt32();
 					// Toggling on key-up gives one toggle per press.
-					if (key == 13 && (m.LParam.ToInt32() & (1 << 29)) != 0) { // Alt+Enter
+					if (key == 13 && (m.LParam.ToInt64() & (1 << 29)) != 0) { // Alt+Enter
 						Trace.Verbose("Alt+Enter!!");
 						if (this.ToggleFullScreen != null) {
 							this.ToggleFullScreen(this, System.EventArgs.Empty);

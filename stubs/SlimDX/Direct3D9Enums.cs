@@ -170,12 +170,14 @@ namespace SlimDX.Direct3D9
 		SourceAlpha = 5,
 		InverseSourceAlpha = 6,
 		DestinationColor = 9,
+		InverseDestinationColor = 10,
 	}
 
 	public enum BlendOperation
 	{
 		Add = 1,
 		Subtract = 2,
+		ReverseSubtract = 3,
 		Minimum = 4,
 		Maximum = 5,
 	}

@@ -37,6 +37,10 @@ namespace SlimDX.DirectInput
 	{
 		readonly bool[] buttons;
 
+		public MouseState() : this(0, 0, 0, new bool[8])
+		{
+		}
+
 		internal MouseState(int x, int y, int z, bool[] buttons)
 		{
 			X = x;

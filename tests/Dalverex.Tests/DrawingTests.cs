@@ -34,16 +34,72 @@ namespace Dalverex.Tests
 				blank.UpdateString(spaces);
 				Assert.Null(spaces.Chars4Waits);
 				Assert.Equal(0, InkIn(blank.CacheTexture));
+
+				// A space has no ink but keeps its advance.
+				Assert.True(blank.MeasureString("A A").Width > 2 * blank.MeasureString("A").Width);
+			});
+		}
+
+		[Fact]
+		public void GlyphsStayInTheirBlockWithLuminanceAndAlphaPaired()
+		{
+			GameHost.Run(() =>
+			{
+				var cache = new GlyphCache("DejaVu Sans");
+				var record = new TextRecords();
+				record.Add(new StructuredString { Text = "lij|", Scaling = 1, Color = Color.White });
+				cache.UpdateString(record);
+				var bytes = Pixels(cache.CacheTexture);
+				for (int i = 0; i < bytes.Length; i += 2)
+					Assert.Equal(bytes[i], bytes[i + 1]);
+
+				// Wider than a block but not taller: it is not drawn into the next block.
+				var wide = new GlyphCache("DejaVu Sans");
+				var perMille = new TextRecords();
+				perMille.Add(new StructuredString { Text = "\u2030", Scaling = 1 });
+				wide.UpdateString(perMille);
+				var pitch = 2 * wide.CacheTexture.Size.Width;
+				bytes = Pixels(wide.CacheTexture);
+				for (int y = 0; y < GlyphBuilder.BlockSz; y++)
+					for (int x = 2 * GlyphBuilder.BlockSz; x < 4 * GlyphBuilder.BlockSz; x++)
+						Assert.Equal(0, bytes[y * pitch + x]);
+			});
+		}
+
+		[Fact]
+		public void CopiesAndMaskModeKeepTheirOwnSetAndABufferIsRegisteredOnce()
+		{
+			GameHost.Run(() =>
+			{
+				var texture = TextureEx.Plane(new Size(4, 4), Format.A8R8G8B8);
+				var image = new RenderSet2D();
+				image.AddTexture(texture);
+				image.VertexBufferEx = VertexBufferEx.FromRectangle(texture.ToTexturePart(), Point.Empty);
+				var copy = RenderSet2D.Clone(image);
+				copy.Opacity = 0.5;
+				Assert.Equal(1, image.Opacity);
+				Assert.NotSame(image.VertexBufferEx, copy.VertexBufferEx);
+
+				var buffer = image.VertexBufferEx;
+				image.RenderMode = RenderMode.BltMask;
+				Assert.Same(buffer, image.VertexBufferEx);
+				buffer.Dispose();
+				Assert.DoesNotContain(buffer, Game.Core.Resources);
 			});
 		}
 
 		static int InkIn(TextureEx texture)
 		{
+			return System.Array.FindAll(Pixels(texture), b => b != 0).Length;
+		}
+
+		static byte[] Pixels(TextureEx texture)
+		{
 			var rect = texture.Texture.LockRectangle(0, LockFlags.None);
 			var bytes = new byte[rect.Pitch * texture.Size.Height];
 			rect.Data.Read(bytes, 0, bytes.Length);
 			texture.Texture.UnlockRectangle(0);
-			return System.Array.FindAll(bytes, b => b != 0).Length;
+			return bytes;
 		}
 
 		[Fact]

@@ -111,12 +111,12 @@ namespace Dalverex.Drawing
 			Win32.Structures.TEXTMETRIC tm;
 			Win32.NativeMethods.GetTextMetrics(hdc, out tm);
 			uint ret;
-			// A result of 0 throws, and the caller only traces it.
+			// GDI_ERROR throws, and the caller only traces it. A glyph without ink (a space) gives 0
+			// bytes: its block is cleared and it keeps its advance.
 			if((ret= Win32.NativeMethods.GetGlyphOutline(
-				hdc, c, glyphFormat, out metrics, (uint)bufferSize, rawbuffer, ref matrix)) <= 0)
+				hdc, c, glyphFormat, out metrics, (uint)bufferSize, rawbuffer, ref matrix)) == uint.MaxValue)
 				throw new Exception("Could not retrieve glyph (GDI Error: 0x" + ret.ToString("X") + ")");
-			if (metrics.gmBlackBoxX > this.Size.Width)
-				if (metrics.gmBlackBoxY > this.Size.Height)
+			if (metrics.gmBlackBoxX > this.Size.Width || metrics.gmBlackBoxY > this.Size.Height)
 				{
 					throw new Exception("キャッシュのブロック領域のサイズに比べてグリフデータが大きすぎます");
 				}
@@ -124,7 +124,7 @@ namespace Dalverex.Drawing
 			int x = metrics.gmptGlyphOrigin.x;
 			int y = 0;
 			int w = metrics.gmBlackBoxX;
-			int h = metrics.gmBlackBoxY;
+			int h = bufferSize == 0 ? 0 : metrics.gmBlackBoxY;
 			// GetGlyphOutline pads each bitmap row to a 4-byte boundary, e.g. w = 13 gives a row
 			// stride of 16.
 			int w_pad = ((w + 4 - 1) / 4) * 4;
@@ -176,7 +176,7 @@ namespace Dalverex.Drawing
 				// alpha.
 				for (int dy = 0; dy < h; ++dy)
 				{
-					source.Data.Seek(x + (dy + y) * source.Pitch, System.IO.SeekOrigin.Begin);
+					source.Data.Seek(n * x + (dy + y) * source.Pitch, System.IO.SeekOrigin.Begin);
 					for (int dx = 0; dx < w; ++dx)
 					{
 						var color = 255 * src[dx + dy * w_pad] / (max_diff - 1);

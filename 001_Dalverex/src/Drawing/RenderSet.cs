@@ -241,7 +241,7 @@ namespace Dalverex.Drawing
 
                 // Marks the target as freshly drawn so that a later use as a source texture can
                 // regenerate its mip levels.
-                RenderTarget.UpToDated = false;
+                RenderTarget.UpToDated = true;
             }
 
             // A hand-built perspective matrix: M34=1 copies view z into w, so screen x and y are
@@ -284,8 +284,7 @@ namespace Dalverex.Drawing
             Effect.Begin();
             Effect.BeginPass(Technique);
 
-            // The stride argument is set to the buffer's total size in bytes, not the size of one
-            // vertex.
+            // VertexBufferEx.SizeInBytes is the stride of one vertex.
             Game.Device.SetStreamSource(0, VertexBufferEx.VertexBuffer, 0, VertexBufferEx.SizeInBytes);
             Game.Device.Indices = VertexBufferEx.IndexBuffer;
             Game.Device.VertexFormat = VertexBufferEx.VertexFormat;

@@ -45,7 +45,6 @@ namespace Dalverex.Drawing
                 switch (value)
                 {
                     case RenderMode.Blt:
-                        this.RenderSet.Effect = Render2DShared.BltShader;
                         if (fixedRenderset != null)
                         {
                             fixedRenderset.RenderMode = value;
@@ -60,6 +59,7 @@ namespace Dalverex.Drawing
                             fixedRenderset.RenderMode = value;
                             this.RenderSet = fixedRenderset;
                         }
+                        this.RenderSet.Effect = Render2DShared.BltShader;
                         break;
 
                     case RenderMode.BltMask:
@@ -68,10 +68,13 @@ namespace Dalverex.Drawing
                         // this one are only reached when this.RenderSet is neither.
                         if (this.RenderSet is RenderSetFixed)
                         {
-                            // The new RenderSet starts empty, so textures, vertex buffer,
-                            // position, scale, opacity and blend technique held by the previous
-                            // set are not carried over; set them again after switching to BltMask.
+                            // The previous set is sheltered and its textures and vertex buffer are
+                            // carried over; position, scale, opacity and blend technique are not,
+                            // so set them again after switching to BltMask.
                             var renderset = new RenderSet();
+                            renderset.Textures = new Dictionary<string, TextureEx>(this.RenderSet.Textures);
+                            renderset.VertexBufferEx = this.RenderSet.VertexBufferEx;
+                            this.renderSet_sheltered = this.RenderSet;
                             this.RenderSet = renderset;
                             this.RenderSet.Effect = Render2DShared.MaskShader;
                         }
@@ -310,18 +313,12 @@ namespace Dalverex.Drawing
         /// <returns>コピーしたインスタンス</returns>
         public Object Clone()
         {
-            // MemberwiseClone shares RenderSet, renderSet_sheltered and the shared shaders with
-            // the original, so position, opacity and similar changes on the copy also change the
-            // original.
+            // MemberwiseClone shares renderSet_sheltered and the shared shaders with the original;
+            // the RenderSet, with its vertex buffer, is copied so changes on the copy stay there.
             var clonedone = this.MemberwiseClone() as RenderSet2D;
             // Only the list is copied; the TextureEx objects inside are the same ones.
             clonedone.Textures = new List<TextureEx>(this.Textures);
-            if (this.VertexBufferEx != null)
-            {
-                // The vertex buffer is copied, but it is assigned through the shared RenderSet, so
-                // the original then also uses the copy.
-                clonedone.VertexBufferEx = Drawing.VertexBufferEx.Clone(this.VertexBufferEx);
-            }
+            clonedone.RenderSet = Drawing.RenderSet.Clone(this.RenderSet);
             return clonedone;
         }
 

@@ -194,7 +194,7 @@ namespace Dalverex.Drawing
 
 				// Drawing into the target invalidates its contents, so it is flagged as needing an
 				// update.
-				RenderTarget.UpToDated = false;
+				RenderTarget.UpToDated = true;
 			}
 
 			// 投影
@@ -324,7 +324,8 @@ namespace Dalverex.Drawing
 					break;
 
 				case Drawing.BlendState.Add:
-					Game.Device.SetTextureStageState(1, TextureStage.ColorOperation, TextureOperation.Disable);
+					Game.Device.SetTextureStageState(1, TextureStage.ColorArg1, TextureArgument.Current);
+					Game.Device.SetTextureStageState(1, TextureStage.ColorOperation, TextureOperation.SelectArg1);
 
 					// テクスチャ情報は使用しないので全て255にしておく。α値のみこの情報を乗算に使うため。
 					Game.Device.SetRenderState(RenderState.TextureFactor, Color.FromArgb((int)(0xff * this.Opacity), Color.White).ToArgb());
@@ -387,7 +388,7 @@ namespace Dalverex.Drawing
 					Game.Device.SetTextureStageState(1, TextureStage.AlphaArg1, TextureArgument.Current);
 					Game.Device.SetTextureStageState(1, TextureStage.AlphaOperation, TextureOperation.SelectArg1);
 
-					Game.Device.SetRenderState(RenderState.SourceBlend, Blend.InverseSourceColor);
+					Game.Device.SetRenderState(RenderState.SourceBlend, Blend.InverseDestinationColor);
 					Game.Device.SetRenderState(RenderState.DestinationBlend, Blend.InverseSourceColor);
 					Game.Device.SetRenderState(RenderState.BlendOperation, BlendOperation.Add);
 					break;
@@ -399,7 +400,7 @@ namespace Dalverex.Drawing
 					Game.Device.SetTextureStageState(1, TextureStage.AlphaOperation, TextureOperation.Disable);
 					Game.Device.SetRenderState(RenderState.SourceBlend, Blend.SourceAlpha);
 					Game.Device.SetRenderState(RenderState.DestinationBlend, Blend.One);
-					Game.Device.SetRenderState(RenderState.BlendOperation, BlendOperation.Subtract);
+					Game.Device.SetRenderState(RenderState.BlendOperation, BlendOperation.ReverseSubtract);
 					break;
 
 				case Drawing.BlendState.Lightten:

@@ -40,7 +40,10 @@ namespace Dalverex.Drawing
         }
         private void CreateSelf()
         {
-            Surface = Surface.CreateOffscreenPlain(Game.Device, Size.Width, Size.Height, Format, Pool);
+            if (Pool == Pool.Default)
+                Surface = Surface.CreateRenderTarget(Game.Device, Size.Width, Size.Height, Format, MultisampleType.None, 0, true);
+            else
+                Surface = Surface.CreateOffscreenPlain(Game.Device, Size.Width, Size.Height, Format, Pool);
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace Dalverex.Drawing
 		public CharWait[] Chars4Waits;
 		public DateTime CompiledTime;
 
-		public bool Empty { get { return List.Count > 0; } }
+		public bool Empty { get { return List.Count == 0; } }
 		public List<StructuredString> List = new List<StructuredString>();
 
 		public TextRecords() : base()

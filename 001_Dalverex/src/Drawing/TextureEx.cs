@@ -422,6 +422,8 @@ namespace Dalverex.Drawing
           Trace.Verbose("Texture.Unload!!! {0} {1} {2}", IsRenderTarget, this.Size, this.SizeImage);
           Texture.Dispose();
           Texture = null;
+          if (Surface != null) Surface.Dispose();
+          Surface = null;
         }
       }
     }
@@ -444,8 +446,10 @@ namespace Dalverex.Drawing
     {
       if (Texture != null) Texture.Dispose();
       if (SystemMemory != null) SystemMemory.Dispose();
+      if (Surface != null) Surface.Dispose();
 
       Texture = null;
+      Surface = null;
       SystemMemory = null;
 
       Game.Core.Resources.SafeRemove(this);

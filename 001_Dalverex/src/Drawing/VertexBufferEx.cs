@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using SlimDX.Direct3D9;
 using SlimDX;
 using SlimDX.Windows;
@@ -38,7 +39,7 @@ namespace Dalverex.Drawing
     public IndexBuffer IndexBuffer { get; private set; }
 
     /// <summary>
-    /// 総バイト数
+    /// 一頂点のバイト数
     /// </summary>
     public int SizeInBytes { get; private set; }
     #endregion
@@ -58,8 +59,8 @@ namespace Dalverex.Drawing
     #region Constructor Destructor
     public VertexBufferEx(PrimitiveBuilder primitive)
 		{//頂点バッファ、インデックスバッファを作成
-      // Buffer creation runs under the device lock; failures are only logged, leaving VertexBuffer
-      // and IndexBuffer null.
+      // Buffer creation runs under the device lock; a failure is logged, what was created is
+      // disposed and the exception goes on to the caller.
       lock (Game.Device)
       {
         try
@@ -69,6 +70,8 @@ namespace Dalverex.Drawing
         catch (Exception ex)
         {
           Trace.Error(ex.ToString());
+          Dispose();
+          throw;
         }
       }
     }
@@ -84,6 +87,8 @@ namespace Dalverex.Drawing
         catch (Exception ex)
         {
           Trace.Error(ex.ToString());
+          Dispose();
+          throw;
         }
       }
     }
@@ -112,10 +117,9 @@ namespace Dalverex.Drawing
       VertexFormat = info.Format;
       SizeInBytes = info.SizeInBytes;
 
-      // Counts assume every shape is a quad of 4 vertices and 2 triangles, whatever the builders
-      // return.
-      VertexLength = 4 * primitives.Length;
-      PrimitiveLength = 2 * primitives.Length;
+      // Counts follow the builders: their vertices, and one triangle for each 3 indices.
+      VertexLength = primitives.Sum(item => item.Length);
+      PrimitiveLength = indexSize / 3;
 
       Game.Core.Resources.Add(this);
       
@@ -128,7 +132,6 @@ namespace Dalverex.Drawing
       {
         var rect = new RectanglePrimitive(texturePart, point);
         var vex = new VertexBufferEx(rect);
-        Game.Core.Resources.Add(vex);
         return vex;
       }
     }

@@ -16,7 +16,7 @@ namespace Dalverex.Input
     {
         //静的メンバ
         static SlimDX.DirectInput.Mouse mouse;
-        static SlimDX.DirectInput.MouseState CurrentMouseState;
+        static SlimDX.DirectInput.MouseState CurrentMouseState = new SlimDX.DirectInput.MouseState();
         static Vector2 mousePos;
         static Point SavedPos;
 

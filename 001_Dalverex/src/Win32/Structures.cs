@@ -43,20 +43,20 @@ namespace Dalverex.Win32
 		// 入力構造体
 		public struct KEYBDINPUT
 		{
-			UInt16 wVk;
-			UInt16 wScan;
-			UInt32 dwFlags;
-			UInt32 time;
-			IntPtr dwExtraInfo;
+			public UInt16 wVk;
+			public UInt16 wScan;
+			public UInt32 dwFlags;
+			public UInt32 time;
+			public IntPtr dwExtraInfo;
 		} ;
 		public struct MOUSEINPUT
 		{
-			Int32 dx;
-			Int32 dy;
-			UInt32 mouseData;
-			UInt32 dwFlags;
-			UInt32 time;
-			IntPtr dwExtraInfo;
+			public Int32 dx;
+			public Int32 dy;
+			public UInt32 mouseData;
+			public UInt32 dwFlags;
+			public UInt32 time;
+			public IntPtr dwExtraInfo;
 		}
 
 		public struct WINDOWPLACEMENT
