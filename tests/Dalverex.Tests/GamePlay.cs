@@ -157,9 +157,9 @@ namespace Dalverex.Tests
 		}
 
 		/// <summary>
-		/// Presses and releases a mouse button at x, y of the game's base size.
+		/// Moves the pointer to x, y of the game's base size.
 		/// </summary>
-		public static void Click(int x, int y, MouseButtons button = MouseButtons.Left, int after = 2)
+		public static void Hover(int x, int y)
 		{
 			var game = GameHost.Sample;
 			GameHost.Run(() =>
@@ -169,6 +169,14 @@ namespace Dalverex.Tests
 				var point = new Point((view.Width - area.Width) / 2 + x * area.Width / 800, (view.Height - area.Height) / 2 + y * area.Height / 600);
 				Cursor.Position = view.PointToScreen(point);
 			});
+		}
+
+		/// <summary>
+		/// Presses and releases a mouse button at x, y of the game's base size.
+		/// </summary>
+		public static void Click(int x, int y, MouseButtons button = MouseButtons.Left, int after = 2)
+		{
+			Hover(x, y);
 			Raise("OnMouseDown", new MouseEventArgs(button, 1, 0, 0, 0));
 			Frames(1);
 			Raise("OnMouseUp", new MouseEventArgs(button, 1, 0, 0, 0));

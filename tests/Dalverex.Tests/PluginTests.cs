@@ -51,6 +51,19 @@ namespace Dalverex.Tests
 		}
 
 		[Fact]
+		public void AnImagesQueuedChangesRunInTheOrderTheyCame()
+		{
+			var image = new caltevia.Image.CalteviaImage(GamePlay.System);
+			GameHost.Run(() =>
+			{
+				image.SetPosition(new float[] { 10, 0 }, 1, 1);
+				image.SetPosition(new float[] { 20, 0 }, 1, 1);
+				while (image.ApplyModifier()) { }
+			});
+			Assert.Equal(20, image.RenderSet.Location.X);
+		}
+
+		[Fact]
 		public void ParabolaRangeEasesFromZeroToCount()
 		{
 			Assert.Equal(new[] { 0.4, 1.6, 3.4, 4.6, 5 }, MathModule.parabola_range(5).ToArray().Select(x => Math.Round(x, 6)));

@@ -58,6 +58,12 @@ namespace Dalverex.Tests
 			Assert.True(File.Exists(Save(0)));
 			Assert.True(File.Exists(Config.Base.SaveFolderPath + "000.jpg"));
 			Assert.Contains("【アイラ】", SlotTexts(system.SaveFrame));
+			GamePlay.Hover(20, 300);
+			GamePlay.Frames(2);
+			Assert.False(GamePlay.Field<bool>(system.SaveFrame, "ThumbVisible"));
+			GamePlay.Hover(200, 100);
+			GamePlay.Frames(2);
+			Assert.True(GamePlay.Field<bool>(system.SaveFrame, "ThumbVisible"));
 			GamePlay.Click(695, 28);
 			GamePlay.Click(200, 100);
 			Assert.True(File.Exists(Save(10)));

@@ -43,6 +43,18 @@ namespace Dalverex.Tests
 		}
 
 		[Fact]
+		public void ASlideWithAWaitAndNoTimeMovesTheBackgroundAfterTheWait()
+		{
+			GamePlay.ToTitle();
+			Write("93_slide", new object[] { "start",
+				new List { new List { "prepare_bg", new SetLayerParams { src = "bg01.png" } }, Command("command_bg"),
+					new List { "command_bg_slide", new SlideLayerParams { layer = "bg", position = new[] { 100, 0 }, wait = 1, timing = 0 } } } + Page("すべり") });
+			GamePlay.Play("93_slide.start");
+			var image = (caltevia.Image.CalteviaImage)GamePlay.System.ImageFrame.fore.Images[1];
+			GamePlay.Until(() => image.RenderSet.Location.X == 100, seconds: 0.1);
+		}
+
+		[Fact]
 		public void AutoTurnsThePagesByItselfAndStopsAtTheChoice()
 		{
 			NewGame();

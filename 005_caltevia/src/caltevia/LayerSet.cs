@@ -65,9 +65,9 @@ namespace caltevia
 		
 		public void OnEndTransition()
 		{
-			// Checked before the fields are reset. The cache is switched off only when another
-			// transition is already prepared.
-			if (transition_prepare != null) {
+			// Checked before the fields are reset. The cache is switched off unless another
+			// transition is already prepared and keeps it.
+			if (transition_prepare == null) {
 				fore.CacheEnable = false;
 			}
 			transition = null;
@@ -83,7 +83,7 @@ namespace caltevia
 			lock(modifiers_) {
 				if(modifiers_.Count == 0)
 					return false;
-				func = modifiers_.Pop();
+				func = modifiers_.Pop(0);
 			}
 			// A queued item may be either delegate type. Anything else is popped and dropped, yet
 			// the call still returns true so the drain loop keeps going.

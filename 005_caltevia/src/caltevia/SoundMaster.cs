@@ -90,24 +90,28 @@ namespace caltevia{
 				if(count > 0) continue;
 
 				CalteviaTrace.Verbose("SoundWorkerMain Waiting!");
-				// Recheck all three queues under their locks just before waiting so a job added
-				// after the drain is handled now instead of at the next pulse.
+				// Recheck all three queues and the shutdown flag under the stage lock just before
+				// waiting, so a job or shutdown that comes after the drain is handled now, or pulses
+				// once the worker waits.
+				lock(stage_lock){
 				lock(bgm){
 				lock(se){
 				lock(voice){
 					if(bgm.Count > 0 || se.Count > 0 || voice.Count > 0)
 						continue;
 				}}}
+				if(willshutdown) return;
 
 				this.stage_wait();
+				}
 				if(willshutdown) return;
 			}
 		}
 
 		public void stage_wait(){
 			CalteviaTrace.Verbose("soundmaster_wait!");
-			// Monitor.Pulse wakes only a thread already waiting; a pulse sent while the worker is
-			// busy draining is lost, which is why the recheck above runs first.
+			// Monitor.Pulse wakes only a thread already waiting; the worker rechecks under this
+			// lock before it waits, so no pulse sent after that check is lost.
 			lock(stage_lock) Monitor.Wait(stage_lock);
 			CalteviaTrace.Verbose("soundmaster_wait exit!");
 		}

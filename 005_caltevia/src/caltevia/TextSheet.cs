@@ -93,7 +93,7 @@ namespace caltevia
             global::Dalverex.Drawing.StructuredString s = new global::Dalverex.Drawing.StructuredString();
             s.Text = text;
             s.Color = format.TextColor;
-            s.FooterColor = format.TextColor;
+            s.FooterColor = format.FooterColor;
             s.ShadowColor = format.ShadowColor;
             s.Point = format.Location;
             s.LineWidth = format.LineWidth;

@@ -87,9 +87,9 @@ namespace caltevia
 				}
 				if (timing == 0)
 				{
-					// With no duration, position must already be a float[] here. The
-					// named-position lookup is only used on the animated path.
-					image.SetPosition((float[])position, endsize, endopacity);
+					// With no duration the image goes straight to the end position, named or
+					// given as coordinates.
+					image.SetPosition(dalverex.MathModule.ArrayConvert<float>(CalteviaImage.GetNamedPosition(this.position)), endsize, endopacity);
 					yield break;
 				}
 				float[] begineffect = new float[]{(float)((CalteviaImage)image).RenderSet.Location.X, (float)((CalteviaImage)image).RenderSet.Location.Y};

@@ -44,8 +44,8 @@ namespace caltevia {
             try
             {
                 if (((global::Boo.Lang.List<object>)this.modifiers_).Count == 0) return false;
-                // Pop takes from the end of the list, so queued modifiers run newest first.
-                item = ((global::Boo.Lang.List<object>)this.modifiers_).Pop() as global::System.Action<dalverex.IDrawable>;
+                // Pop(0) takes from the front of the list, so queued modifiers run oldest first.
+                item = ((global::Boo.Lang.List<object>)this.modifiers_).Pop(0) as global::System.Action<dalverex.IDrawable>;
             }
             finally
             {

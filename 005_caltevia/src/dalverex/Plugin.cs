@@ -225,12 +225,13 @@ namespace dalverex
 				{
 					int px = ix;
 					ix = ((int)(ix + 1));
-					// Cell (px, py) starts after px whole cells plus px+1 clip bands. Continuing
-					// the example, cell 2 has u = UV + 2*28 + 3*1.
+					// Cell (px, py) starts after px whole cells, each with a clip band on both
+					// sides, plus its own first band. Continuing the example, cell 2 has
+					// u = UV + 2*28 + 5*1.
 					double[] uv = checked(new double[]
 					{
-						layout.UV[0] + px * size[0] + (px + 1) * layout.Clip[0],
-						layout.UV[1] + py * size[1] + (py + 1) * layout.Clip[1]
+						layout.UV[0] + px * size[0] + (2 * px + 1) * layout.Clip[0],
+						layout.UV[1] + py * size[1] + (2 * py + 1) * layout.Clip[1]
 					});
 					// Chips are added row by row, so cell index iy*Matrix[0]+ix is the state
 					// number that GetPrimitive selects with State.
@@ -459,11 +460,10 @@ namespace dalverex
 					location[1] + (size[1] - csize[1])
 				};
 				((global::Boo.Lang.List<object>)(state_prioritives)).Add(PrimitiveCount);
-				// Both coordinates take UV[0]; UV[1] is never read.
 				double[] u_v = new double[]
 				{
 					layout.UV[0],
-					layout.UV[0]
+					layout.UV[1]
 				};
 				AppendChip(clocation, u_v, size);
 			}
@@ -719,11 +719,11 @@ namespace dalverex
 			{
 				bool selected = ((bool)(false));
 				// Each of these two pairs of keys steps the selection back or forward with
-				// wrap-around, skipping hidden and disabled buttons. The spin has no exit if no
-				// button qualifies, and Count being 0 throws on the modulo.
+				// wrap-around, skipping hidden and disabled buttons. It gives up after one round
+				// when no button qualifies.
 				if (global::Dalverex.Input.Keyboard.Pressed[132] || global::Dalverex.Input.Keyboard.Pressed[76])
 				{
-					while (true)
+					for (int round = 0; round < Buttons.Count; round++)
 					{
 						// Adding Count - 1 steps back by one without going negative. From the
 						// initial -1 with 5 buttons, it goes to (-1 + 4) % 5 = 3.
@@ -737,7 +737,7 @@ namespace dalverex
 				}
 				if (global::Dalverex.Input.Keyboard.Pressed[50] || global::Dalverex.Input.Keyboard.Pressed[118])
 				{
-					while (true)
+					for (int round = 0; round < Buttons.Count; round++)
 					{
 						selection = ((int)(checked(selection + 1) % Buttons.Count));
 						global::dalverex.Button b_ = Buttons[selection];
@@ -1136,8 +1136,10 @@ namespace dalverex
 			try
 			{
 				// A ClickProc that returns bool can stop the caller's loop by returning false. A
-				// plain Action or ay handler, or any other object, counts as handled and returns
-				// true.
+				// plain Action or ay handler, a missing one, or any other object, counts as handled
+				// and returns true.
+				if (ClickProc == null)
+					return true;
 				if (ClickProc is global::dalverex.CompilerGenerated.ay)
 				{
 					((global::dalverex.CompilerGenerated.ay)(ClickProc))();

@@ -140,7 +140,7 @@ namespace caltevia.Image
 				{
 					return false;
 				}
-				value_=modifiers_.Pop();
+				value_=modifiers_.Pop(0);
 			}
 			// A queued entry may be either delegate type; an entry matching neither is still
 			// removed and still counts as applied.

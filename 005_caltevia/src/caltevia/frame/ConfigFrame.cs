@@ -124,6 +124,8 @@ namespace caltevia.frame
 		public override void ExitMode()
 		{
 			system.PopFrame();
+			// The log view blocked by EnterMode is open again, as the history screen leaves it.
+			Config.Volatile.ViewLog = ConfigState.NONE;
 			this.Visible = false;
 			ClearTexture();
 		}

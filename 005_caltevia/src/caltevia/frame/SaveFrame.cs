@@ -86,10 +86,11 @@ namespace caltevia.frame
 			}
 			else
 			{
-				// Leaving all save buttons hides the thumbnail; prev_button is kept, so returning
-				// to the same button does not reload it.
+				// Leaving all save buttons hides the thumbnail; prev_button is cleared, so returning
+				// to the same button loads it again.
 				ThumbVisible = false;
 				save_index = -1;
+				prev_button = null;
 			}
 
 		}

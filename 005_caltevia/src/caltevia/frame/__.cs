@@ -435,8 +435,11 @@ namespace caltevia.frame {
         /// </summary>
         public virtual void ChangeThumbButtonEnable()
         {
-            this.thumbButtons.ClearTexture();
-            this.thumbButtons.ResetTexture();
+            lock (this.system.DrawSync)
+            {
+                this.thumbButtons.ClearTexture();
+                this.thumbButtons.ResetTexture();
+            }
             global::Boo.Lang.Hash page_mapping = ((global::System.Collections.Hashtable)app.config.EventCGMapping)[(object)this.page] as global::Boo.Lang.Hash;
             object params_ = ((global::System.Collections.Hashtable)(page_mapping))[(object)"map"] as object;
             global::Boo.Lang.Hash evs = this.system.ScenarioManager.Shared.ev;
@@ -681,8 +684,11 @@ namespace caltevia.frame {
         /// </summary>
         public override void ChangeThumbButtonEnable()
         {
-            this.thumbButtons.ClearTexture();
-            this.thumbButtons.ResetTexture();
+            lock (this.system.DrawSync)
+            {
+                this.thumbButtons.ClearTexture();
+                this.thumbButtons.ResetTexture();
+            }
             global::Boo.Lang.Hash page_mapping = ((global::System.Collections.Hashtable)app.config.SceneMapping)[(object)this.page] as global::Boo.Lang.Hash;
             object params_ = ((global::System.Collections.Hashtable)(page_mapping))[((object)("map"))] as object;
             global::Boo.Lang.Hash scenes = this.system.ScenarioManager.Shared.lines;
