@@ -59,7 +59,7 @@ namespace SlimDX.DirectInput
 	}
 
 	/// <summary>The system mouse, read through Windows Forms.</summary>
-	public class Mouse
+	public class Mouse : IDisposable
 	{
 		Control window;
 		Point lastPosition;
@@ -127,6 +127,14 @@ namespace SlimDX.DirectInput
 		{
 			Interlocked.Add(ref wheel, e.Delta);
 		}
+
+		/// <summary>Stops counting the window's wheel movement.</summary>
+		public void Dispose()
+		{
+			if (window != null)
+				window.MouseWheel -= OnMouseWheel;
+			window = null;
+		}
 	}
 
 	/// <summary>One keyboard reading.</summary>
@@ -149,7 +157,7 @@ namespace SlimDX.DirectInput
 	/// The system keyboard: the keys held in the window given to SetCooperativeLevel (or its
 	/// children), as its key messages report them before any control handles them.
 	/// </summary>
-	public class Keyboard : IMessageFilter
+	public class Keyboard : IMessageFilter, IDisposable
 	{
 		const int WM_KEYDOWN = 0x100, WM_KEYUP = 0x101, WM_SYSKEYDOWN = 0x104, WM_SYSKEYUP = 0x105;
 
@@ -219,6 +227,14 @@ namespace SlimDX.DirectInput
 				}
 			}
 			return false;
+		}
+
+		/// <summary>Stops reading the window's key messages.</summary>
+		public void Dispose()
+		{
+			if (window != null)
+				Application.RemoveMessageFilter(this);
+			window = null;
 		}
 	}
 

@@ -57,6 +57,7 @@ namespace Dalverex.Drawing
 			foreach (var text in this.periodMap.Values) {
 				text.Dispose();
 			}
+			this.periodMap.Clear();
 		}
 		#endregion
 	}

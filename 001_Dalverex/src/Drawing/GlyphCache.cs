@@ -227,6 +227,7 @@ namespace Dalverex.Drawing
             {
                 Trace.Error(ex.ToString());
                 Trace.Error("|{0}|",ch);
+                return new DateTime();
             }
             return DateTime.Now;
         }

@@ -32,7 +32,7 @@ namespace Dalverex.Drawing
 		public Point Offset;
 		public long RegisterId;
 
-		public string ToString()
+		public override string ToString()
 		{
 			return string.Format("char:[{0}] index:{1} tick:{2}", this.Code, this.Index, this.RegisterId);
 		}

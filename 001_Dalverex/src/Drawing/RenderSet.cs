@@ -128,7 +128,6 @@ namespace Dalverex.Drawing
                 Effect.SetValue("g_alpha", (float)Opacity);
                 foreach (var i in Textures)
                 {
-                    Effect.SetTexture(i.Key, i.Value.Texture);
                     // A texture flagged as updated has its mip levels rebuilt once, then the flag
                     // is cleared so later draws skip the rebuild.
                     if (i.Value.UpToDated)
@@ -144,6 +143,7 @@ namespace Dalverex.Drawing
 
                         i.Value.UpToDated = false;
                     }
+                    Effect.SetTexture(i.Key, i.Value.Texture);
                 }
 
                 foreach (var i in Values)

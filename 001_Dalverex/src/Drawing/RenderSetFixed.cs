@@ -344,7 +344,7 @@ namespace Dalverex.Drawing
 					Game.Device.SetTextureStageState(1, TextureStage.ColorArg1, TextureArgument.Current);
 
 					// Blends the colour toward the constant by the current alpha, so transparent
-					// areas become black and add nothing under One/One-style blending.
+					// areas become black, which the screen blend below leaves unchanged.
 					Game.Device.SetTextureStageState(1, TextureStage.Constant, 0);
 
 					Game.Device.SetTextureStageState(1, TextureStage.ColorArg2, TextureArgument.Constant);
@@ -353,8 +353,8 @@ namespace Dalverex.Drawing
 					Game.Device.SetTextureStageState(1, TextureStage.AlphaArg1, TextureArgument.Current);
 					Game.Device.SetTextureStageState(1, TextureStage.AlphaOperation, TextureOperation.SelectArg1);
 
-					Game.Device.SetRenderState(RenderState.SourceBlend, Blend.SourceAlpha);
-					Game.Device.SetRenderState(RenderState.DestinationBlend, Blend.One);
+					Game.Device.SetRenderState(RenderState.SourceBlend, Blend.One);
+					Game.Device.SetRenderState(RenderState.DestinationBlend, Blend.InverseSourceColor);
 					Game.Device.SetRenderState(RenderState.BlendOperation, BlendOperation.Add);
 					break;
 

@@ -97,9 +97,15 @@ namespace Dalverex.Drawing
             // released and before the off-screen surface is saved and disposed.
             Game.Device.SetRenderTarget(0, data.bbSurface);
             data.bbSurface.Dispose();
-            Surface.ToFile(data.Surface.Surface, path, ImageFileFormat.Jpg);
-            data.Surface.Dispose();
-            RenderSet.NoUseScissor = false;
+            try
+            {
+                Surface.ToFile(data.Surface.Surface, path, ImageFileFormat.Jpg);
+            }
+            finally
+            {
+                data.Surface.Dispose();
+                RenderSet.NoUseScissor = false;
+            }
         }
     }
 }

@@ -199,6 +199,7 @@ namespace Dalverex.Input
             Trace.Verbose("トップレベルウィンドウ変更によるオブジェクトの再作成...(keyboard)");
             // The device is bound to one window, so it must be rebuilt when the top-level window
             // changes.
+            if (mouse != null) mouse.Dispose();
             mouse = new SlimDX.DirectInput.Mouse(DKeyboard.dinput);
             mouse.SetCooperativeLevel(topwindow, CooperativeLevel.Nonexclusive | CooperativeLevel.Foreground);
             mouse.Properties.BufferSize = 8;

@@ -149,6 +149,7 @@ namespace Dalverex.Input
 		/// </summary>
 		public static new void OnTopWindowChanged(Control topwindow)
 		{
+			if (keyboard != null) keyboard.Dispose();
 			keyboard = new SlimDX.DirectInput.Keyboard(dinput);
 			keyboard.SetCooperativeLevel(topwindow, CooperativeLevel.Nonexclusive | CooperativeLevel.Foreground);
 		}

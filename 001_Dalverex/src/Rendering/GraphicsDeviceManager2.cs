@@ -678,7 +678,7 @@ namespace Dalverex.Rendering
             }
             else
             {
-                sb.AppendFormat("backbuf {0}, adapter {1}", Enum.GetName(typeof(Format), CurrentSettings.Direct3D9.AdapterFormat), Enum.GetName(typeof(Format), CurrentSettings.Direct3D9.PresentParameters.BackBufferFormat));
+                sb.AppendFormat("backbuf {0}, adapter {1}", Enum.GetName(typeof(Format), CurrentSettings.Direct3D9.PresentParameters.BackBufferFormat), Enum.GetName(typeof(Format), CurrentSettings.Direct3D9.AdapterFormat));
             }
             sb.AppendFormat(" ({0})", Enum.GetName(typeof(Format), CurrentSettings.Direct3D9.PresentParameters.AutoDepthStencilFormat));
 
