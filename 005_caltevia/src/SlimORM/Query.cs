@@ -140,8 +140,10 @@ namespace SlimORM
 				}
 			}
 			
-			// If no key matches any field, the text ends in a bare WHERE and the query fails.
-			var sql = new StringBuilder ("SELECT ").Append (FieldLabels.Join (", ")).Append (" FROM ").Append (schema.name).Append (" WHERE ").Append (conditions.Join (" and "));
+			// If no key matches any field, there is no WHERE and every row is returned.
+			var sql = new StringBuilder ("SELECT ").Append (FieldLabels.Join (", ")).Append (" FROM ").Append (schema.name);
+			if (conditions.Count > 0)
+				sql.Append (" WHERE ").Append (conditions.Join (" and "));
 			// "order_by" is not a field: its value is the ORDER BY clause, e.g. "archiveID desc".
 			if (cond.ContainsKey ("order_by"))
 				sql.Append (" ORDER BY ").Append (cond ["order_by"]);

@@ -126,8 +126,8 @@ namespace SlimORM {
 
         public string InitialSchema {
             get {
-                // With no other fields this leaves a trailing ", " after the primary key column.
-                string schemaSpec = "id INTEGER PRIMARY KEY, " + fields.Join(", ");
+                // With no other fields the primary key column stands alone.
+                string schemaSpec = "id INTEGER PRIMARY KEY" + (fields.Count > 0 ? ", " + fields.Join(", ") : "");
                 return new StringBuilder("CREATE TABLE IF NOT EXISTS ").Append(name).Append(" (").Append(schemaSpec).Append(")").ToString();
             }
         }

@@ -36,10 +36,8 @@ namespace caltevia
 
         public void Add(IDrawable act)
         {
-            Collection<IDrawable> actings = this.actings;
-            // Locks the collection instance that was current when the call began. Clear swaps in a
-            // new instance without taking this lock.
-            lock (actings)
+            // Add, Remove and Clear lock this object, so Clear cannot swap the list in midway.
+            lock (this)
             {
                 // Adding a drawable that is already present does nothing apart from the trace
                 // line.
@@ -59,9 +57,13 @@ namespace caltevia
         {
             // The old list is swapped out before its updaters are cancelled. The loop then walks a
             // list that Add and Remove no longer touch.
-            Collection<IDrawable> oldactings = this.actings;
-            this.actings = new Collection<IDrawable>();
-            this.waitset = new Collection<IDrawable>();
+            Collection<IDrawable> oldactings;
+            lock (this)
+            {
+                oldactings = this.actings;
+                this.actings = new Collection<IDrawable>();
+                this.waitset = new Collection<IDrawable>();
+            }
             // Emptying waitset and calling UnlockWait wakes any waiting script thread before the
             // updaters are cancelled.
             this.UnlockWait(null);
@@ -82,8 +84,7 @@ namespace caltevia
 
         public void Remove(IDrawable act)
         {
-            Collection<IDrawable> actings = this.actings;
-            lock (actings)
+            lock (this)
             {
                 if (this.actings.Contains(act))
                 {

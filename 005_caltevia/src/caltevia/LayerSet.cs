@@ -519,9 +519,8 @@ namespace caltevia
 		public void SwapPages()
 		{
 			Dalverex.Scripting.CalteviaTrace.Info(@"SwapPages!");
-			// Locks system itself, not DrawSync, so this swap is not serialised with update or
-			// draw.
-			lock(system) {
+			// Locks DrawSync, so this swap is serialised with update and draw.
+			lock(system.DrawSync) {
 				var temp = back;
 				back = fore;
 				fore = temp;

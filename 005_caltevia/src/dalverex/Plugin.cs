@@ -504,9 +504,6 @@ namespace dalverex
 				sb.Add(PrimitiveCount);
 				AppendChip(int2single(layout.Location), int2single(layout.UV), int2single(layout.UVSize), int2single(layout.Size), ix / 20d);
 			}
-			// The same object is added to Statics twice, so reset_button lists its chip index
-			// twice.
-			Statics.Add(sb);
 			OpacityStatics.Add(sb);
 			return null;
 		}

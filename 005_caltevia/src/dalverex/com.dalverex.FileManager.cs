@@ -49,7 +49,7 @@ namespace dalverex {
 
         public Stream GetFromDB(FileInfo rc) {
             string path = rc.filepath;
-            CalteviaTrace.Verbose("found in filedb!: $path");
+            CalteviaTrace.Verbose("found in filedb!: " + path);
             // The archive is resolved relative to the current directory as
             // data/<archive_name>.dat.
             FileStream fs = new FileStream("data/" + rc.archive_name + ".dat",

@@ -184,12 +184,12 @@ namespace dalverex
                 }
                 else
                 {
-                    Stream b = this.filedb.GetFile(path);
-                    CalteviaTrace.Info(path);
-                    textureEx = TextureEx.FromStream(b);
-                    // The stream is closed only after FromStream has read it fully. If FromStream
-                    // throws, the stream is not disposed.
-                    b.Dispose();
+                    // The stream is closed after FromStream has read it fully, or has thrown.
+                    using (Stream b = this.filedb.GetFile(path))
+                    {
+                        CalteviaTrace.Info(path);
+                        textureEx = TextureEx.FromStream(b);
+                    }
                     s.append(textureEx, path);
                 }
             }
@@ -202,10 +202,12 @@ namespace dalverex
         /// </summary>
         public TextureEx TextureFromFileNoCache(string path)
         {
-            Stream stream = this.filedb.GetFile(path);
-            CalteviaTrace.Info(path);
-            var texture = TextureEx.FromStream(stream);
-            stream.Dispose();
+            TextureEx texture;
+            using (Stream stream = this.filedb.GetFile(path))
+            {
+                CalteviaTrace.Info(path);
+                texture = TextureEx.FromStream(stream);
+            }
             ((System.Collections.Hashtable)this.nocached).Add(texture, path);
             return texture;
         }
@@ -225,10 +227,12 @@ namespace dalverex
             {
                 return;
             }
-            Stream b = this.filedb.GetFile(path);
-            CalteviaTrace.Info(path);
-            TextureEx a = TextureEx.FromStream(b);
-            b.Dispose();
+            TextureEx a;
+            using (Stream b = this.filedb.GetFile(path))
+            {
+                CalteviaTrace.Info(path);
+                a = TextureEx.FromStream(b);
+            }
             ((System.Collections.Hashtable)this.reserved)[path] = a;
         }
 
@@ -245,9 +249,10 @@ namespace dalverex
             }
             else
             {
-                Stream a = this.filedb.GetFile(path);
-                baggage = EffectEx.FromStream(a);
-                a.Dispose();
+                using (Stream a = this.filedb.GetFile(path))
+                {
+                    baggage = EffectEx.FromStream(a);
+                }
                 s.append(baggage, path);
             }
             return (EffectEx)baggage;
