@@ -214,6 +214,7 @@ namespace Dalverex.Options
         {
             var f = new ResolutionForm();
             f.ShowDialog();
+            f.Dispose();
         }
 
 

@@ -247,7 +247,7 @@ namespace Dalverex.Options
 			this.lblAutoPlayPageWait.Name = "lblAutoPlayPageWait";
 			this.lblAutoPlayPageWait.Size = new System.Drawing.Size(31, 12);
 			this.lblAutoPlayPageWait.TabIndex = 2;
-			this.lblAutoPlayPageWait.Text = "4.0秒";
+			this.lblAutoPlayPageWait.Text = "8.0秒";
 			// 
 			// cbxStopAutoPlayWithSelection
 			// 
@@ -320,7 +320,7 @@ namespace Dalverex.Options
 			this.lblTextWait.Name = "lblTextWait";
 			this.lblTextWait.Size = new System.Drawing.Size(43, 12);
 			this.lblTextWait.TabIndex = 14;
-			this.lblTextWait.Text = "20ミリ秒";
+			this.lblTextWait.Text = "40ミリ秒";
 			// 
 			// cbxNoUseHighQualityText
 			// 
