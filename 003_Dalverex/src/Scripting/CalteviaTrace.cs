@@ -317,9 +317,10 @@ namespace Dalverex.Scripting
         /// </summary>
         public void DataTrance(string message)
         {
-            if (Callback != null)
+            CallEventHandler callback = Callback;
+            if (callback != null)
             {
-                Callback(new RemoteTracerEventArg(message));
+                callback(new RemoteTracerEventArg(message));
             }
         }
     }
