@@ -75,6 +75,7 @@ namespace Dalverex.Options
             OptionForm form = new OptionForm();
             form.LoadContent();
             DialogResult dr = form.ShowDialog(this);
+            form.Dispose();
             if (dr == DialogResult.OK)
             {
                 // This reloads only when the options dialog returns OK. It overwrites any unsaved

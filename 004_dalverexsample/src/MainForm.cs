@@ -255,8 +255,12 @@ namespace dalverex_sample
 		{
 			if (this.FullScreenWindowState == FullScreenWindowState.Windowed)
 			{
-				// The custom item is checked only when no entry matches. It is never unchecked
-				// here, so after returning to a preset it can stay checked beside it.
+				// Every size item is unchecked first; then the matching entry is checked, or the
+				// custom item when no entry matches.
+				foreach (ToolStripMenuItem item in this.changeSizeMap.Keys)
+				{
+					item.Checked = false;
+				}
 				bool isCustomSize = true;
 				Size ClientSize = this.userControl1.Size;
 				if (ClientSize == Config.Base.BaseSize)
@@ -633,9 +637,9 @@ namespace dalverex_sample
 			foreach (ToolStripMenuItem key in this.changeSizeMap.Keys)
 			{
 				key.Checked = (key == item);
-				// selected becomes true whenever the map is non-empty, so the custom item is
-				// always unchecked here unless it was the clicked key.
-				selected = true;
+				// selected becomes true once an item other than the custom one is checked, so the
+				// custom item stays checked only when it was the clicked key.
+				selected |= key.Checked && key != this.customSizeToolStripMenuItem;
 			}
 			this.customSizeToolStripMenuItem.Checked = !selected;
 		}
@@ -648,14 +652,15 @@ namespace dalverex_sample
 			// previous state.
 			if (FormBorderStyle == FormBorderStyle.FixedSingle)
 			{
+				this.fixSizeToolStripMenuItem.Checked = false;
 				FormBorderStyle = FormBorderStyle.Sizable;
 				Dalverex.Game.Core.Window.GameSize = Dalverex.Game.Core.Window.GameSize;
 				Config.Current.FixedWindow = false;
 			}
 			else
 			{
-				// Only the fixing branch sets Checked. Unchecking is left to the check-box menu
-				// item's own click behaviour.
+				// Each branch sets Checked, so the item follows the border also when
+				// OnUpdateConfig calls this without a click.
 				this.fixSizeToolStripMenuItem.Checked = true;
 				FormBorderStyle = FormBorderStyle.FixedSingle;
 				Dalverex.Game.Core.Window.GameSize = Dalverex.Game.Core.Window.GameSize;
@@ -753,6 +758,7 @@ namespace dalverex_sample
 			this.StopDirectRendering();
 			AppInfoForm form = new AppInfoForm();
 			form.ShowDialog(this);
+			form.Dispose();
 			this.RestartDirectRendering();
 		}
 		#endregion
@@ -788,6 +794,9 @@ namespace dalverex_sample
 					Config.CheckUpdated();
 				}
 			}
+			// Only the name was kept, so the chosen font and init are released here.
+			this.fontDialog1.Font.Dispose();
+			init.Dispose();
 			this.RestartDirectRendering();
 		}
 		#region VolatileStatus同期メソッド

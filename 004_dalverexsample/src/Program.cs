@@ -53,9 +53,8 @@ namespace dalverex_sample
             }
             try
             {
-                // uRet starts at 100 so that timeEndPeriod in finally still has a value if
-                // timeBeginPeriod throws; once the call returns, the same value it gave is handed
-                // back to timeEndPeriod.
+                // uRet keeps the status code that timeBeginPeriod returns; finally hands the same
+                // period, 1, to timeEndPeriod.
                 uRet = NativeMethods.timeBeginPeriod(1);
                 Stopwatch stopwatch = new Stopwatch();
                 Stopwatch begin_to_splash = new Stopwatch();
@@ -121,6 +120,7 @@ namespace dalverex_sample
                 Sample sample = new Sample();
                 Game.Initialize(sample);
                 begin_to_compile.Stop();
+                begin_to_oninit.Start();
                 AppTrace.Verbose("Stopwatch: App Begin to Compile End: " + begin_to_compile.Elapsed.ToString());
                 string path = Path.GetDirectoryName(Application.ExecutablePath);
                 // The plugin is loaded from the executable's folder and not from the working
@@ -130,7 +130,6 @@ namespace dalverex_sample
                 plugin.Window = sample.Window;
                 sample.Plugin = plugin;
                 plugin.GetMessage();
-                // begin_to_oninit is never started, so this logs zero.
                 AppTrace.Verbose("Stopwatch: Compile End to on_init: " + begin_to_oninit.Elapsed.ToString());
                 sample.InitGame();
                 plugin.InitializeComponent();
@@ -183,7 +182,7 @@ namespace dalverex_sample
             }
             finally
             {
-                NativeMethods.timeEndPeriod(uRet);
+                NativeMethods.timeEndPeriod(1);
             }
         }
 

@@ -118,6 +118,7 @@ namespace dalverex_sample
 			var f = new OptionForm();
 			f.LoadContent();
 			var result = f.ShowDialog(Window);
+			f.Dispose();
 			Window.RestartDirectRendering();
 			if (result == DialogResult.OK)
 			{
