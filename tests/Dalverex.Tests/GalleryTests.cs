@@ -79,7 +79,7 @@ namespace Dalverex.Tests
 			GamePlay.Play("01_main.start");
 			GamePlay.Next("おはよう");
 			GamePlay.Next("どこへ");
-			GamePlay.Until(() => System.Selective.OnSelection);
+			GamePlay.Until(() => System.Selective.OnSelection && System.Selective.Visible);
 			GamePlay.Click(400, 210);
 			GamePlay.Until(() => GamePlay.MessageText.Contains("屋上"));
 

@@ -65,11 +65,17 @@ namespace Dalverex.Tests
 			var game = GameHost.Sample;
 			for (int i = 0; i < n; i++)
 			{
+				string error = "";
 				GameHost.Run(() =>
 				{
 					game.Update(game.TimeManager.GameTime);
+					// The host shows an error in a message box that nobody here would close, so
+					// the test fails with it instead.
+					error = Config.Volatile.ErrorMessage;
+					Config.Volatile.ErrorMessage = "";
 					game.DrawFrame();
 				});
+				Assert.True(error == "", error);
 				Thread.Sleep(1);
 			}
 		}
@@ -85,7 +91,7 @@ namespace Dalverex.Tests
 					return;
 				Wait(seconds);
 			}
-			Assert.True(done(), "the game did not get there in " + max + " frames: " + System.CurrentFrame + " " + Config.Volatile.ErrorMessage);
+			Assert.True(done(), "the game did not get there in " + max + " frames: " + System.CurrentFrame);
 		}
 
 		/// <summary>
@@ -218,9 +224,17 @@ namespace Dalverex.Tests
 			Assert.True(done(), "clicks did not get the game there: " + System.CurrentFrame + " " + MessageText);
 		}
 
+		/// <summary>
+		/// Whether the page with text has ended: its history line is written and its typing begun.
+		/// </summary>
+		public static bool PageShown(string text)
+		{
+			return MessageText.Contains(text) && (!System.Actings.Empty || Typed);
+		}
+
 		public static void Next(string text)
 		{
-			ClickUntil(() => MessageText.Contains(text));
+			ClickUntil(() => PageShown(text));
 		}
 
 		public static void Key(Keys key)

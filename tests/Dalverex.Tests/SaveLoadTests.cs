@@ -97,14 +97,14 @@ namespace Dalverex.Tests
 			GamePlay.Next("セーブ二");
 			GamePlay.Next("セーブ三");
 			GamePlay.Next("どっち");
-			GamePlay.Until(() => system.Selective.OnSelection);
+			GamePlay.Until(() => system.Selective.OnSelection && system.Selective.Visible);
 			GamePlay.Click(400, 500, MouseButtons.Right);
 			Assert.False(system.Selective.Visible);
 			GamePlay.Click(400, 500, MouseButtons.Right);
 			Assert.True(system.Selective.Visible);
 			GameHost.Run(() => Config.Volatile.QuickSave = ConfigState.Use);
 			GamePlay.Click(400, 210);
-			GamePlay.Until(() => GamePlay.MessageText.Contains("エー"));
+			GamePlay.Until(() => GamePlay.PageShown("エー"));
 			GameHost.Run(() => Config.Volatile.QuickLoad = ConfigState.Use);
 			GamePlay.Until(() => system.Selective.OnSelection && system.Selective.Visible);
 			Assert.Contains("どっち", GamePlay.MessageText);

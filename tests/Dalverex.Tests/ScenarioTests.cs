@@ -78,7 +78,7 @@ namespace Dalverex.Tests
 			var system = GamePlay.System;
 			GameHost.Run(() => Config.Volatile.Skipping = ConfigState.Use);
 			GamePlay.Until(() => Config.Volatile.Skipping != ConfigState.Use);
-			Assert.Contains("三ページ目", GamePlay.MessageText);
+			GamePlay.Until(() => GamePlay.MessageText.Contains("三ページ目"));
 
 			Config.Current.ForceTextSkip = true;
 			GameHost.Run(() => Config.Volatile.Skipping = ConfigState.Use);
@@ -95,7 +95,7 @@ namespace Dalverex.Tests
 			GamePlay.Next("二ページ目");
 			GamePlay.Next("三ページ目");
 			GamePlay.Next("どちらにする");
-			GamePlay.Until(() => system.Selective.OnSelection);
+			GamePlay.Until(() => system.Selective.OnSelection && system.Selective.Visible);
 			GamePlay.Click(400, 290);
 			GamePlay.Until(() => GamePlay.MessageText.Contains("Bの道"));
 			GamePlay.Next("おわり");
