@@ -206,7 +206,7 @@ namespace Dalverex.Tests
 			ToTitle();
 			app.config.FirstScenario = first;
 			Click(660, 295);
-			Until(() => System.CurrentFrame == System.MessageFrame && MessageText.Length > 0 && (!System.Actings.Empty || Typed));
+			Until(() => System.CurrentFrame == System.MessageFrame && MessageText.Length > 0 && PageShown("") && (!System.Actings.Empty || Typed));
 		}
 
 		/// <summary>
@@ -225,11 +225,14 @@ namespace Dalverex.Tests
 		}
 
 		/// <summary>
-		/// Whether the page with text has ended: its history line is written and its typing begun.
+		/// Whether the page with text shows and its history line is written, so that the script
+		/// thread no longer writes it to the play data.
 		/// </summary>
 		public static bool PageShown(string text)
 		{
-			return MessageText.Contains(text) && (!System.Actings.Empty || Typed);
+			var log = Field<caltevia.frame.HistoryDB>(System.HistoryFrame, "db").Messages;
+			var last = log.Count > 0 ? log[-1] : null;
+			return MessageText.Contains(text) && last != null && last.message.Contains(text);
 		}
 
 		public static void Next(string text)
