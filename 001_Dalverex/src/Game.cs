@@ -140,7 +140,7 @@ namespace Dalverex
 		/// </summary>
 		public virtual bool CheckScriptingExeption(Exception ex)
 		{
-			return ex is Dalverex.Scripting.DalverexScriptingExeption;
+			return ex is Dalverex.Scripting.DalverexScriptingException;
 		}
 
 		public virtual string ExceptionToString(Exception ex)

@@ -22,10 +22,10 @@ namespace Dalverex.Tests
 			Engine.Execute();
 
 			Assert.Equal(42, Engine.CallFunction("answer"));
-			Assert.Throws<DalverexScriptingExeption>(() => Engine.CallFunction("fail"));
+			Assert.Throws<DalverexScriptingException>(() => Engine.CallFunction("fail"));
 			Dalverex.Scripting.Trace.Tracer.Flush();
 			Assert.Contains("ValueError: broken", log.ToString());
-			Assert.Throws<DalverexScriptingExeption>(() => Engine.Initialize());
+			Assert.Throws<DalverexScriptingException>(() => Engine.Initialize());
 			File.Delete(script);
 		}
 	}

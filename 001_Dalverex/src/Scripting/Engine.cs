@@ -75,7 +75,7 @@ namespace Dalverex.Scripting
 			// The engine can be created only once per process, and there is no reset.
 			if (PythonEngine != null)
 			{
-				throw new DalverexScriptingExeption("インタプリタはすでに初期化されています");
+				throw new DalverexScriptingException("インタプリタはすでに初期化されています");
 			}
 
 			Dictionary<string, object> options = new Dictionary<string, object>();
@@ -157,7 +157,7 @@ namespace Dalverex.Scripting
 		{
 			if (PythonEngine == null)
 			{
-				throw new DalverexScriptingUninitializedExeption();
+				throw new DalverexScriptingUninitializedException();
 			}
 
 			// The paths are read, added to, and written back, because adding to the returned list
@@ -174,7 +174,7 @@ namespace Dalverex.Scripting
 		{
 			if (PythonEngine == null)
 			{
-				throw new DalverexScriptingUninitializedExeption();
+				throw new DalverexScriptingUninitializedException();
 			}
 
 			Scope.SetVariable(name, value);
@@ -187,7 +187,7 @@ namespace Dalverex.Scripting
 		{
 			if (PythonEngine == null)
 			{
-				throw new DalverexScriptingUninitializedExeption();
+				throw new DalverexScriptingUninitializedException();
 			}
 
 			// Execute needs both Source and Scope. Scope is only created by
@@ -200,7 +200,7 @@ namespace Dalverex.Scripting
 		{
 			if (PythonEngine == null)
 			{
-				throw new DalverexScriptingUninitializedExeption();
+				throw new DalverexScriptingUninitializedException();
 			}
 
 			var language = HostingHelpers.GetLanguageContext(PythonEngine);
@@ -219,7 +219,7 @@ namespace Dalverex.Scripting
 		{
 			if (PythonEngine == null)
 			{
-				throw new DalverexScriptingUninitializedExeption();
+				throw new DalverexScriptingUninitializedException();
 			}
 
 			return CallFunctionImp(() =>
@@ -243,7 +243,7 @@ namespace Dalverex.Scripting
 		/// <summary>
 		/// スクリプトの実行中発生した例外をチェックします
 		/// </summary>
-		public static bool CheckScriptingExeption(Exception ex)
+		public static bool CheckScriptingException(Exception ex)
 		{
 					
 			// 例外をエラーログ出力する
@@ -280,13 +280,13 @@ namespace Dalverex.Scripting
 			}
 			catch (Exception ex)
 			{
-				CheckScriptingExeption(ex);
+				CheckScriptingException(ex);
 				
 			}
 
 			// Reached only after a catch block ran, so every failure ends here. The details are
 			// already logged, and callers see one generic scripting exception.
-			throw new DalverexScriptingExeption();
+			throw new DalverexScriptingException();
 		}
 		#endregion
 
@@ -326,16 +326,16 @@ namespace Dalverex.Scripting
 	}
 
 	/// <summary>
-	/// Scriging関連の例外です
+	/// Scripting関連の例外です
 	/// </summary>
-	public class DalverexScriptingExeption : DalverexException
+	public class DalverexScriptingException : DalverexException
 	{
-		public DalverexScriptingExeption()
+		public DalverexScriptingException()
 		{
 			_message = "スクリプト実行中に例外が発生しました。";
 		}
 
-		public DalverexScriptingExeption(string message)
+		public DalverexScriptingException(string message)
 		{
 			_message = message;
 		}
@@ -344,9 +344,9 @@ namespace Dalverex.Scripting
 	/// <summary>
 	/// 未初期化の場合のexception
 	/// </summary>
-	public class DalverexScriptingUninitializedExeption : DalverexException
+	public class DalverexScriptingUninitializedException : DalverexException
 	{
-		public DalverexScriptingUninitializedExeption()
+		public DalverexScriptingUninitializedException()
 		{
 			_message = "Dalverex.Scripting.Engine.Initialize()を先に呼び出してください";
 		}
