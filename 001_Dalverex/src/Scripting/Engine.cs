@@ -228,8 +228,7 @@ namespace Dalverex.Scripting
 				// This throws if the name is missing or is not a Python function. The error is
 				// raised inside CallFunctionImp, so it is logged like any other script failure.
 				object func = Scope.GetVariable<PythonFunction>(funcName);
-				object retval = PythonEngine.Runtime.Operations.Invoke(func);
-				return retval;
+				return PythonEngine.Runtime.Operations.Invoke(func);
 			});
 
 		}
@@ -306,8 +305,7 @@ namespace Dalverex.Scripting
 
 		private static string FrameToString(System.Diagnostics.StackFrame frame)
 		{
-			string name = string.Format("  File \"{0}\", line {1}, in {2}", frame.GetFileName(), frame.GetFileLineNumber(), frame.GetMethod().ToString());
-			return name;
+			return string.Format("  File \"{0}\", line {1}, in {2}", frame.GetFileName(), frame.GetFileLineNumber(), frame.GetMethod().ToString());
 		}
 		#endregion
 
