@@ -203,8 +203,8 @@ namespace dalverex_sample
 			}
 			if (MoviePlaying)
 			{
-				Dalverex.Input.Mouse.Reflesh();
-				// A press of mouse button 0 skips the movie; Reflesh runs first so Pressed
+				Dalverex.Input.Mouse.Refresh();
+				// A press of mouse button 0 skips the movie; Refresh runs first so Pressed
 				// reflects the current state.
 				if (Dalverex.Input.Mouse.Pressed[0])
 				{

@@ -25,14 +25,14 @@ namespace Dalverex.Tests
 			GameHost.Run(() =>
 			{
 				Raise(view, "OnKeyDown", new KeyEventArgs(Keys.Space));
-				Keyboard.Reflesh();
+				Keyboard.Refresh();
 				Assert.True(Keyboard.Current[(int)Key.Space]);
 				Assert.True(Keyboard.Pressed[(int)Key.Space]);
-				Keyboard.Reflesh();
+				Keyboard.Refresh();
 				Assert.True(Keyboard.Current[(int)Key.Space]);
 				Assert.False(Keyboard.Pressed[(int)Key.Space]);
 				Raise(view, "OnKeyUp", new KeyEventArgs(Keys.Space));
-				Keyboard.Reflesh();
+				Keyboard.Refresh();
 				Assert.False(Keyboard.Current[(int)Key.Space]);
 			});
 		}
@@ -49,15 +49,15 @@ namespace Dalverex.Tests
 				Application.DoEvents();
 
 				Raise(game.GameView, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 100, 150, 0));
-				Mouse.Reflesh();
+				Mouse.Refresh();
 				Assert.True(Mouse.Current[(int)MouseButton.Right]);
 				Assert.False(Mouse.Pressed[(int)MouseButton.Right]);
 				Raise(game.GameView, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 100, 150, 0));
-				Mouse.Reflesh();
+				Mouse.Refresh();
 				Assert.True(Mouse.Pressed[(int)MouseButton.Right]);
 				Assert.Equal(200, Mouse.Location.X, 0);
 				Assert.Equal(300, Mouse.Location.Y, 0);
-				Mouse.Reflesh();
+				Mouse.Refresh();
 				Assert.False(Mouse.Pressed[(int)MouseButton.Right]);
 			});
 		}
@@ -86,10 +86,10 @@ namespace Dalverex.Tests
 				try
 				{
 					Post(view, 0x100, Keys.Down);
-					Keyboard.Reflesh();
+					Keyboard.Refresh();
 					Assert.True(Keyboard.Current[(int)Key.DownArrow]);
 					Post(view, 0x101, Keys.Down);
-					Keyboard.Reflesh();
+					Keyboard.Refresh();
 					Assert.False(Keyboard.Current[(int)Key.DownArrow]);
 				}
 				finally

@@ -29,7 +29,7 @@ namespace Dalverex.Input
         {
             Trace.Verbose("DMouseオブジェクトの作成...");
             mouse = new SlimDX.DirectInput.Mouse(DKeyboard.dinput);
-            // With Foreground, Acquire fails while the window lacks focus. Reflesh relies on that
+            // With Foreground, Acquire fails while the window lacks focus. Refresh relies on that
             // failure to set UnForcused.
             mouse.SetCooperativeLevel(Game.Core.Window, CooperativeLevel.Nonexclusive | CooperativeLevel.Foreground);
             // Uses the same device setup as OnTopWindowChanged, so both paths behave alike.
@@ -50,7 +50,7 @@ namespace Dalverex.Input
         /// <summary>
         /// マウス情報更新（毎フレーム一度だけ呼ぶこと）
         /// </summary>
-        public static void Reflesh()
+        public static void Refresh()
         {
             //直前フレームのマウス入力情報を保存
             mouseStateCurrent.CopyTo(mouseStateBefore, 0);
@@ -163,7 +163,7 @@ namespace Dalverex.Input
                 //当フレームのマウス入力情報を保存
                 for (int i = 0; i < MouseCodes; i++)
                 {
-                    // Before is filled from Current at the top of Reflesh, so Current must be
+                    // Before is filled from Current at the top of Refresh, so Current must be
                     // written here on every frame, even one that is discarded.
                     mouseStateCurrent[i] = (poll && inscreen) ? CurrentMouseState.IsPressed(i) : false;
                     //直前フレームのみ押されている（すなわち、押されたフレーム）

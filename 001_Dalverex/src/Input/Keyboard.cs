@@ -6,7 +6,7 @@ namespace Dalverex.Input
 {
 	/// <summary>
 	/// Keys indexed by SlimDX.DirectInput.Key. Initialize picks DirectInput or the game view's key
-	/// events from Config.Current.UseDirectInput, as Mouse does; Reflesh runs once per frame.
+	/// events from Config.Current.UseDirectInput, as Mouse does; Refresh runs once per frame.
 	/// </summary>
 	public abstract class Keyboard
 	{
@@ -17,7 +17,7 @@ namespace Dalverex.Input
 		static bool[] keyStatePressed = new bool[KeyCodes];
 
 		/// <summary>
-		/// Keys down now, as the backend sees them; Reflesh copies it into Current.
+		/// Keys down now, as the backend sees them; Refresh copies it into Current.
 		/// </summary>
 		protected static bool[] keyDown = new bool[KeyCodes];
 
@@ -39,7 +39,7 @@ namespace Dalverex.Input
 		/// <summary>
 		/// Pressed is true only on the frame where a key went down.
 		/// </summary>
-		public static void Reflesh()
+		public static void Refresh()
 		{
 			if (DKeyboardInitialized)
 			{

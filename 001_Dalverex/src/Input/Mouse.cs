@@ -41,15 +41,15 @@ namespace Dalverex.Input
 			}
 		}
 
-		public static void Reflesh()
+		public static void Refresh()
 		{
 			if (DMouseInitialized)
 			{
-				DMouse.Reflesh();
+				DMouse.Refresh();
 			}
 			else
 			{
-				WinMouse.Reflesh();
+				WinMouse.Refresh();
 			}
 		}
 

@@ -19,7 +19,7 @@ namespace Dalverex.Input
     static bool[] mouseStateCurrent = new bool[MouseCodes];
     static bool[] mouseStatePressed = new bool[MouseCodes];
     /// <summary>
-    /// Last wheel delta; cleared by DoReflesh on the first frame with no mouse event.
+    /// Last wheel delta; cleared by DoRefresh on the first frame with no mouse event.
     /// </summary>
     static int z = 0;
     static bool Showing = true;
@@ -53,9 +53,9 @@ namespace Dalverex.Input
 
     bool updated = false;
 
-    public static void Reflesh()
+    public static void Refresh()
     {
-      mouse.DoReflesh();
+      mouse.DoRefresh();
     }
 
     public WinMouse()
@@ -82,7 +82,7 @@ namespace Dalverex.Input
     /// Call once per frame: Pressed is true only on the frame where a button went from down to up,
     /// since Before is overwritten at the end of each call.
     /// </summary>
-    public void DoReflesh()
+    public void DoRefresh()
     {
       var GameView = Game.Core.GameView;
       var Mouse = System.Windows.Forms.Control.MousePosition;

@@ -152,8 +152,8 @@ namespace caltevia {
         /// </summary>
         public virtual void update()
         {
-            global::Dalverex.Input.Keyboard.Reflesh();
-            global::Dalverex.Input.Mouse.Reflesh();
+            global::Dalverex.Input.Keyboard.Refresh();
+            global::Dalverex.Input.Mouse.Refresh();
             global::dalverex.ClickableSheet.MouseClicked.reset();
         }
         public virtual void draw()
