@@ -138,7 +138,7 @@ namespace Dalverex
 		/// Whether an exception from the loop is one the game goes on after; it is then shown to
 		/// the user through Config.Volatile.ErrorMessage.
 		/// </summary>
-		public virtual bool CheckScriptingExeption(Exception ex)
+		public virtual bool CheckScriptingException(Exception ex)
 		{
 			return ex is Dalverex.Scripting.DalverexScriptingExeption;
 		}
@@ -156,7 +156,7 @@ namespace Dalverex
 			return DSManager.Play(path, GameView);
 		}
 
-		public void OnGrapyNotify(object sender, EventArgs e)
+		public void OnGraphNotify(object sender, EventArgs e)
 		{
 			DSManager.HandleGraphEvent();
 		}
@@ -188,7 +188,7 @@ namespace Dalverex
 			catch (Exception ex)
 			{
 				Trace.Error(ExceptionToString(ex));
-				if (!CheckScriptingExeption(ex))
+				if (!CheckScriptingException(ex))
 					throw;
 				Config.Volatile.ErrorMessage = ExceptionToString(ex);
 			}

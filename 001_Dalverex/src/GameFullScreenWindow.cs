@@ -37,7 +37,7 @@ namespace Dalverex
 		public override void BindManager(Dalverex.Rendering.GraphicsDeviceManager2 gdm)
 		{
 			this.InactiveAsk += gdm.OnInactiveAsk;
-			this.GraphNotify += game.OnGrapyNotify;
+			this.GraphNotify += game.OnGraphNotify;
 		}
 
 		[System.Security.Permissions.SecurityPermissionAttribute(System.Security.Permissions.SecurityAction.LinkDemand, Flags = System.Security.Permissions.SecurityPermissionFlag.UnmanagedCode)]

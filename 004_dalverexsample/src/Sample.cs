@@ -98,7 +98,7 @@ namespace dalverex_sample
 			Sound.SystemDispose();
 		}
 
-		public override bool CheckScriptingExeption(Exception ex)
+		public override bool CheckScriptingException(Exception ex)
 		{
 			return true;
 		}

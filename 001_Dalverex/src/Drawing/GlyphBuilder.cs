@@ -59,14 +59,14 @@ namespace Dalverex.Drawing
 			Game.Core.Resources.Add(this);
 		}
 
-		public void BuildCharGryph(ref GlyphInfo glyph, char c,
+		public void BuildCharGlyph(ref GlyphInfo glyph, char c,
 				Point pt)
 		{
-			BuildCharGryph(ref glyph, c, pt, false);
+			BuildCharGlyph(ref glyph, c, pt, false);
 		}
 
 
-		public void BuildCharGryph(ref GlyphInfo glyph, char c,
+		public void BuildCharGlyph(ref GlyphInfo glyph, char c,
 			Point pt, bool OverWrite)
 		{
 			// Starts from fresh structs so the fract parts stay zero and the matrix below is the
@@ -91,7 +91,7 @@ namespace Dalverex.Drawing
 				}
 				// Failures are traced and swallowed. The glyph fields are assigned only at the end
 				// of the implementation, so a throw leaves glyph as it was.
-				BuildCharGryphImp(ref glyph, buffer, ret, c, pt, OverWrite);
+				BuildCharGlyphImp(ref glyph, buffer, ret, c, pt, OverWrite);
 			}
 			catch(Exception e)
 			{
@@ -103,7 +103,7 @@ namespace Dalverex.Drawing
 			}
 		}
 
-		private void BuildCharGryphImp(ref GlyphInfo glyph,
+		private void BuildCharGlyphImp(ref GlyphInfo glyph,
 			IntPtr rawbuffer, int bufferSize,
 			char c, Point pt,
 			bool OverWrite)

@@ -324,7 +324,7 @@ namespace Dalverex.Drawing
                         BasePosOfCache = pt,
                         RegisterId = registerID
                     };
-                    builder.BuildCharGryph(ref glyph, ch, pt, alreadyRegistered);
+                    builder.BuildCharGlyph(ref glyph, ch, pt, alreadyRegistered);
                     CacheTexture.UpToDated = true;
                 }
                 if (glyphMap.ContainsKey(ch))

@@ -132,7 +132,7 @@ namespace Dalverex.Drawing
                     // is cleared so later draws skip the rebuild.
                     if (i.Value.UpToDated)
                     {
-                        if (i.Value.AutoGeneratMipMap)
+                        if (i.Value.AutoGenerateMipMap)
                         {
                             if (i.Value.Texture == null)
                             {

@@ -130,7 +130,7 @@ namespace Dalverex.Drawing
 
 			this.render_common_before();
 
-			this.render_opration();
+			this.render_operation();
 
 			this.render_common_after();
 
@@ -301,7 +301,7 @@ namespace Dalverex.Drawing
 			}
 		}
 
-		private void render_opration()
+		private void render_operation()
 		{
 			switch (this.BlendState)
 			{

@@ -125,12 +125,12 @@ namespace Dalverex.Drawing
             FontEx.Font.DrawString(FontEx.Sprite, Text, (int)(x * scale), (int)(y * scale), Color);
         }
 
-        public System.Drawing.Size MesureString()
+        public System.Drawing.Size MeasureString()
         {
-            return MesureString(Text);
+            return MeasureString(Text);
         }
 
-        public System.Drawing.Size MesureString(string text)
+        public System.Drawing.Size MeasureString(string text)
         {
             // The result is measured at the enlarged font size and divided back to base units,
             // truncating, so 25px at Enlargement 2 becomes 12.

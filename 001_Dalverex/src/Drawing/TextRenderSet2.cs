@@ -107,7 +107,7 @@ namespace Dalverex.Drawing
             Effect.End();
         }
 
-        public System.Drawing.Size MesureString(string text)
+        public System.Drawing.Size MeasureString(string text)
         {
             Size _return;
 

@@ -74,7 +74,7 @@ namespace Dalverex.Drawing
     /// DirectXにMipMapの自動生成をしてもらう
     /// デフォルトでfalse（デフォルトはtrue）
     /// </summary>
-    public bool AutoGeneratMipMap { get; private set; }
+    public bool AutoGenerateMipMap { get; private set; }
 
     /// <summary>
     /// OnLostDevice時に再構成するかどうかのフラグ
@@ -179,7 +179,7 @@ namespace Dalverex.Drawing
         };
 
         Game.Core.Resources.Add(texture);
-        texture.AutoGeneratMipMap = false;
+        texture.AutoGenerateMipMap = false;
 
         return texture;
       }
@@ -212,7 +212,7 @@ namespace Dalverex.Drawing
 
         var texture = new TextureEx(tex, size, format, Config.Base.PoolForManaged)
         {
-          AutoGeneratMipMap = false
+          AutoGenerateMipMap = false
         };
 
         Game.Core.Resources.Add(texture);
@@ -264,7 +264,7 @@ namespace Dalverex.Drawing
         stmt.Stop();
         Console.WriteLine(stmt.ToString());
         // テクスチャ生成
-        TextureEx bmpTex = new TextureEx(texture, size2, format, Pool.Default) { SizeImage = size, AutoGeneratMipMap = allocateMip };
+        TextureEx bmpTex = new TextureEx(texture, size2, format, Pool.Default) { SizeImage = size, AutoGenerateMipMap = allocateMip };
 
         // Non-PNG images are scaled into the padded size by Direct3D; PNG is decoded straight into
         // locked memory, leaving any padding as the lock returns it.

@@ -30,7 +30,7 @@ namespace Dalverex.Input
             Trace.Verbose("DMouseオブジェクトの作成...");
             mouse = new SlimDX.DirectInput.Mouse(DKeyboard.dinput);
             // With Foreground, Acquire fails while the window lacks focus. Refresh relies on that
-            // failure to set UnForcused.
+            // failure to set Unfocused.
             mouse.SetCooperativeLevel(Game.Core.Window, CooperativeLevel.Nonexclusive | CooperativeLevel.Foreground);
             // Uses the same device setup as OnTopWindowChanged, so both paths behave alike.
             mouse.Properties.BufferSize = 8;
@@ -66,7 +66,7 @@ namespace Dalverex.Input
                     poll = false;
                     // Remembers that focus was lost, so the first release after focus returns is
                     // ignored.
-                    UnForcused = true;
+                    Unfocused = true;
                 }
 
                 //マウス更新
@@ -173,12 +173,12 @@ namespace Dalverex.Input
                     if (mouseStateBefore[i] && !mouseStateCurrent[i])
                     {
                         //デバイス取得直後（カーソル移動などでウィンドウがフォーカスを取り戻した直後）のフレームは入力をキャンセルする
-                        if (UnForcused)
+                        if (Unfocused)
                         {
                             // Only the first release after a failed Acquire is dropped. The flag
                             // is then cleared, so any other button released in the same frame
                             // still counts.
-                            UnForcused = false;
+                            Unfocused = false;
                             continue;
                         }
 
@@ -253,7 +253,7 @@ namespace Dalverex.Input
         static double SavedTime = 0;
         static int deactiveMask = 0;
         static int deactiveCnt = 0;
-        static bool UnForcused = false; //フォーカスを獲得したとき
+        static bool Unfocused = false; //フォーカスを獲得したとき
 
         //プロパティ
         /// <summary>

@@ -76,7 +76,7 @@ namespace Dalverex.Input
     /// <summary>
     /// Only ever cleared here, so while false every release becomes a press.
     /// </summary>
-    static bool UnForcused = false;
+    static bool Unfocused = false;
 
     /// <summary>
     /// Call once per frame: Pressed is true only on the frame where a button went from down to up,
@@ -140,9 +140,9 @@ namespace Dalverex.Input
 
         if (mouseStateBefore[i] && !mouseStateCurrent[i])
         {
-          if (UnForcused)
+          if (Unfocused)
           {
-            UnForcused = false;
+            Unfocused = false;
           }
           else
           {
