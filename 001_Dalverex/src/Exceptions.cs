@@ -37,9 +37,9 @@ namespace Dalverex
 	/// <summary>
 	/// The graphics device could not be created.
 	/// </summary>
-	public class Exceptions : Exception
+	public class DeviceCreationException : Exception
 	{
-		public Exceptions(string message, Exception innerException)
+		public DeviceCreationException(string message, Exception innerException)
 			: base(message, innerException)
 		{ }
 	}

@@ -24,8 +24,8 @@ namespace Dalverex.Drawing
 		/// column (26 * 39 = 1014).
 		/// </summary>
 		public const int BlockSz = 39;
-		public const int Padding = 2;
-		public Size BlockSize;
+		public const int BytesPerPixel = 2;
+		public Size BlockCount;
 		public TextureEx CacheTexture { get; private set; }
 		public Size Size { get; private set; }
 		public Size BlockOfSize { get; private set; }
@@ -53,7 +53,7 @@ namespace Dalverex.Drawing
 			Size = new Size(FontSz, FontSz);
 			BlockOfSize = new Size(BlockSz, BlockSz);
 			// Counts blocks per axis, not pixels: 26 x 26 here.
-			BlockSize = new Size(texture_size.Width / BlockOfSize.Width,
+			BlockCount = new Size(texture_size.Width / BlockOfSize.Width,
 									texture_size.Height / BlockOfSize.Height);
 
 			Game.Core.Resources.Add(this);
@@ -131,7 +131,7 @@ namespace Dalverex.Drawing
 			// GGO_GRAY8_BITMAP yields 65 levels, 0..64. So 255 * v / 64 maps 64 to 255 and 32 to
 			// 127.
 			const int max_diff = 65;
-			const int n = Padding;
+			const int n = BytesPerPixel;
 			
 			// Clamped so that a negative left bearing cannot seek before the start of the row.
 			if (x < 0)

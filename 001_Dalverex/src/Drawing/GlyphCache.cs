@@ -9,7 +9,7 @@ namespace Dalverex.Drawing
     public class GlyphCache : ManagedResource
     {
         private GlyphBuilder builder;
-        private Size BlockSize;
+        private Size BlockCount;
         public TextureEx CacheTexture { get; private set; }
 
         public Size Size { get; private set; }
@@ -38,7 +38,7 @@ namespace Dalverex.Drawing
             CacheTexture = builder.CacheTexture;
             this.Size = builder.Size;
             this.BlockOfSize = builder.BlockOfSize;
-            this.BlockSize = builder.BlockSize;
+            this.BlockCount = builder.BlockCount;
             Game.Core.Resources.Add(this);
         }
 
@@ -234,12 +234,12 @@ namespace Dalverex.Drawing
 
         private void AddGlyphPrimitive(GlyphInfo glyph, List<RectanglePrimitiveF> primitives, StructuredString structured, Vector2 ptdst)
         {
-            var thickness = structured.Scaling;
+            var scaling = structured.Scaling;
             var uvRect = CacheTexture.ToTexturePart(glyph.UV, glyph.UVSize);
             // The quad covers the whole scaled cache block, not just the glyph's own size.
-            var sizeGlyph = new Vector2((float)(thickness * BlockOfSize.Width),
-                (float)(thickness * BlockOfSize.Height));
-            var pt = new Vector2(ptdst.X + (float)thickness * glyph.Offset.X, ptdst.Y + (float)thickness * glyph.Offset.Y);
+            var sizeGlyph = new Vector2((float)(scaling * BlockOfSize.Width),
+                (float)(scaling * BlockOfSize.Height));
+            var pt = new Vector2(ptdst.X + (float)scaling * glyph.Offset.X, ptdst.Y + (float)scaling * glyph.Offset.Y);
             float df = 1;
             float inclineDf = df / 2;
 
@@ -288,7 +288,7 @@ namespace Dalverex.Drawing
             {
                 var index = glyphMap.Count;
                 var alreadyRegistered = false;
-                if (glyphMap.Count >= BlockSize.Width * BlockSize.Height)
+                if (glyphMap.Count >= BlockCount.Width * BlockCount.Height)
                 {
                     // Evicts the first, lowest-id glyph and reuses its slot index. The break must
                     // follow the Remove calls, because continuing to enumerate a SortedDictionary
@@ -304,9 +304,9 @@ namespace Dalverex.Drawing
                         break;
                     }
                 }
-                // Slot index to pixel corner. With index 5, BlockSize.Width 4 and 32x32 blocks,
+                // Slot index to pixel corner. With index 5, BlockCount.Width 4 and 32x32 blocks,
                 // this is column 1, row 1, giving (32, 32).
-                var pt = new Point((index % BlockSize.Width) * BlockOfSize.Width, (index / BlockSize.Width) * BlockOfSize.Height);
+                var pt = new Point((index % BlockCount.Width) * BlockOfSize.Width, (index / BlockCount.Width) * BlockOfSize.Height);
                 {
                     float x = 1f * (pt.X - 2) / CacheTexture.Size.Width;
                     float y = 1f * (pt.Y - 2) / CacheTexture.Size.Height;
@@ -325,7 +325,7 @@ namespace Dalverex.Drawing
                         RegisterId = registerID
                     };
                     builder.BuildCharGlyph(ref glyph, ch, pt, alreadyRegistered);
-                    CacheTexture.UpToDated = true;
+                    CacheTexture.Updated = true;
                 }
                 if (glyphMap.ContainsKey(ch))
                 {

@@ -130,7 +130,7 @@ namespace Dalverex.Drawing
                 {
                     // A texture flagged as updated has its mip levels rebuilt once, then the flag
                     // is cleared so later draws skip the rebuild.
-                    if (i.Value.UpToDated)
+                    if (i.Value.Updated)
                     {
                         if (i.Value.AutoGenerateMipMap)
                         {
@@ -141,7 +141,7 @@ namespace Dalverex.Drawing
                             i.Value.Texture.GenerateMipSublevels();
                         }
 
-                        i.Value.UpToDated = false;
+                        i.Value.Updated = false;
                     }
                     Effect.SetTexture(i.Key, i.Value.Texture);
                 }
@@ -241,7 +241,7 @@ namespace Dalverex.Drawing
 
                 // Marks the target as freshly drawn so that a later use as a source texture can
                 // regenerate its mip levels.
-                RenderTarget.UpToDated = true;
+                RenderTarget.Updated = true;
             }
 
             // A hand-built perspective matrix: M34=1 copies view z into w, so screen x and y are

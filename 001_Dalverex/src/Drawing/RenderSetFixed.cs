@@ -194,7 +194,7 @@ namespace Dalverex.Drawing
 
 				// Drawing into the target invalidates its contents, so it is flagged as needing an
 				// update.
-				RenderTarget.UpToDated = true;
+				RenderTarget.Updated = true;
 			}
 
 			// 投影

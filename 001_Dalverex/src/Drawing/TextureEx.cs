@@ -81,7 +81,7 @@ namespace Dalverex.Drawing
     /// もうちょっとよいアルゴリズムで囲えるが、めんどくさいので
     /// Textureを描画のために使用するたびにこのフラグをTrueにすることにする
     /// </summary>
-    public bool UpToDated { get; set; }
+    public bool Updated { get; set; }
 
     /// <summary>
     /// 
@@ -112,7 +112,7 @@ namespace Dalverex.Drawing
       Pool = pool;
       SizeImage = sizeImage;
 
-      UpToDated = true;
+      Updated = true;
     }
 
     #endregion

@@ -439,7 +439,7 @@ namespace Dalverex.Rendering
             catch (System.Exception ex)
             {
                 Trace.Error(ex.ToString());
-                throw new Exceptions("Could not create graphics device.", ex);
+                throw new DeviceCreationException("Could not create graphics device.", ex);
             }
 
             // Game initialization and content loading run on every fresh device, not only on the
