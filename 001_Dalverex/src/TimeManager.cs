@@ -293,7 +293,7 @@ namespace Dalverex
         /// Clears the per-frame sums that UpdateGameTime reports; real time keeps adding up across
         /// ticks until this is called.
         /// </summary>
-        public void ResetElapsedTime2()
+        public void ResetFrameElapsedTime()
         {
             lastFrameElapsedGameTime = TimeSpan.Zero;
             lastFrameElapsedRealTime = TimeSpan.Zero;

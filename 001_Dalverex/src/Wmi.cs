@@ -23,37 +23,37 @@ namespace Dalverex
 						var key = "AdapterRAM";
 						foreach (var mo in moc)
 						{
-							foreach (var obj in mo.Properties)
+							foreach (var property in mo.Properties)
 							{
-								if (key == obj.Name)
+								if (key == property.Name)
 								{
-									if (obj.Value is string[])
+									if (property.Value is string[])
 									{
 										return 0;
 									}
-									else if (obj.Value is string)
+									else if (property.Value is string)
 									{
 										return 0;
 									}
-									else if (obj.Value is bool)
+									else if (property.Value is bool)
 									{
 										return 0;
 									}
-									else if (obj.Value == null)
+									else if (property.Value == null)
 									{
 										return 0;
 									}
-									else if (obj.Value is uint)
+									else if (property.Value is uint)
 									{
-										result = (uint)obj.Value;
+										result = (uint)property.Value;
 									}
-									else if (obj.Value is UInt64)
+									else if (property.Value is UInt64)
 									{
-										result = (long)(ulong)obj.Value;
+										result = (long)(ulong)property.Value;
 									}
-									else if (obj.Value is Int64)
+									else if (property.Value is Int64)
 									{
-										result = (long)obj.Value;
+										result = (long)property.Value;
 									}
 									else
 									{

@@ -143,16 +143,16 @@ namespace Dalverex.Drawing
 			if (CacheTexture.Texture == null)
 				CacheTexture.UserReload();
 			CacheTexture.Texture.AddDirtyRectangle(new System.Drawing.Rectangle(pt, Size));
-			DataRectangle source;
-			source = CacheTexture.Texture.LockRectangle(0, rect, LockFlags.None);
+			DataRectangle locked;
+			locked = CacheTexture.Texture.LockRectangle(0, rect, LockFlags.None);
 			
 			// Zeroed row covering the whole block. It clears earlier content so no stale pixels
 			// remain around the new glyph.
 			var dbkbuf = new byte[n * this.BlockOfSize.Width];
 			for (int dy = 0; dy < this.BlockOfSize.Height; ++dy)
 			{
-				source.Data.Seek(dy * source.Pitch, System.IO.SeekOrigin.Begin);
-				source.Data.Write(dbkbuf, 0, dbkbuf.Length);
+				locked.Data.Seek(dy * locked.Pitch, System.IO.SeekOrigin.Begin);
+				locked.Data.Write(dbkbuf, 0, dbkbuf.Length);
 			}
 			var trg = new byte[n * w];
 			var src = new byte[bufferSize];
@@ -161,13 +161,13 @@ namespace Dalverex.Drawing
 			{
 				for (int dy = 0; dy < h; ++dy)
 				{
-					source.Data.Seek(x + (dy + y) * source.Pitch, System.IO.SeekOrigin.Begin);
+					locked.Data.Seek(x + (dy + y) * locked.Pitch, System.IO.SeekOrigin.Begin);
 					for (int dx = 0; dx < trg.Length; ++dx)
 					{
 						var color = 255 * src[dx + dy * w_pad] / (max_diff - 1);
 						trg[dx] = (byte)color;
 					}
-					source.Data.Write(trg, 0, trg.Length);
+					locked.Data.Write(trg, 0, trg.Length);
 				}
 			}
 			else
@@ -176,14 +176,14 @@ namespace Dalverex.Drawing
 				// alpha.
 				for (int dy = 0; dy < h; ++dy)
 				{
-					source.Data.Seek(n * x + (dy + y) * source.Pitch, System.IO.SeekOrigin.Begin);
+					locked.Data.Seek(n * x + (dy + y) * locked.Pitch, System.IO.SeekOrigin.Begin);
 					for (int dx = 0; dx < w; ++dx)
 					{
 						var color = 255 * src[dx + dy * w_pad] / (max_diff - 1);
 						trg[2 * dx] = (byte)color;
 						trg[2 * dx + 1] = (byte)color;
 					}
-					source.Data.Write(trg, 0, trg.Length);
+					locked.Data.Write(trg, 0, trg.Length);
 				}
 			}
 			

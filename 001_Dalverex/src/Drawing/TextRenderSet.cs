@@ -42,17 +42,17 @@ namespace Dalverex.Drawing
             var baseSize = new Vector2(Game.Core.Window.BaseSize.Width, Game.Core.Window.BaseSize.Height);
 
             // 縮小率
-            var factor = (float)viewport.Width / viewport.Height;
+            var aspectRatio = (float)viewport.Width / viewport.Height;
             var baseaspectRatio = baseSize.X / baseSize.Y;
 
-            float render_scale2;
+            float render_scale;
             float x_offset = 0, y_offset = 0;
             // Letterboxing: the base area is fitted inside the viewport, and the spare space on
             // one axis is split equally on both sides.
-            if (factor > baseaspectRatio)
+            if (aspectRatio > baseaspectRatio)
             {
                 // 縦に余白を作る
-                render_scale2 = viewport.Height / baseSize.Y;
+                render_scale = viewport.Height / baseSize.Y;
                 // For example, a 1920x1080 viewport with an 800x600 base gives a scale of 1.8 and
                 // an x offset of (1920-1440)/2 = 240.
                 x_offset = (viewport.Width - viewport.Height * baseaspectRatio) / 2;
@@ -60,14 +60,14 @@ namespace Dalverex.Drawing
             else
             {
                 // 横に余白を作る
-                render_scale2 = viewport.Width / baseSize.X;
+                render_scale = viewport.Width / baseSize.X;
                 y_offset = (viewport.Height - viewport.Width / baseaspectRatio) / 2;
             }
 
             var spriteMatrix = new Matrix
             {
-              M11 = render_scale2 / scale,
-              M22 = render_scale2 / scale,
+              M11 = render_scale / scale,
+              M22 = render_scale / scale,
               M33 = 1f,
               M41 = x_offset,
               M42 = y_offset,

@@ -51,11 +51,11 @@ namespace Dalverex.Drawing
             // text cannot swap them during the draw.
             lock (textRecords)
             {
-                DrawInternal2();
+                DrawRecords();
             }
         }
 
-        private void DrawInternal2()
+        private void DrawRecords()
         {
             if (textRecords.VertexBufferEx == null)
             {

@@ -239,8 +239,8 @@ namespace Dalverex.Drawing
         var image_info = ImageInformation.FromStream(stream, true);
         var size = new Size (image_info.Width, image_info.Height);
 
-        Size size2;
-        size2 = Config.Base.TexturePow2 ?
+        Size textureSize;
+        textureSize = Config.Base.TexturePow2 ?
           new Size(Utilities.GetLeastBinarySize(image_info.Width), Utilities.GetLeastBinarySize(image_info.Height)):
           size;
 
@@ -264,19 +264,19 @@ namespace Dalverex.Drawing
         stmt.Stop();
         Console.WriteLine(stmt.ToString());
         // テクスチャ生成
-        TextureEx bmpTex = new TextureEx(texture, size2, format, Pool.Default) { SizeImage = size, AutoGenerateMipMap = allocateMip };
+        TextureEx bmpTex = new TextureEx(texture, textureSize, format, Pool.Default) { SizeImage = size, AutoGenerateMipMap = allocateMip };
 
         // Non-PNG images are scaled into the padded size by Direct3D; PNG is decoded straight into
         // locked memory, leaving any padding as the lock returns it.
         if (image_info.ImageFileFormat != ImageFileFormat.Png)
         {
-          bmpTex.SystemMemory = Texture.FromStream(Game.Device, stream, size2.Width, size2.Height, MipLevels, Usage.None, format,
+          bmpTex.SystemMemory = Texture.FromStream(Game.Device, stream, textureSize.Width, textureSize.Height, MipLevels, Usage.None, format,
             Pool.SystemMemory, Filter.None, Filter.Box, 0);
         }
         else
         {
           // ロックして描く
-          bmpTex.SystemMemory = new Texture(Game.Device, size2.Width, size2.Height, MipLevels, Usage.None, format, Pool.SystemMemory);
+          bmpTex.SystemMemory = new Texture(Game.Device, textureSize.Width, textureSize.Height, MipLevels, Usage.None, format, Pool.SystemMemory);
           DataRectangle rect = bmpTex.SystemMemory.LockRectangle(0, LockFlags.Discard);
 
           var data_pointer = rect.Data.DataPointer;
@@ -306,17 +306,17 @@ namespace Dalverex.Drawing
     /// <returns></returns>
     public TexturePart ToTexturePart()
     {
-      Size sizea;
+      Size imageSize;
       // A zero SizeImage width means no separate image size, so the whole allocated size is used.
-      sizea = SizeImage.Width == 0 ? Size : SizeImage;
+      imageSize = SizeImage.Width == 0 ? Size : SizeImage;
 
       var part = new TexturePart()
       {
         TextureEx = this,
         UV = new SlimDX.Vector2(0, 0),
-        UVSize = new SlimDX.Vector2(((float)(sizea.Width) / Size.Width), ((float)(sizea.Height) / Size.Height)),
+        UVSize = new SlimDX.Vector2(((float)(imageSize.Width) / Size.Width), ((float)(imageSize.Height) / Size.Height)),
         Size = Size,
-        SizeImage = sizea
+        SizeImage = imageSize
       };
 
       return part;

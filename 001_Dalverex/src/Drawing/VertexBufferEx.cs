@@ -136,7 +136,7 @@ namespace Dalverex.Drawing
       }
     }
 
-    VertexInfo InitVertex(PrimitiveBuilder[] primitives, ColoredTexturedVertex dammy, int size)
+    VertexInfo InitVertex(PrimitiveBuilder[] primitives, ColoredTexturedVertex dummy, int size)
 		{
       var total_index = new List<short>();
       int primitive_sum = 0;

@@ -85,8 +85,8 @@ namespace Dalverex.Input
     public void DoRefresh()
     {
       var GameView = Game.Core.GameView;
-      var Mouse = System.Windows.Forms.Control.MousePosition;
-      var Mouse2 = GameView.PointToClient(Mouse);
+      var pos = System.Windows.Forms.Control.MousePosition;
+      var clientPos = GameView.PointToClient(pos);
 
       if (Config.Current.AutoHideMouseCursor)
       {
@@ -95,11 +95,11 @@ namespace Dalverex.Input
 
         // Manhattan distance in client pixels; moving more than 10 restarts the idle timer and
         // shows the cursor, smaller jitter does not.
-        var diff = Math.Abs(SavedPos.X - Mouse2.X) + Math.Abs(SavedPos.Y - Mouse2.Y);
+        var diff = Math.Abs(SavedPos.X - clientPos.X) + Math.Abs(SavedPos.Y - clientPos.Y);
 
         if (diff > 10)
         {
-          SavedPos = Mouse2;
+          SavedPos = clientPos;
           SavedTime = Game.Core.TimeManager.GameTime.TotalGameTime;
 
           ShowCursor();
@@ -131,7 +131,7 @@ namespace Dalverex.Input
       var modY = (GameView.Height - gameAreaSize.Height) / 2;
 
       // マウスの位置を更新
-      mousePos = new Vector2(((Mouse2.X - modX)) * (float)windowSize.Width / gameAreaSize.Width, ((Mouse2.Y - modY))  * (float)windowSize.Height / gameAreaSize.Height);
+      mousePos = new Vector2(((clientPos.X - modX)) * (float)windowSize.Width / gameAreaSize.Width, ((clientPos.Y - modY))  * (float)windowSize.Height / gameAreaSize.Height);
 
       // 各ボタンの状態を更新
       for (var i = 0; i < MouseCodes; i++)
