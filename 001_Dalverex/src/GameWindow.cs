@@ -339,8 +339,7 @@ namespace Dalverex
 			// Title from process
 			try {
 				var uri = new Uri(Application.ExecutablePath);
-				string filename = Path.GetFileNameWithoutExtension(uri.LocalPath);
-				return filename;
+				return Path.GetFileNameWithoutExtension(uri.LocalPath);
 			}
 			catch (ArgumentNullException) {
 			}

@@ -36,8 +36,7 @@ namespace Dalverex
 		public new void Stop()
 		{
 			base.Stop();
-			var elapse = this.Elapsed;
-			spans.Add(elapse);
+			spans.Add(this.Elapsed);
 		}
 
 		public override string ToString()

@@ -258,8 +258,7 @@ namespace Dalverex.Drawing
 
             // Order: move by -Center so it becomes the pivot, then scale, rotate and translate to
             // Location, then view and projection.
-            var m = worldMatrix * localMatrix * viewMatrix * projMatrix;
-            return m;
+            return worldMatrix * localMatrix * viewMatrix * projMatrix;
         }
 
         /// <summary>

@@ -135,9 +135,8 @@ namespace Dalverex.Drawing
             // The result is measured at the enlarged font size and divided back to base units,
             // truncating, so 25px at Enlargement 2 becomes 12.
             var framesize = FontEx.Font.MeasureString(FontEx.Sprite, text, DrawTextFormat.None);
-            var size = new Size((int)(framesize.Width / FontEx.Enlargement),
-                                (int)(framesize.Height / FontEx.Enlargement));
-            return size;
+            return new Size((int)(framesize.Width / FontEx.Enlargement),
+                            (int)(framesize.Height / FontEx.Enlargement));
         }
     }
 }

@@ -109,10 +109,7 @@ namespace Dalverex.Drawing
 
         public System.Drawing.Size MeasureString(string text)
         {
-            Size _return;
-
-            _return = GlyphCache.MeasureString(text);
-            return _return;
+            return GlyphCache.MeasureString(text);
         }
 
     }

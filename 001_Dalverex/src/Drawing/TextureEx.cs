@@ -279,10 +279,7 @@ namespace Dalverex.Drawing
           bmpTex.SystemMemory = new Texture(Game.Device, textureSize.Width, textureSize.Height, MipLevels, Usage.None, format, Pool.SystemMemory);
           DataRectangle rect = bmpTex.SystemMemory.LockRectangle(0, LockFlags.Discard);
 
-          var data_pointer = rect.Data.DataPointer;
-          var pitch = rect.Pitch;
-
-          Png.FromStream(stream, data_pointer, pitch);
+          Png.FromStream(stream, rect.Data.DataPointer, rect.Pitch);
 
           bmpTex.SystemMemory.UnlockRectangle(0);
         }

@@ -131,8 +131,7 @@ namespace Dalverex.Drawing
       lock (Game.Device)
       {
         var rect = new RectanglePrimitive(texturePart, point);
-        var vex = new VertexBufferEx(rect);
-        return vex;
+        return new VertexBufferEx(rect);
       }
     }
 

@@ -310,8 +310,7 @@ namespace Dalverex.Rendering
 
             NativeMethods.MonitorFromWindow(game.Window.Handle, 1u);
 
-            DeviceSettings newDeviceSettings = CurrentSettings.Clone();
-            CreateDevice(newDeviceSettings);
+            CreateDevice(CurrentSettings.Clone());
         }
 
         /// <summary>
@@ -355,8 +354,7 @@ namespace Dalverex.Rendering
                     DisplayMode mode = Direct3D9Object.GetAdapterDisplayMode(CurrentSettings.Direct3D9.AdapterOrdinal);
                     if (CurrentSettings.Direct3D9.AdapterFormat != mode.Format)
                     {
-                        DeviceSettings newSettings = CurrentSettings.Clone();
-                        ChangeDevice(newSettings);
+                        ChangeDevice(CurrentSettings.Clone());
                         e.Cancel = true;
                         return;
                     }
@@ -749,10 +747,7 @@ namespace Dalverex.Rendering
             System.Windows.Forms.Screen screen = null;
 
             Trace.Verbose("CurrentSettings.AdapterOrdinal={0}", CurrentSettings.AdapterOrdinal);
-            var adapters = Direct3D9Object.Adapters;
-            var info = adapters[CurrentSettings.AdapterOrdinal];
-            var dets = info.Details;
-            var deviceName = dets.DeviceName;
+            var deviceName = Direct3D9Object.Adapters[CurrentSettings.AdapterOrdinal].Details.DeviceName;
             Trace.Verbose("deviceName={0}", deviceName);
             Trace.Verbose("screen={0}", System.Windows.Forms.Screen.AllScreens.Length);
             foreach (System.Windows.Forms.Screen s in System.Windows.Forms.Screen.AllScreens)
