@@ -114,7 +114,7 @@ namespace Dalverex
 					}
 					break;
 
-				case 0x0112: // WM_SYSCOMMAND
+				case (int)Win32.WindowMessages.WM_SYSCOMMAND:
 					int type = m.WParam.ToInt32() & 0xfff0;
 					// The command is replaced by WM_ACTIVATE with WA_CLICKACTIVE (2) and is not
 					// passed on. Code 2 matches neither inner case, so only InactiveAsk and base

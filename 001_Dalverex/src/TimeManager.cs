@@ -29,8 +29,8 @@ namespace Dalverex
         /// int.MaxValue means no slow tick has been seen yet. The counters only increase up to that
         /// cap, so they never overflow.
         /// </summary>
-        private int updatesSinceRunningSlowly1 = 2147483647;
-        private int updatesSinceRunningSlowly2 = 2147483647;
+        private int updatesSinceRunningSlowly1 = int.MaxValue;
+        private int updatesSinceRunningSlowly2 = int.MaxValue;
 
         public GameTime GameTime { get; set; }
 
@@ -45,7 +45,7 @@ namespace Dalverex
                 frequency = value;
                 // Ticks are 100ns, so 60 gives 166666 ticks per step. A value of zero or below
                 // throws in the setter or divides by zero here.
-                this.TargetElapsedTime = TimeSpan.FromTicks(10000000 / frequency); // 60fps時
+                this.TargetElapsedTime = TimeSpan.FromTicks(TimeSpan.TicksPerSecond / frequency); // 60fps時
             }
         }
 
@@ -187,11 +187,11 @@ namespace Dalverex
                     }
                     else
                     {
-                        if (this.updatesSinceRunningSlowly1 < 2147483647)
+                        if (this.updatesSinceRunningSlowly1 < int.MaxValue)
                         {
                             this.updatesSinceRunningSlowly1++;
                         }
-                        if (this.updatesSinceRunningSlowly2 < 2147483647)
+                        if (this.updatesSinceRunningSlowly2 < int.MaxValue)
                         {
                             this.updatesSinceRunningSlowly2++;
                         }
