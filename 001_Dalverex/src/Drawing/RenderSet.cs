@@ -233,7 +233,7 @@ namespace Dalverex.Drawing
                 // virtual buffer.
                 var viewOffset = new Vector2((backBufferSize.X - baseSize.X) / 2, (backBufferSize.Y - baseSize.Y) / 2);
 
-                aspect *= (float)texAspect;
+                aspect *= texAspect;
                 eyedist = backBufferSize.Y / 2;
 
                 viewMatrix = Matrix.LookAtLH(new Vector3(viewOffset.X, viewOffset.Y, eyedist),

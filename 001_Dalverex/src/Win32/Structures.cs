@@ -357,10 +357,10 @@ namespace Dalverex.Win32
 				public static NativeRectangle FromRectangle(Rectangle rect)
 				{
 					var native = new NativeRectangle();
-					native.left = (int)rect.Left;
-					native.top = (int)rect.Top;
-					native.right = (int)rect.Right;
-					native.bottom = (int)rect.Bottom;
+					native.left = rect.Left;
+					native.top = rect.Top;
+					native.right = rect.Right;
+					native.bottom = rect.Bottom;
 					return native;
 				}
 				public Int32 Width { get { return right - left; } }
