@@ -473,22 +473,22 @@ namespace Dalverex.Drawing
 
 		public object Clone()
 		{
-			RenderSetFixed obj = this.MemberwiseClone() as RenderSetFixed;
+			RenderSetFixed clone = this.MemberwiseClone() as RenderSetFixed;
 
 			// The texture and value maps are copied so the clone can change its entries
 			// separately. The TextureEx objects, Vector4 map, glyph cache and text records remain
 			// shared with the original.
-			obj.Textures = new Dictionary<string, TextureEx>(this.Textures);
-			obj.Values = new Dictionary<string, double>(this.Values);
+			clone.Textures = new Dictionary<string, TextureEx>(this.Textures);
+			clone.Values = new Dictionary<string, double>(this.Values);
 
 			if (this.VertexBufferEx != null)
 			{
 				// The vertex buffer is duplicated through VertexBufferEx.Clone instead of being
 				// shared.
-				obj.VertexBufferEx = VertexBufferEx.Clone(this.VertexBufferEx);
+				clone.VertexBufferEx = VertexBufferEx.Clone(this.VertexBufferEx);
 			}
 
-			return obj;
+			return clone;
 		}
 
 		public static RenderSetFixed Clone(RenderSetFixed one)
