@@ -77,9 +77,6 @@ namespace Dalverex.Drawing
             try
             {
                 var time = DateTime.Now;
-                var mtime = time.Ticks;
-
-                long index = 0;
 
                 // All glyphs are registered before layout, so the glyphMap lookups below find
                 // them. Whitespace gets no glyph because layout only advances the pen for it.
@@ -95,10 +92,8 @@ namespace Dalverex.Drawing
                             UpdateGlyph(c, time, RegisteredCount);
                             RegisteredCount++;
                             i++;
-                            mtime++;
                         }
                     }
-                    index += structured.Text.Length;
                 }
 
                 var primitives = new List<RectanglePrimitiveF>();
@@ -341,7 +336,6 @@ namespace Dalverex.Drawing
         public Size MeasureString(string text)
         {
             var time = DateTime.Now;
-            var mtime = time.Ticks;
             var size = new Size();
             // Unlike UpdateString, this registers whitespace too. Width is the sum of glyph widths
             // and height is the largest glyph height.
@@ -350,7 +344,6 @@ namespace Dalverex.Drawing
                 GlyphInfo glyph = UpdateGlyph(ch, time, RegisteredCount);
                 RegisteredCount++;
                 size = new Size(size.Width + glyph.Size.Width, size.Height < glyph.Size.Height ? glyph.Size.Height : size.Height);
-                mtime++;
             }
             return size;
         }
