@@ -148,11 +148,11 @@ namespace Dalverex.Drawing
 			
 			// Zeroed row covering the whole block. It clears earlier content so no stale pixels
 			// remain around the new glyph.
-			var dbkbuf = new byte[n * this.BlockOfSize.Width];
+			var blankRow = new byte[n * this.BlockOfSize.Width];
 			for (int dy = 0; dy < this.BlockOfSize.Height; ++dy)
 			{
 				locked.Data.Seek(dy * locked.Pitch, System.IO.SeekOrigin.Begin);
-				locked.Data.Write(dbkbuf, 0, dbkbuf.Length);
+				locked.Data.Write(blankRow, 0, blankRow.Length);
 			}
 			var trg = new byte[n * w];
 			var src = new byte[bufferSize];

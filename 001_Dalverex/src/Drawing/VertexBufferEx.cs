@@ -151,12 +151,12 @@ namespace Dalverex.Drawing
 
         var raw_indices = item.BuildIndex();
         var indices = new List<short>();
-        foreach (short indice in raw_indices)
+        foreach (short index in raw_indices)
         {
           // Each shape's indices are shifted by the vertex count of the shapes before it; e.g. the
           // second quad's index 0 becomes 4. Indices are 16-bit, so the total vertex count must
           // stay below 32768.
-          indices.Add((short)(primitive_sum + indice));
+          indices.Add((short)(primitive_sum + index));
         }
 
         total_index.AddRange(indices);
