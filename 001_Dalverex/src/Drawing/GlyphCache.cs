@@ -21,7 +21,7 @@ namespace Dalverex.Drawing
         /// still cached, which is the least recently used glyph. It returns 0 when the cache is
         /// empty.
         /// </summary>
-        public long Oldest { get { foreach(var ch in periodMap.Keys) return ch;return 0; } }
+        public long Oldest { get { foreach(var id in periodMap.Keys) return id;return 0; } }
         public long RegisteredCount { get; private set; }
 
         private Dictionary<char, GlyphInfo> glyphMap = new Dictionary<char, GlyphInfo>();
