@@ -37,7 +37,7 @@ namespace Dalverex
 		public override void BindManager(Dalverex.Rendering.GraphicsDeviceManager2 gdm)
 		{
 			this.InactiveAsk += gdm.OnInactiveAsk;
-			this.GraphNotify += game.OnGrapyNotify;
+			this.GraphNotify += game.OnGraphNotify;
 		}
 
 		[System.Security.Permissions.SecurityPermissionAttribute(System.Security.Permissions.SecurityAction.LinkDemand, Flags = System.Security.Permissions.SecurityPermissionFlag.UnmanagedCode)]
@@ -114,7 +114,7 @@ namespace Dalverex
 					}
 					break;
 
-				case 0x0112: // WM_SYSCOMMAND
+				case (int)Win32.WindowMessages.WM_SYSCOMMAND:
 					int type = m.WParam.ToInt32() & 0xfff0;
 					// The command is replaced by WM_ACTIVATE with WA_CLICKACTIVE (2) and is not
 					// passed on. Code 2 matches neither inner case, so only InactiveAsk and base

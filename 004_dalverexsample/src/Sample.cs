@@ -98,7 +98,7 @@ namespace dalverex_sample
 			Sound.SystemDispose();
 		}
 
-		public override bool CheckScriptingExeption(Exception ex)
+		public override bool CheckScriptingException(Exception ex)
 		{
 			return true;
 		}
@@ -203,8 +203,8 @@ namespace dalverex_sample
 			}
 			if (MoviePlaying)
 			{
-				Dalverex.Input.Mouse.Reflesh();
-				// A press of mouse button 0 skips the movie; Reflesh runs first so Pressed
+				Dalverex.Input.Mouse.Refresh();
+				// A press of mouse button 0 skips the movie; Refresh runs first so Pressed
 				// reflects the current state.
 				if (Dalverex.Input.Mouse.Pressed[0])
 				{

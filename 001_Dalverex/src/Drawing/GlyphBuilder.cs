@@ -24,8 +24,8 @@ namespace Dalverex.Drawing
 		/// column (26 * 39 = 1014).
 		/// </summary>
 		public const int BlockSz = 39;
-		public const int Padding = 2;
-		public Size BlockSize;
+		public const int BytesPerPixel = 2;
+		public Size BlockCount;
 		public TextureEx CacheTexture { get; private set; }
 		public Size Size { get; private set; }
 		public Size BlockOfSize { get; private set; }
@@ -53,20 +53,20 @@ namespace Dalverex.Drawing
 			Size = new Size(FontSz, FontSz);
 			BlockOfSize = new Size(BlockSz, BlockSz);
 			// Counts blocks per axis, not pixels: 26 x 26 here.
-			BlockSize = new Size(texture_size.Width / BlockOfSize.Width,
+			BlockCount = new Size(texture_size.Width / BlockOfSize.Width,
 									texture_size.Height / BlockOfSize.Height);
 
 			Game.Core.Resources.Add(this);
 		}
 
-		public void BuildCharGryph(ref GlyphInfo glyph, char c,
+		public void BuildCharGlyph(ref GlyphInfo glyph, char c,
 				Point pt)
 		{
-			BuildCharGryph(ref glyph, c, pt, false);
+			BuildCharGlyph(ref glyph, c, pt, false);
 		}
 
 
-		public void BuildCharGryph(ref GlyphInfo glyph, char c,
+		public void BuildCharGlyph(ref GlyphInfo glyph, char c,
 			Point pt, bool OverWrite)
 		{
 			// Starts from fresh structs so the fract parts stay zero and the matrix below is the
@@ -91,7 +91,7 @@ namespace Dalverex.Drawing
 				}
 				// Failures are traced and swallowed. The glyph fields are assigned only at the end
 				// of the implementation, so a throw leaves glyph as it was.
-				BuildCharGryphImp(ref glyph, buffer, ret, c, pt, OverWrite);
+				BuildCharGlyphImp(ref glyph, buffer, ret, c, pt, OverWrite);
 			}
 			catch(Exception e)
 			{
@@ -103,7 +103,7 @@ namespace Dalverex.Drawing
 			}
 		}
 
-		private void BuildCharGryphImp(ref GlyphInfo glyph,
+		private void BuildCharGlyphImp(ref GlyphInfo glyph,
 			IntPtr rawbuffer, int bufferSize,
 			char c, Point pt,
 			bool OverWrite)
@@ -131,7 +131,7 @@ namespace Dalverex.Drawing
 			// GGO_GRAY8_BITMAP yields 65 levels, 0..64. So 255 * v / 64 maps 64 to 255 and 32 to
 			// 127.
 			const int max_diff = 65;
-			const int n = Padding;
+			const int n = BytesPerPixel;
 			
 			// Clamped so that a negative left bearing cannot seek before the start of the row.
 			if (x < 0)
@@ -143,16 +143,16 @@ namespace Dalverex.Drawing
 			if (CacheTexture.Texture == null)
 				CacheTexture.UserReload();
 			CacheTexture.Texture.AddDirtyRectangle(new System.Drawing.Rectangle(pt, Size));
-			DataRectangle source;
-			source = CacheTexture.Texture.LockRectangle(0, rect, LockFlags.None);
+			DataRectangle locked;
+			locked = CacheTexture.Texture.LockRectangle(0, rect, LockFlags.None);
 			
 			// Zeroed row covering the whole block. It clears earlier content so no stale pixels
 			// remain around the new glyph.
-			var dbkbuf = new byte[n * this.BlockOfSize.Width];
+			var blankRow = new byte[n * this.BlockOfSize.Width];
 			for (int dy = 0; dy < this.BlockOfSize.Height; ++dy)
 			{
-				source.Data.Seek(dy * source.Pitch, System.IO.SeekOrigin.Begin);
-				source.Data.Write(dbkbuf, 0, dbkbuf.Length);
+				locked.Data.Seek(dy * locked.Pitch, System.IO.SeekOrigin.Begin);
+				locked.Data.Write(blankRow, 0, blankRow.Length);
 			}
 			var trg = new byte[n * w];
 			var src = new byte[bufferSize];
@@ -161,13 +161,13 @@ namespace Dalverex.Drawing
 			{
 				for (int dy = 0; dy < h; ++dy)
 				{
-					source.Data.Seek(x + (dy + y) * source.Pitch, System.IO.SeekOrigin.Begin);
+					locked.Data.Seek(x + (dy + y) * locked.Pitch, System.IO.SeekOrigin.Begin);
 					for (int dx = 0; dx < trg.Length; ++dx)
 					{
 						var color = 255 * src[dx + dy * w_pad] / (max_diff - 1);
 						trg[dx] = (byte)color;
 					}
-					source.Data.Write(trg, 0, trg.Length);
+					locked.Data.Write(trg, 0, trg.Length);
 				}
 			}
 			else
@@ -176,14 +176,14 @@ namespace Dalverex.Drawing
 				// alpha.
 				for (int dy = 0; dy < h; ++dy)
 				{
-					source.Data.Seek(n * x + (dy + y) * source.Pitch, System.IO.SeekOrigin.Begin);
+					locked.Data.Seek(n * x + (dy + y) * locked.Pitch, System.IO.SeekOrigin.Begin);
 					for (int dx = 0; dx < w; ++dx)
 					{
 						var color = 255 * src[dx + dy * w_pad] / (max_diff - 1);
 						trg[2 * dx] = (byte)color;
 						trg[2 * dx + 1] = (byte)color;
 					}
-					source.Data.Write(trg, 0, trg.Length);
+					locked.Data.Write(trg, 0, trg.Length);
 				}
 			}
 			

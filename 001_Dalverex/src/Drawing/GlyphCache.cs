@@ -9,7 +9,7 @@ namespace Dalverex.Drawing
     public class GlyphCache : ManagedResource
     {
         private GlyphBuilder builder;
-        private Size BlockSize;
+        private Size BlockCount;
         public TextureEx CacheTexture { get; private set; }
 
         public Size Size { get; private set; }
@@ -21,7 +21,7 @@ namespace Dalverex.Drawing
         /// still cached, which is the least recently used glyph. It returns 0 when the cache is
         /// empty.
         /// </summary>
-        public long Oldest { get { foreach(var ch in periodMap.Keys) return ch;return 0; } }
+        public long Oldest { get { foreach(var id in periodMap.Keys) return id;return 0; } }
         public long RegisteredCount { get; private set; }
 
         private Dictionary<char, GlyphInfo> glyphMap = new Dictionary<char, GlyphInfo>();
@@ -38,7 +38,7 @@ namespace Dalverex.Drawing
             CacheTexture = builder.CacheTexture;
             this.Size = builder.Size;
             this.BlockOfSize = builder.BlockOfSize;
-            this.BlockSize = builder.BlockSize;
+            this.BlockCount = builder.BlockCount;
             Game.Core.Resources.Add(this);
         }
 
@@ -77,9 +77,6 @@ namespace Dalverex.Drawing
             try
             {
                 var time = DateTime.Now;
-                var mtime = time.Ticks;
-
-                long index = 0;
 
                 // All glyphs are registered before layout, so the glyphMap lookups below find
                 // them. Whitespace gets no glyph because layout only advances the pen for it.
@@ -95,10 +92,8 @@ namespace Dalverex.Drawing
                             UpdateGlyph(c, time, RegisteredCount);
                             RegisteredCount++;
                             i++;
-                            mtime++;
                         }
                     }
-                    index += structured.Text.Length;
                 }
 
                 var primitives = new List<RectanglePrimitiveF>();
@@ -234,12 +229,12 @@ namespace Dalverex.Drawing
 
         private void AddGlyphPrimitive(GlyphInfo glyph, List<RectanglePrimitiveF> primitives, StructuredString structured, Vector2 ptdst)
         {
-            var thickness = structured.Scaling;
+            var scaling = structured.Scaling;
             var uvRect = CacheTexture.ToTexturePart(glyph.UV, glyph.UVSize);
             // The quad covers the whole scaled cache block, not just the glyph's own size.
-            var sizeGlyph = new Vector2((float)(thickness * BlockOfSize.Width),
-                (float)(thickness * BlockOfSize.Height));
-            var pt = new Vector2(ptdst.X + (float)thickness * glyph.Offset.X, ptdst.Y + (float)thickness * glyph.Offset.Y);
+            var sizeGlyph = new Vector2((float)(scaling * BlockOfSize.Width),
+                (float)(scaling * BlockOfSize.Height));
+            var pt = new Vector2(ptdst.X + (float)scaling * glyph.Offset.X, ptdst.Y + (float)scaling * glyph.Offset.Y);
             float df = 1;
             float inclineDf = df / 2;
 
@@ -288,7 +283,7 @@ namespace Dalverex.Drawing
             {
                 var index = glyphMap.Count;
                 var alreadyRegistered = false;
-                if (glyphMap.Count >= BlockSize.Width * BlockSize.Height)
+                if (glyphMap.Count >= BlockCount.Width * BlockCount.Height)
                 {
                     // Evicts the first, lowest-id glyph and reuses its slot index. The break must
                     // follow the Remove calls, because continuing to enumerate a SortedDictionary
@@ -304,9 +299,9 @@ namespace Dalverex.Drawing
                         break;
                     }
                 }
-                // Slot index to pixel corner. With index 5, BlockSize.Width 4 and 32x32 blocks,
+                // Slot index to pixel corner. With index 5, BlockCount.Width 4 and 32x32 blocks,
                 // this is column 1, row 1, giving (32, 32).
-                var pt = new Point((index % BlockSize.Width) * BlockOfSize.Width, (index / BlockSize.Width) * BlockOfSize.Height);
+                var pt = new Point((index % BlockCount.Width) * BlockOfSize.Width, (index / BlockCount.Width) * BlockOfSize.Height);
                 {
                     float x = 1f * (pt.X - 2) / CacheTexture.Size.Width;
                     float y = 1f * (pt.Y - 2) / CacheTexture.Size.Height;
@@ -324,8 +319,8 @@ namespace Dalverex.Drawing
                         BasePosOfCache = pt,
                         RegisterId = registerID
                     };
-                    builder.BuildCharGryph(ref glyph, ch, pt, alreadyRegistered);
-                    CacheTexture.UpToDated = true;
+                    builder.BuildCharGlyph(ref glyph, ch, pt, alreadyRegistered);
+                    CacheTexture.Updated = true;
                 }
                 if (glyphMap.ContainsKey(ch))
                 {
@@ -341,7 +336,6 @@ namespace Dalverex.Drawing
         public Size MeasureString(string text)
         {
             var time = DateTime.Now;
-            var mtime = time.Ticks;
             var size = new Size();
             // Unlike UpdateString, this registers whitespace too. Width is the sum of glyph widths
             // and height is the largest glyph height.
@@ -350,7 +344,6 @@ namespace Dalverex.Drawing
                 GlyphInfo glyph = UpdateGlyph(ch, time, RegisteredCount);
                 RegisteredCount++;
                 size = new Size(size.Width + glyph.Size.Width, size.Height < glyph.Size.Height ? glyph.Size.Height : size.Height);
-                mtime++;
             }
             return size;
         }

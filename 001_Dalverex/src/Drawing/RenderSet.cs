@@ -130,9 +130,9 @@ namespace Dalverex.Drawing
                 {
                     // A texture flagged as updated has its mip levels rebuilt once, then the flag
                     // is cleared so later draws skip the rebuild.
-                    if (i.Value.UpToDated)
+                    if (i.Value.Updated)
                     {
-                        if (i.Value.AutoGeneratMipMap)
+                        if (i.Value.AutoGenerateMipMap)
                         {
                             if (i.Value.Texture == null)
                             {
@@ -141,7 +141,7 @@ namespace Dalverex.Drawing
                             i.Value.Texture.GenerateMipSublevels();
                         }
 
-                        i.Value.UpToDated = false;
+                        i.Value.Updated = false;
                     }
                     Effect.SetTexture(i.Key, i.Value.Texture);
                 }
@@ -233,7 +233,7 @@ namespace Dalverex.Drawing
                 // virtual buffer.
                 var viewOffset = new Vector2((backBufferSize.X - baseSize.X) / 2, (backBufferSize.Y - baseSize.Y) / 2);
 
-                aspect *= (float)texAspect;
+                aspect *= texAspect;
                 eyedist = backBufferSize.Y / 2;
 
                 viewMatrix = Matrix.LookAtLH(new Vector3(viewOffset.X, viewOffset.Y, eyedist),
@@ -241,7 +241,7 @@ namespace Dalverex.Drawing
 
                 // Marks the target as freshly drawn so that a later use as a source texture can
                 // regenerate its mip levels.
-                RenderTarget.UpToDated = true;
+                RenderTarget.Updated = true;
             }
 
             // A hand-built perspective matrix: M34=1 copies view z into w, so screen x and y are
@@ -258,8 +258,7 @@ namespace Dalverex.Drawing
 
             // Order: move by -Center so it becomes the pivot, then scale, rotate and translate to
             // Location, then view and projection.
-            var m = worldMatrix * localMatrix * viewMatrix * projMatrix;
-            return m;
+            return worldMatrix * localMatrix * viewMatrix * projMatrix;
         }
 
         /// <summary>

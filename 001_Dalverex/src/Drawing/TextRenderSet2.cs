@@ -51,11 +51,11 @@ namespace Dalverex.Drawing
             // text cannot swap them during the draw.
             lock (textRecords)
             {
-                DrawInternal2();
+                DrawRecords();
             }
         }
 
-        private void DrawInternal2()
+        private void DrawRecords()
         {
             if (textRecords.VertexBufferEx == null)
             {
@@ -107,12 +107,9 @@ namespace Dalverex.Drawing
             Effect.End();
         }
 
-        public System.Drawing.Size MesureString(string text)
+        public System.Drawing.Size MeasureString(string text)
         {
-            Size _return;
-
-            _return = GlyphCache.MeasureString(text);
-            return _return;
+            return GlyphCache.MeasureString(text);
         }
 
     }

@@ -19,7 +19,7 @@ namespace Dalverex.Input
     static bool[] mouseStateCurrent = new bool[MouseCodes];
     static bool[] mouseStatePressed = new bool[MouseCodes];
     /// <summary>
-    /// Last wheel delta; cleared by DoReflesh on the first frame with no mouse event.
+    /// Last wheel delta; cleared by DoRefresh on the first frame with no mouse event.
     /// </summary>
     static int z = 0;
     static bool Showing = true;
@@ -53,9 +53,9 @@ namespace Dalverex.Input
 
     bool updated = false;
 
-    public static void Reflesh()
+    public static void Refresh()
     {
-      mouse.DoReflesh();
+      mouse.DoRefresh();
     }
 
     public WinMouse()
@@ -76,17 +76,17 @@ namespace Dalverex.Input
     /// <summary>
     /// Only ever cleared here, so while false every release becomes a press.
     /// </summary>
-    static bool UnForcused = false;
+    static bool Unfocused = false;
 
     /// <summary>
     /// Call once per frame: Pressed is true only on the frame where a button went from down to up,
     /// since Before is overwritten at the end of each call.
     /// </summary>
-    public void DoReflesh()
+    public void DoRefresh()
     {
       var GameView = Game.Core.GameView;
-      var Mouse = System.Windows.Forms.Control.MousePosition;
-      var Mouse2 = GameView.PointToClient(Mouse);
+      var pos = System.Windows.Forms.Control.MousePosition;
+      var clientPos = GameView.PointToClient(pos);
 
       if (Config.Current.AutoHideMouseCursor)
       {
@@ -95,11 +95,11 @@ namespace Dalverex.Input
 
         // Manhattan distance in client pixels; moving more than 10 restarts the idle timer and
         // shows the cursor, smaller jitter does not.
-        var diff = Math.Abs(SavedPos.X - Mouse2.X) + Math.Abs(SavedPos.Y - Mouse2.Y);
+        var diff = Math.Abs(SavedPos.X - clientPos.X) + Math.Abs(SavedPos.Y - clientPos.Y);
 
         if (diff > 10)
         {
-          SavedPos = Mouse2;
+          SavedPos = clientPos;
           SavedTime = Game.Core.TimeManager.GameTime.TotalGameTime;
 
           ShowCursor();
@@ -131,7 +131,7 @@ namespace Dalverex.Input
       var modY = (GameView.Height - gameAreaSize.Height) / 2;
 
       // マウスの位置を更新
-      mousePos = new Vector2(((Mouse2.X - modX)) * (float)windowSize.Width / gameAreaSize.Width, ((Mouse2.Y - modY))  * (float)windowSize.Height / gameAreaSize.Height);
+      mousePos = new Vector2(((clientPos.X - modX)) * (float)windowSize.Width / gameAreaSize.Width, ((clientPos.Y - modY))  * (float)windowSize.Height / gameAreaSize.Height);
 
       // 各ボタンの状態を更新
       for (var i = 0; i < MouseCodes; i++)
@@ -140,9 +140,9 @@ namespace Dalverex.Input
 
         if (mouseStateBefore[i] && !mouseStateCurrent[i])
         {
-          if (UnForcused)
+          if (Unfocused)
           {
-            UnForcused = false;
+            Unfocused = false;
           }
           else
           {
