@@ -31,8 +31,8 @@ namespace Dalverex.Options
             this.components = new System.ComponentModel.Container();
             this.lblResolution = new System.Windows.Forms.Label();
             this.lbxFullscreenSize = new System.Windows.Forms.ListBox();
-            this.rdbFullscreeenNoresize = new System.Windows.Forms.RadioButton();
-            this.rdbFullscreeenResize = new System.Windows.Forms.RadioButton();
+            this.rdbFullscreenNoresize = new System.Windows.Forms.RadioButton();
+            this.rdbFullscreenResize = new System.Windows.Forms.RadioButton();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.gbxFullscreenOptions = new System.Windows.Forms.GroupBox();
             this.btnDescription = new System.Windows.Forms.Button();
@@ -101,31 +101,31 @@ namespace Dalverex.Options
             this.lbxFullscreenSize.TabIndex = 1;
             toolTip1.SetToolTip(this.lbxFullscreenSize, "フルスクリーン表示時の解像度を選択します。");
             // 
-            // rdbFullscreeenNoresize
+            // rdbFullscreenNoresize
             // 
-            this.rdbFullscreeenNoresize.AutoSize = true;
-            this.rdbFullscreeenNoresize.Checked = true;
-            this.rdbFullscreeenNoresize.Location = new System.Drawing.Point(6, 24);
-            this.rdbFullscreeenNoresize.Name = "rdbFullscreeenNoresize";
-            this.rdbFullscreeenNoresize.Size = new System.Drawing.Size(153, 16);
-            this.rdbFullscreeenNoresize.TabIndex = 0;
-            this.rdbFullscreeenNoresize.TabStop = true;
-            this.rdbFullscreeenNoresize.Text = "解像度を変更しない(推奨)";
-            toolTip1.SetToolTip(this.rdbFullscreeenNoresize, "モニタの解像度に関わりなく元のサイズでゲーム画面を表示します");
-            this.rdbFullscreeenNoresize.UseVisualStyleBackColor = true;
-            this.rdbFullscreeenNoresize.CheckedChanged += new System.EventHandler(this.rdbFullscreeenNoresize_CheckedChanged);
+            this.rdbFullscreenNoresize.AutoSize = true;
+            this.rdbFullscreenNoresize.Checked = true;
+            this.rdbFullscreenNoresize.Location = new System.Drawing.Point(6, 24);
+            this.rdbFullscreenNoresize.Name = "rdbFullscreenNoresize";
+            this.rdbFullscreenNoresize.Size = new System.Drawing.Size(153, 16);
+            this.rdbFullscreenNoresize.TabIndex = 0;
+            this.rdbFullscreenNoresize.TabStop = true;
+            this.rdbFullscreenNoresize.Text = "解像度を変更しない(推奨)";
+            toolTip1.SetToolTip(this.rdbFullscreenNoresize, "モニタの解像度に関わりなく元のサイズでゲーム画面を表示します");
+            this.rdbFullscreenNoresize.UseVisualStyleBackColor = true;
+            this.rdbFullscreenNoresize.CheckedChanged += new System.EventHandler(this.rdbFullscreenNoresize_CheckedChanged);
             // 
-            // rdbFullscreeenResize
+            // rdbFullscreenResize
             // 
-            this.rdbFullscreeenResize.AutoSize = true;
-            this.rdbFullscreeenResize.Location = new System.Drawing.Point(6, 47);
-            this.rdbFullscreeenResize.Name = "rdbFullscreeenResize";
-            this.rdbFullscreeenResize.Size = new System.Drawing.Size(153, 16);
-            this.rdbFullscreeenResize.TabIndex = 1;
-            this.rdbFullscreeenResize.Text = "指定した解像度に変更する";
-            toolTip1.SetToolTip(this.rdbFullscreeenResize, "フルスクリーン表示の際に指定した解像度に変更します。液晶ディスプレイの場合、機種によってアスペクト比が変更される場合がございます。");
-            this.rdbFullscreeenResize.UseVisualStyleBackColor = true;
-            this.rdbFullscreeenResize.CheckedChanged += new System.EventHandler(this.rdbFullscreeenNoresize_CheckedChanged);
+            this.rdbFullscreenResize.AutoSize = true;
+            this.rdbFullscreenResize.Location = new System.Drawing.Point(6, 47);
+            this.rdbFullscreenResize.Name = "rdbFullscreenResize";
+            this.rdbFullscreenResize.Size = new System.Drawing.Size(153, 16);
+            this.rdbFullscreenResize.TabIndex = 1;
+            this.rdbFullscreenResize.Text = "指定した解像度に変更する";
+            toolTip1.SetToolTip(this.rdbFullscreenResize, "フルスクリーン表示の際に指定した解像度に変更します。液晶ディスプレイの場合、機種によってアスペクト比が変更される場合がございます。");
+            this.rdbFullscreenResize.UseVisualStyleBackColor = true;
+            this.rdbFullscreenResize.CheckedChanged += new System.EventHandler(this.rdbFullscreenNoresize_CheckedChanged);
             // 
             // groupBox1
             // 
@@ -143,8 +143,8 @@ namespace Dalverex.Options
             // 
             // gbxFullscreenOptions
             // 
-            this.gbxFullscreenOptions.Controls.Add(this.rdbFullscreeenResize);
-            this.gbxFullscreenOptions.Controls.Add(this.rdbFullscreeenNoresize);
+            this.gbxFullscreenOptions.Controls.Add(this.rdbFullscreenResize);
+            this.gbxFullscreenOptions.Controls.Add(this.rdbFullscreenNoresize);
             this.gbxFullscreenOptions.Location = new System.Drawing.Point(6, 154);
             this.gbxFullscreenOptions.Name = "gbxFullscreenOptions";
             this.gbxFullscreenOptions.Size = new System.Drawing.Size(166, 75);
@@ -425,8 +425,8 @@ namespace Dalverex.Options
 
         private System.Windows.Forms.Label lblResolution;
         private System.Windows.Forms.ListBox lbxFullscreenSize;
-        private System.Windows.Forms.RadioButton rdbFullscreeenNoresize;
-        private System.Windows.Forms.RadioButton rdbFullscreeenResize;
+        private System.Windows.Forms.RadioButton rdbFullscreenNoresize;
+        private System.Windows.Forms.RadioButton rdbFullscreenResize;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.GroupBox gbxFullscreenOptions;
         private System.Windows.Forms.GroupBox gbxWindowed;

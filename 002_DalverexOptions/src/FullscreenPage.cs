@@ -103,16 +103,16 @@ namespace Dalverex.Options
 
             if (Config.Current.ResizeOnFullscreen)
             {
-                rdbFullscreeenResize.Checked = true;
+                rdbFullscreenResize.Checked = true;
             }
             else
             {
-                rdbFullscreeenNoresize.Checked = true;
+                rdbFullscreenNoresize.Checked = true;
             }
 
             // Called directly because setting Checked to the value it already holds raises no
             // CheckedChanged, and the list's enabled state would stay as designed.
-            rdbFullscreeenNoresize_CheckedChanged(this, EventArgs.Empty);
+            rdbFullscreenNoresize_CheckedChanged(this, EventArgs.Empty);
 
             cbxHidedFrame.Checked = Config.Current.HidedFrame;
         }
@@ -137,7 +137,7 @@ namespace Dalverex.Options
 
             Config.Current.WindowedSize = new Size((int)nudWindowedWidth.Value, (int)nudWindowedHeight.Value);
 
-            Config.Current.ResizeOnFullscreen = rdbFullscreeenResize.Checked;
+            Config.Current.ResizeOnFullscreen = rdbFullscreenResize.Checked;
 
             Config.Current.HidedFrame = cbxHidedFrame.Checked;
         }
@@ -188,9 +188,9 @@ namespace Dalverex.Options
             lbxFullscreenSize.SelectedIndex = defaultIndex;
         }
 
-        private void rdbFullscreeenNoresize_CheckedChanged(object sender, EventArgs e)
+        private void rdbFullscreenNoresize_CheckedChanged(object sender, EventArgs e)
         {
-            if (rdbFullscreeenNoresize.Checked)
+            if (rdbFullscreenNoresize.Checked)
             {
                 lbxFullscreenSize.Enabled = false;
                 lblResolution.Enabled = false;
