@@ -8,7 +8,7 @@ namespace Dalverex.Options
         private System.ComponentModel.IContainer components = null;
 
         private System.Windows.Forms.ToolTip toolTip1;
-        private System.Windows.Forms.CheckBox cbxForceNoUseDirect3D9Ex;
+        private System.Windows.Forms.CheckBox cbxUseDirect3D9Ex;
         private System.Windows.Forms.CheckBox cbxMuteSoundOnSuspend;
         private System.Windows.Forms.CheckBox cbxRejectScreensaver;
         private System.Windows.Forms.CheckBox cbxRejectSuspend;
@@ -42,7 +42,7 @@ namespace Dalverex.Options
         {
             this.components = new System.ComponentModel.Container();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
-            this.cbxForceNoUseDirect3D9Ex = new System.Windows.Forms.CheckBox();
+            this.cbxUseDirect3D9Ex = new System.Windows.Forms.CheckBox();
             this.cbxRejectScreensaver = new System.Windows.Forms.CheckBox();
             this.cbxRejectSuspend = new System.Windows.Forms.CheckBox();
             this.cbxUsePseudFullscreen = new System.Windows.Forms.CheckBox();
@@ -63,18 +63,18 @@ namespace Dalverex.Options
             this.groupBox2.SuspendLayout();
             this.SuspendLayout();
             // 
-            // cbxForceNoUseDirect3D9Ex
+            // cbxUseDirect3D9Ex
             // 
-            this.cbxForceNoUseDirect3D9Ex.AutoSize = true;
-            this.cbxForceNoUseDirect3D9Ex.Checked = true;
-            this.cbxForceNoUseDirect3D9Ex.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.cbxForceNoUseDirect3D9Ex.Location = new System.Drawing.Point(5, 18);
-            this.cbxForceNoUseDirect3D9Ex.Name = "cbxForceNoUseDirect3D9Ex";
-            this.cbxForceNoUseDirect3D9Ex.Size = new System.Drawing.Size(215, 16);
-            this.cbxForceNoUseDirect3D9Ex.TabIndex = 0;
-            this.cbxForceNoUseDirect3D9Ex.Text = "Direct3D9Exを使用する（要再起動）(&E)";
-            this.toolTip1.SetToolTip(this.cbxForceNoUseDirect3D9Ex, "Direct3D9デバイスと比べ、消費するメモリが少なく、描画が安定します。\n動作が不安定、起動できないなどの場合にオフにしてください");
-            this.cbxForceNoUseDirect3D9Ex.UseVisualStyleBackColor = true;
+            this.cbxUseDirect3D9Ex.AutoSize = true;
+            this.cbxUseDirect3D9Ex.Checked = true;
+            this.cbxUseDirect3D9Ex.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.cbxUseDirect3D9Ex.Location = new System.Drawing.Point(5, 18);
+            this.cbxUseDirect3D9Ex.Name = "cbxUseDirect3D9Ex";
+            this.cbxUseDirect3D9Ex.Size = new System.Drawing.Size(215, 16);
+            this.cbxUseDirect3D9Ex.TabIndex = 0;
+            this.cbxUseDirect3D9Ex.Text = "Direct3D9Exを使用する（要再起動）(&E)";
+            this.toolTip1.SetToolTip(this.cbxUseDirect3D9Ex, "Direct3D9デバイスと比べ、消費するメモリが少なく、描画が安定します。\n動作が不安定、起動できないなどの場合にオフにしてください");
+            this.cbxUseDirect3D9Ex.UseVisualStyleBackColor = true;
             // 
             // cbxRejectScreensaver
             // 
@@ -224,7 +224,7 @@ namespace Dalverex.Options
             this.groupBox1.Controls.Add(this.label3);
             this.groupBox1.Controls.Add(this.cbxUsePseudFullscreen);
             this.groupBox1.Controls.Add(this.lblBaseFPS);
-            this.groupBox1.Controls.Add(this.cbxForceNoUseDirect3D9Ex);
+            this.groupBox1.Controls.Add(this.cbxUseDirect3D9Ex);
             this.groupBox1.Controls.Add(this.cbxUseCompressedTexture);
             this.groupBox1.Controls.Add(this.cbxAnimateEffect);
             this.groupBox1.Font = new System.Drawing.Font("MS UI Gothic", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));

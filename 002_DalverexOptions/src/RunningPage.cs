@@ -35,7 +35,7 @@ namespace Dalverex.Options
             // Major version 6 is Vista, and earlier systems cannot use Direct3D9Ex.
             if (os.Version.Major < 6)
             {
-                cbxForceNoUseDirect3D9Ex.Enabled = false;
+                cbxUseDirect3D9Ex.Enabled = false;
                 lblDirect3D9Ex.Enabled = false;
             }
         }
@@ -71,7 +71,7 @@ namespace Dalverex.Options
             cbxNoMinimizeOnLostFocus.Checked = Config.Current.NoMinimizeOnLostFocus;
 
             // Direct3D9Exオフ
-            cbxForceNoUseDirect3D9Ex.Checked = !Config.Current.ForceNoUseDirect3D9Ex;
+            cbxUseDirect3D9Ex.Checked = !Config.Current.ForceNoUseDirect3D9Ex;
 
             // ミュート
             cbxMuteSoundOnSuspend.Checked = Config.Current.MuteSoundOnSuspend;
@@ -117,7 +117,7 @@ namespace Dalverex.Options
             Config.Current.NoMinimizeOnLostFocus = cbxNoMinimizeOnLostFocus.Checked;
 
             // Direct3D9Exオフ
-            Config.Current.ForceNoUseDirect3D9Ex = !cbxForceNoUseDirect3D9Ex.Checked;
+            Config.Current.ForceNoUseDirect3D9Ex = !cbxUseDirect3D9Ex.Checked;
 
             // ミュート
             Config.Current.MuteSoundOnSuspend = cbxMuteSoundOnSuspend.Checked;
