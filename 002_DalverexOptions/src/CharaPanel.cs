@@ -149,7 +149,7 @@ namespace Dalverex.Options
             this.cbxVoiceNoMute.TabIndex = 2;
             this.cbxVoiceNoMute.Text = "再生する(&S)";
             this.cbxVoiceNoMute.UseVisualStyleBackColor = true;
-            this.cbxVoiceNoMute.CheckedChanged += new EventHandler(this.cbxVoiceNoMute1_CheckedChanged);
+            this.cbxVoiceNoMute.CheckedChanged += new EventHandler(this.cbxVoiceNoMute_CheckedChanged);
             // 
             // trbVolume
             // 
@@ -260,7 +260,7 @@ namespace Dalverex.Options
             Config.Volatile.OnVoiceInfoChanged();
         }
 
-        private void cbxVoiceNoMute1_CheckedChanged(object sender, EventArgs e)
+        private void cbxVoiceNoMute_CheckedChanged(object sender, EventArgs e)
         {
             if (bOnLoad) return;
             // The switch means "play", so muted is its inverse.
