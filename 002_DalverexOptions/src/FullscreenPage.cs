@@ -144,10 +144,10 @@ namespace Dalverex.Options
 
         private void InitFullscreenResolutions()
         {
-            Format displayMode = Format.X8R8G8B8;
+            Format displayFormat = Format.X8R8G8B8;
             Direct3D direct3D = GraphicsDeviceManager2.Direct3D9Object;
-            int adapterOffset = Game.Core != null ? Game.Core.GraphicsDeviceManager.CurrentSettings.AdapterOrdinal : 0;
-            int modeCount = direct3D.GetAdapterModeCount(adapterOffset, displayMode);
+            int adapterOrdinal = Game.Core != null ? Game.Core.GraphicsDeviceManager.CurrentSettings.AdapterOrdinal : 0;
+            int modeCount = direct3D.GetAdapterModeCount(adapterOrdinal, displayFormat);
 
             FullscreenSize current = new FullscreenSize();
             // Stays -1 when the stored size is not offered, leaving no selection, so UnloadContent
@@ -157,7 +157,7 @@ namespace Dalverex.Options
 
             for (int i = 0; i < modeCount; ++i)
             {
-                var mode = direct3D.EnumerateAdapterModes(adapterOffset, displayMode, i);
+                var mode = direct3D.EnumerateAdapterModes(adapterOrdinal, displayFormat, i);
 
                 // Modes that differ only in refresh rate repeat a size. Only consecutive repeats
                 // are skipped, so this relies on equal sizes being enumerated together.
