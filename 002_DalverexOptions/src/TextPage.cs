@@ -509,8 +509,8 @@ namespace Dalverex.Options
 			// Opacity is kept in steps of 5, so 0..100 maps onto the track bar's 0..20. Only
 			// negative values are clamped. A stored value above 100 would exceed Maximum and make
 			// the Value setter throw.
-			int num = Config.Current.MessageFrameOpacity / 5;
-			this.trbMessageFrameOpacity.Value = ((num < 0) ? 0 : num);
+			int opacityStep = Config.Current.MessageFrameOpacity / 5;
+			this.trbMessageFrameOpacity.Value = ((opacityStep < 0) ? 0 : opacityStep);
 			// These divisors must match the multipliers in UnloadContent and the ValueChanged
 			// labels. Odd stored values lose their remainder on a round trip: a TextWait of 15
 			// loads as 7 and saves back as 14.
@@ -596,12 +596,12 @@ namespace Dalverex.Options
 
 		private void trbMessageFrameOpacity_ValueChanged(object sender, EventArgs e)
 		{
-			// The preview background is the base colour blended toward white by num percent, where
-			// num runs from 40 at 0 to 100 at 20. At 20 it is pure white, and at 10 (num 70) each
-			// channel moves 70% of the way to 255. Integer division truncates each channel.
-			int num = 40 + 3 * trbMessageFrameOpacity.Value;
+			// The preview background is the base colour blended toward white by whitePercent, which
+			// runs from 40 at 0 to 100 at 20. At 20 it is pure white, and at 10 (whitePercent 70)
+			// each channel moves 70% of the way to 255. Integer division truncates each channel.
+			int whitePercent = 40 + 3 * trbMessageFrameOpacity.Value;
 			var color = colorBoxBase.BackColor;
-			lblFontTest.BackColor = Color.FromArgb(color.R + (255 - color.R) * num / 100, color.G + (255 - color.G) * num / 100, color.B + (255 - color.B) * num / 100);
+			lblFontTest.BackColor = Color.FromArgb(color.R + (255 - color.R) * whitePercent / 100, color.G + (255 - color.G) * whitePercent / 100, color.B + (255 - color.B) * whitePercent / 100);
 		}
 
 		private void linkToCharacters_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
