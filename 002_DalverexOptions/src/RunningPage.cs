@@ -31,9 +31,8 @@ namespace Dalverex.Options
             InitializeComponent();
             
 			// OSがXP以前ならDirect3D9Exが使えないのでオフに
-            OperatingSystem os = Environment.OSVersion;
             // Major version 6 is Vista, and earlier systems cannot use Direct3D9Ex.
-            if (os.Version.Major < 6)
+            if (Environment.OSVersion.Version.Major < 6)
             {
                 cbxUseDirect3D9Ex.Enabled = false;
                 lblDirect3D9Ex.Enabled = false;

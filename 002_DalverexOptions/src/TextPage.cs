@@ -551,8 +551,7 @@ namespace Dalverex.Options
 			}
 			// A font listed in Config.Base.FontList is applied without a warning. Any other font
 			// needs confirmation.
-			string[] fontList = Config.Base.FontList;
-			foreach (var fontName in fontList)
+			foreach (var fontName in Config.Base.FontList)
 			{
 				if (!(fontName == fontDialog1.Font.Name))
 				{
