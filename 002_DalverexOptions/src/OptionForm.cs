@@ -399,7 +399,7 @@ namespace Dalverex.Options
 			e.DrawBackground();
 			// Index is -1 when the list has no items, and then only the background and focus are
 			// drawn.
-			if (e .Index >-1)
+			if (e.Index > -1)
 			{
 				using(System.Drawing.Brush brush = new System.Drawing.SolidBrush(e.ForeColor))
 				{

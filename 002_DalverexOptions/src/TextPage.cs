@@ -553,7 +553,7 @@ namespace Dalverex.Options
 			// needs confirmation.
 			foreach (var fontName in Config.Base.FontList)
 			{
-				if (!(fontName == fontDialog1.Font.Name))
+				if (fontName != fontDialog1.Font.Name)
 				{
 					continue;
 				}
@@ -605,7 +605,7 @@ namespace Dalverex.Options
 
 		private void linkToCharacters_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			OptionForm optionForm = (this.ParentForm) as OptionForm;
+			OptionForm optionForm = this.ParentForm as OptionForm;
 			optionForm.CurrentPage = OptionPage.VoicePage;
 		}
 	}
