@@ -103,16 +103,16 @@ namespace Dalverex.Options
 
             if (Config.Current.ResizeOnFullscreen)
             {
-                rdbFullscreeenResize.Checked = true;
+                rdbFullscreenResize.Checked = true;
             }
             else
             {
-                rdbFullscreeenNoresize.Checked = true;
+                rdbFullscreenNoresize.Checked = true;
             }
 
             // Called directly because setting Checked to the value it already holds raises no
             // CheckedChanged, and the list's enabled state would stay as designed.
-            rdbFullscreeenNoresize_CheckedChanged(this, EventArgs.Empty);
+            rdbFullscreenNoresize_CheckedChanged(this, EventArgs.Empty);
 
             cbxHidedFrame.Checked = Config.Current.HidedFrame;
         }
@@ -137,17 +137,17 @@ namespace Dalverex.Options
 
             Config.Current.WindowedSize = new Size((int)nudWindowedWidth.Value, (int)nudWindowedHeight.Value);
 
-            Config.Current.ResizeOnFullscreen = rdbFullscreeenResize.Checked;
+            Config.Current.ResizeOnFullscreen = rdbFullscreenResize.Checked;
 
             Config.Current.HidedFrame = cbxHidedFrame.Checked;
         }
 
         private void InitFullscreenResolutions()
         {
-            Format displayMode = Format.X8R8G8B8;
+            Format displayFormat = Format.X8R8G8B8;
             Direct3D direct3D = GraphicsDeviceManager2.Direct3D9Object;
-            int adapterOffset = Game.Core != null ? Game.Core.GraphicsDeviceManager.CurrentSettings.AdapterOrdinal : 0;
-            int modeCount = direct3D.GetAdapterModeCount(adapterOffset, displayMode);
+            int adapterOrdinal = Game.Core != null ? Game.Core.GraphicsDeviceManager.CurrentSettings.AdapterOrdinal : 0;
+            int modeCount = direct3D.GetAdapterModeCount(adapterOrdinal, displayFormat);
 
             FullscreenSize current = new FullscreenSize();
             // Stays -1 when the stored size is not offered, leaving no selection, so UnloadContent
@@ -157,7 +157,7 @@ namespace Dalverex.Options
 
             for (int i = 0; i < modeCount; ++i)
             {
-                var mode = direct3D.EnumerateAdapterModes(adapterOffset, displayMode, i);
+                var mode = direct3D.EnumerateAdapterModes(adapterOrdinal, displayFormat, i);
 
                 // Modes that differ only in refresh rate repeat a size. Only consecutive repeats
                 // are skipped, so this relies on equal sizes being enumerated together.
@@ -188,9 +188,9 @@ namespace Dalverex.Options
             lbxFullscreenSize.SelectedIndex = defaultIndex;
         }
 
-        private void rdbFullscreeenNoresize_CheckedChanged(object sender, EventArgs e)
+        private void rdbFullscreenNoresize_CheckedChanged(object sender, EventArgs e)
         {
-            if (rdbFullscreeenNoresize.Checked)
+            if (rdbFullscreenNoresize.Checked)
             {
                 lbxFullscreenSize.Enabled = false;
                 lblResolution.Enabled = false;
