@@ -18,13 +18,13 @@ namespace dalverex_sample
 {
     public class Program
     {
-        static AutoResetEvent facePreparedEvent = new AutoResetEvent(false);
+        static AutoResetEvent splashClosedEvent = new AutoResetEvent(false);
 
         static void SplashScreenThread(Object stateInfo)
         {
             SplashScreenForm form = stateInfo as SplashScreenForm;
             Application.Run(form);
-            facePreparedEvent.Set();
+            splashClosedEvent.Set();
         }
 
         [MTAThread]
@@ -141,7 +141,7 @@ namespace dalverex_sample
                 // Application.Run on the splash thread returns only after the Close above has run
                 // on it, so this wait keeps form.Dispose from racing the splash form's own message
                 // loop.
-                facePreparedEvent.WaitOne();
+                splashClosedEvent.WaitOne();
                 form.Dispose();
 
                 // The boot dialog's chosen mode was saved here and forced to windowed during
@@ -155,9 +155,9 @@ namespace dalverex_sample
             {
                 // The details of each type that failed to load are logged one by one, because the
                 // outer exception text does not include them.
-                foreach (Exception rasen_exception in e.LoaderExceptions)
+                foreach (Exception loader_exception in e.LoaderExceptions)
                 {
-                    AppTrace.Error(rasen_exception.ToString());
+                    AppTrace.Error(loader_exception.ToString());
                 }
                 AppTrace.Error(e.ToString());
                 Console.WriteLine(e.ToString());

@@ -83,13 +83,13 @@ namespace dalverex_sample
 			var main = new MainForm();
 			gamewindow = main;
 			gameview = main.userControl1;
-			main.FormClosed += Form1_FormClosed;
+			main.FormClosed += MainForm_FormClosed;
 
 			main.Suspend += Game_Suspend;
 			main.Resume += Game_Resume;
 		}
 
-		private void Form1_FormClosed(object sender, FormClosedEventArgs e)
+		private void MainForm_FormClosed(object sender, FormClosedEventArgs e)
 		{
             Window.Visible = false;
 
