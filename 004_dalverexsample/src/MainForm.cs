@@ -28,7 +28,7 @@ namespace dalverex_sample
 		/// <summary>
 		/// フルスクリーン解像度項目
 		/// </summary>
-		private ToolStripRadioGroup<ToolStripMenuItem> fullscreeenResolutionGroup;
+		private ToolStripRadioGroup<ToolStripMenuItem> fullscreenResolutionGroup;
 
 		/// <summary>
 		/// テキスト表示速度項目
@@ -46,7 +46,7 @@ namespace dalverex_sample
 		/// </summary>
 		private Control ClientGetter;
 
-		private Form form;
+		private Form dummyForm;
 
 		/// <summary>
 		/// 滑らかなフェード開始時刻[sec]、 フェード中の透明度計算用
@@ -107,7 +107,7 @@ namespace dalverex_sample
 				this.showFullscreenToolStripMenuItem,
 			};
 
-			this.fullscreeenResolutionGroup = new ToolStripRadioGroup<ToolStripMenuItem>
+			this.fullscreenResolutionGroup = new ToolStripRadioGroup<ToolStripMenuItem>
 			{
 				this.fixedToolStripMenuItem,
 				this.nearestToolStripMenuItem,
@@ -173,10 +173,10 @@ namespace dalverex_sample
 				this.SetSizeByClientSize(Config.Current.WindowedSize);
 
 				// ウィンドウが最初に表示される位置を、Primaryディスプレイ中央付近に設定します
-				Rectangle workingArea = Screen.PrimaryScreen.Bounds;
+				Rectangle screenBounds = Screen.PrimaryScreen.Bounds;
 				// This uses full screen bounds, not the working area, so on a screen with a
 				// taskbar the window may sit slightly off visual centre.
-				this.Location = new Point(workingArea.Left + (workingArea.Width - this.Width) / 2, workingArea.Top + (workingArea.Height - this.Height) / 2);
+				this.Location = new Point(screenBounds.Left + (screenBounds.Width - this.Width) / 2, screenBounds.Top + (screenBounds.Height - this.Height) / 2);
 			}
 			else
 			{
@@ -262,8 +262,8 @@ namespace dalverex_sample
 					item.Checked = false;
 				}
 				bool isCustomSize = true;
-				Size ClientSize = this.userControl1.Size;
-				if (ClientSize == Config.Base.BaseSize)
+				Size viewSize = this.userControl1.Size;
+				if (viewSize == Config.Base.BaseSize)
 				{
 					this.originalSizeToolStripMenuItem.Checked = true;
 					isCustomSize = false;
@@ -272,7 +272,7 @@ namespace dalverex_sample
 				{
 					foreach (KeyValuePair<ToolStripMenuItem, Size> pair in this.changeSizeMap)
 					{
-						if (ClientSize == pair.Value)
+						if (viewSize == pair.Value)
 						{
 							this.originalSizeToolStripMenuItem.Checked = false;
 							pair.Key.Checked = true;
@@ -289,10 +289,10 @@ namespace dalverex_sample
 				if (isCustomSize)
 				{
 					this.customSizeToolStripMenuItem.Checked = true;
-					this.customSizeToolStripMenuItem.Text = String.Format("カスタム {0}x{1}(&C)", ClientSize.Width, ClientSize.Height);
+					this.customSizeToolStripMenuItem.Text = String.Format("カスタム {0}x{1}(&C)", viewSize.Width, viewSize.Height);
 					// The measured size is stored so a later click on the custom item restores
 					// exactly this size.
-					changeSizeMap[this.customSizeToolStripMenuItem] = ClientSize;
+					changeSizeMap[this.customSizeToolStripMenuItem] = viewSize;
 				}
 			}
 		}
@@ -317,11 +317,11 @@ namespace dalverex_sample
 			// フルスクリーン解像度変更
 			if (Config.Current.ResizeOnFullscreen)
 			{
-				this.fullscreeenResolutionGroup.ResetEnable(this.nearestToolStripMenuItem);
+				this.fullscreenResolutionGroup.ResetEnable(this.nearestToolStripMenuItem);
 			}
 			else
 			{
-				this.fullscreeenResolutionGroup.ResetEnable(this.fixedToolStripMenuItem);
+				this.fullscreenResolutionGroup.ResetEnable(this.fixedToolStripMenuItem);
 			}
 
 			// ゲームサイズ変更
@@ -418,22 +418,22 @@ namespace dalverex_sample
 		/// </summary>
 		private void InitDummyFrame()
 		{
-			this.form = new Form();
-			this.form.Owner = (Form)Dalverex.Game.Core.Window;
-			this.form.FormBorderStyle = FormBorderStyle.None;
-			this.form.ShowInTaskbar = false;
+			this.dummyForm = new Form();
+			this.dummyForm.Owner = (Form)Dalverex.Game.Core.Window;
+			this.dummyForm.FormBorderStyle = FormBorderStyle.None;
+			this.dummyForm.ShowInTaskbar = false;
 
-			this.DummyParentForm = this.form;
-			this.userControl1.Parent = this.form;
+			this.DummyParentForm = this.dummyForm;
+			this.userControl1.Parent = this.dummyForm;
 			this.userControl1.Left = 0;
 			this.userControl1.Top = 0;
 			// Fixed 800x600 is assigned after reparenting. The view's parent is then resized to
 			// the client by MainForm_SizeChanged.
 			this.userControl1.Width = 800;
 			this.userControl1.Height = 600;
-			Dalverex.Input.Mouse.OnTopWindowChanged(this.form);
-			Dalverex.Input.Keyboard.OnTopWindowChanged(this.form);
-			this.form.Show();
+			Dalverex.Input.Mouse.OnTopWindowChanged(this.dummyForm);
+			Dalverex.Input.Keyboard.OnTopWindowChanged(this.dummyForm);
+			this.dummyForm.Show();
 
 			this.timOpacity.Enabled = true;
 		}
@@ -673,13 +673,13 @@ namespace dalverex_sample
 		private void fixedToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			Config.Current.ResizeOnFullscreen = false;
-			this.fullscreeenResolutionGroup.ResetEnable(this.fixedToolStripMenuItem);
+			this.fullscreenResolutionGroup.ResetEnable(this.fixedToolStripMenuItem);
 			this.ResetFullscreen();
 		}
 		private void nearestToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			Config.Current.ResizeOnFullscreen = true;
-			this.fullscreeenResolutionGroup.ResetEnable(this.nearestToolStripMenuItem);
+			this.fullscreenResolutionGroup.ResetEnable(this.nearestToolStripMenuItem);
 			this.ResetFullscreen();
 		}
 		#endregion
@@ -807,7 +807,7 @@ namespace dalverex_sample
 			if (Dalverex.Game.Core.Window.InvokeRequired)
 			{
 				Dalverex.Game.Core.Window.Invoke(
-					new delegategenericToolStripMenuItem2((sender_, receiver_) => this.volatile_genericToolStripMenuItem_Click_Impl(sender_, receiver_)),
+					new VolatileMenuItemUpdater((sender_, receiver_) => this.volatile_genericToolStripMenuItem_Click_Impl(sender_, receiver_)),
 					new object[2] { sender, receiver }
 				);
 			}
@@ -816,7 +816,7 @@ namespace dalverex_sample
 				this.volatile_genericToolStripMenuItem_Click_Impl(sender, receiver);
 			}
 		}
-		private delegate void delegategenericToolStripMenuItem2(ConfigState sender, ToolStripMenuItem receiver);
+		private delegate void VolatileMenuItemUpdater(ConfigState sender, ToolStripMenuItem receiver);
 		private void volatile_genericToolStripMenuItem_Click_Impl(ConfigState sender, ToolStripMenuItem receiver)
 		{
 			switch (sender)
