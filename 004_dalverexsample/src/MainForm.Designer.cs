@@ -104,16 +104,16 @@ namespace dalverex_sample
 			this.viewUserFolderToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator7 = new System.Windows.Forms.ToolStripSeparator();
 			this.openSupportToolToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.eToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.multiMoniterAutoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.environmentWorkaroundsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.multiMonitorAutoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.multiMonitorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.multiMonitorSelectPrimaryToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.multiMonitorAlwaysNoChangeResolutionToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator13 = new System.Windows.Forms.ToolStripSeparator();
-			this.chanToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.changeResolutionMethodToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.waitForVSyncToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator14 = new System.Windows.Forms.ToolStripSeparator();
-			this.banAutoMouceToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.banAutoMouseToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.changeMethodForMouseWheelToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.banGamePadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator8 = new System.Windows.Forms.ToolStripSeparator();
@@ -676,7 +676,7 @@ namespace dalverex_sample
 				this.viewUserFolderToolStripMenuItem,
 				this.toolStripSeparator7,
 				this.openSupportToolToolStripMenuItem,
-				this.eToolStripMenuItem,
+				this.environmentWorkaroundsToolStripMenuItem,
 				this.toolStripSeparator8,
 				this.versionsToolStripMenuItem});
 			this.helpToolStripMenuItem.Name = "helpToolStripMenuItem";
@@ -759,30 +759,30 @@ namespace dalverex_sample
 			this.openSupportToolToolStripMenuItem.Text = "サポートツールを起動(&S)";
 			this.openSupportToolToolStripMenuItem.Visible = false;
 			// 
-			// eToolStripMenuItem
+			// environmentWorkaroundsToolStripMenuItem
 			// 
-			this.eToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-				this.multiMoniterAutoToolStripMenuItem,
+			this.environmentWorkaroundsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+				this.multiMonitorAutoToolStripMenuItem,
 				this.multiMonitorToolStripMenuItem,
 				this.multiMonitorSelectPrimaryToolStripMenuItem,
 				this.multiMonitorAlwaysNoChangeResolutionToolStripMenuItem,
 				this.toolStripSeparator13,
-				this.chanToolStripMenuItem,
+				this.changeResolutionMethodToolStripMenuItem,
 				this.waitForVSyncToolStripMenuItem,
 				this.toolStripSeparator14,
-				this.banAutoMouceToolStripMenuItem,
+				this.banAutoMouseToolStripMenuItem,
 				this.changeMethodForMouseWheelToolStripMenuItem,
 				this.banGamePadToolStripMenuItem});
-			this.eToolStripMenuItem.Name = "eToolStripMenuItem";
-			this.eToolStripMenuItem.Size = new System.Drawing.Size(275, 22);
-			this.eToolStripMenuItem.Text = "環境依存の不具合回避(&T)";
-			this.eToolStripMenuItem.Visible = false;
+			this.environmentWorkaroundsToolStripMenuItem.Name = "environmentWorkaroundsToolStripMenuItem";
+			this.environmentWorkaroundsToolStripMenuItem.Size = new System.Drawing.Size(275, 22);
+			this.environmentWorkaroundsToolStripMenuItem.Text = "環境依存の不具合回避(&T)";
+			this.environmentWorkaroundsToolStripMenuItem.Visible = false;
 			// 
-			// multiMoniterAutoToolStripMenuItem
+			// multiMonitorAutoToolStripMenuItem
 			// 
-			this.multiMoniterAutoToolStripMenuItem.Name = "multiMoniterAutoToolStripMenuItem";
-			this.multiMoniterAutoToolStripMenuItem.Size = new System.Drawing.Size(330, 22);
-			this.multiMoniterAutoToolStripMenuItem.Text = "[複数モニタ全画面] 自動設定";
+			this.multiMonitorAutoToolStripMenuItem.Name = "multiMonitorAutoToolStripMenuItem";
+			this.multiMonitorAutoToolStripMenuItem.Size = new System.Drawing.Size(330, 22);
+			this.multiMonitorAutoToolStripMenuItem.Text = "[複数モニタ全画面] 自動設定";
 			// 
 			// multiMonitorToolStripMenuItem
 			// 
@@ -807,11 +807,11 @@ namespace dalverex_sample
 			this.toolStripSeparator13.Name = "toolStripSeparator13";
 			this.toolStripSeparator13.Size = new System.Drawing.Size(327, 6);
 			// 
-			// chanToolStripMenuItem
+			// changeResolutionMethodToolStripMenuItem
 			// 
-			this.chanToolStripMenuItem.Name = "chanToolStripMenuItem";
-			this.chanToolStripMenuItem.Size = new System.Drawing.Size(330, 22);
-			this.chanToolStripMenuItem.Text = "解像度切り替えの方法を変更";
+			this.changeResolutionMethodToolStripMenuItem.Name = "changeResolutionMethodToolStripMenuItem";
+			this.changeResolutionMethodToolStripMenuItem.Size = new System.Drawing.Size(330, 22);
+			this.changeResolutionMethodToolStripMenuItem.Text = "解像度切り替えの方法を変更";
 			// 
 			// waitForVSyncToolStripMenuItem
 			// 
@@ -824,11 +824,11 @@ namespace dalverex_sample
 			this.toolStripSeparator14.Name = "toolStripSeparator14";
 			this.toolStripSeparator14.Size = new System.Drawing.Size(327, 6);
 			// 
-			// banAutoMouceToolStripMenuItem
+			// banAutoMouseToolStripMenuItem
 			// 
-			this.banAutoMouceToolStripMenuItem.Name = "banAutoMouceToolStripMenuItem";
-			this.banAutoMouceToolStripMenuItem.Size = new System.Drawing.Size(330, 22);
-			this.banAutoMouceToolStripMenuItem.Text = "マウスカーソルの自動移動を禁止";
+			this.banAutoMouseToolStripMenuItem.Name = "banAutoMouseToolStripMenuItem";
+			this.banAutoMouseToolStripMenuItem.Size = new System.Drawing.Size(330, 22);
+			this.banAutoMouseToolStripMenuItem.Text = "マウスカーソルの自動移動を禁止";
 			// 
 			// changeMethodForMouseWheelToolStripMenuItem
 			// 
@@ -968,14 +968,14 @@ namespace dalverex_sample
 		private System.Windows.Forms.ToolStripMenuItem viewInstallFolderToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem viewUserFolderToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem openSupportToolToolStripMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem eToolStripMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem multiMoniterAutoToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem environmentWorkaroundsToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem multiMonitorAutoToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem multiMonitorToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem multiMonitorSelectPrimaryToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem multiMonitorAlwaysNoChangeResolutionToolStripMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem chanToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem changeResolutionMethodToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem waitForVSyncToolStripMenuItem;
-		private System.Windows.Forms.ToolStripMenuItem banAutoMouceToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem banAutoMouseToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem changeMethodForMouseWheelToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem banGamePadToolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator9;
