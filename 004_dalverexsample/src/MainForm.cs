@@ -419,7 +419,7 @@ namespace dalverex_sample
 		private void InitDummyFrame()
 		{
 			this.dummyForm = new Form();
-			this.dummyForm.Owner = (Form)Dalverex.Game.Core.Window;
+			this.dummyForm.Owner = Dalverex.Game.Core.Window;
 			this.dummyForm.FormBorderStyle = FormBorderStyle.None;
 			this.dummyForm.ShowInTaskbar = false;
 
@@ -1041,7 +1041,7 @@ namespace dalverex_sample
 				double visibleremains = this.smoothFadePeriod - (currTime - this.enteredBegin - this.smoothFadeBegin);
 
 				// 不透明度 = 見える残りかさ / フェード期間
-				this.Opacity = (double)visibleremains / (double)this.smoothFadePeriod;
+				this.Opacity = visibleremains / this.smoothFadePeriod;
 			}
 		}
 
