@@ -513,8 +513,7 @@ namespace dalverex_sample
 			{
 				// new Point() is the panel's top-left corner, converted to screen coordinates for
 				// the separate top-level form.
-				Point pos = this.ClientGetter.PointToScreen(new Point());
-                Dalverex.Game.Core.GameView.Parent.Location = pos;
+                Dalverex.Game.Core.GameView.Parent.Location = this.ClientGetter.PointToScreen(new Point());
 			}
 		}
 

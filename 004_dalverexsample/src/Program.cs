@@ -99,10 +99,9 @@ namespace dalverex_sample
                 GraphicsDeviceManager2.EnsureD3D9();
                 BootConfigForm config_form = new BootConfigForm();
                 config_form.LoadContent();
-                var config_form_result = config_form.ShowDialog();
                 // A cancelled dialog ends the program at once, but finally still runs
                 // timeEndPeriod.
-                if (config_form_result == DialogResult.Cancel)
+                if (config_form.ShowDialog() == DialogResult.Cancel)
                 {
                     return;
                 }

@@ -137,8 +137,7 @@ namespace dalverex_sample
 		private void DoPlayMovie()
 		{
 			Window.StopDirectRendering();
-			var ret = PlayMovie(Config.Volatile.MoviePath);
-			if (ret)
+			if (PlayMovie(Config.Volatile.MoviePath))
 			{
 				MoviePlaying = true;
                 DSManager.ClipEnd += Movie_ClipEnd;
