@@ -205,37 +205,37 @@ namespace dalverex_sample
 		{
 			Config.Updated += this.OnUpdateConfig;
 			Config.Volatile.AutoPlayChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem_Click((ConfigState)sender, this.autoModeToolStripMenuItem);
+				this.UpdateToggleMenuItem((ConfigState)sender, this.autoModeToolStripMenuItem);
 
 			Config.Volatile.SkippingChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem_Click((ConfigState)sender, this.skipModeToolStripMenuItem);
+				this.UpdateToggleMenuItem((ConfigState)sender, this.skipModeToolStripMenuItem);
 
 			Config.Volatile.BGMPlayingChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem_Click((ConfigState)sender, this.bgmToolStripMenuItem);
+				this.UpdateToggleMenuItem((ConfigState)sender, this.bgmToolStripMenuItem);
 
 			Config.Volatile.SEPlayingChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem_Click((ConfigState)sender, this.soundEffectToolStripMenuItem);
+				this.UpdateToggleMenuItem((ConfigState)sender, this.soundEffectToolStripMenuItem);
 
 			Config.Volatile.VoicePlayingChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem_Click((ConfigState)sender, this.voiceToolStripMenuItem);
+				this.UpdateToggleMenuItem((ConfigState)sender, this.voiceToolStripMenuItem);
 
 			Config.Volatile.ViewLogChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem_Click((ConfigState)sender, this.historyToolStripMenuItem);
+				this.UpdateToggleMenuItem((ConfigState)sender, this.historyToolStripMenuItem);
 
 			Config.Volatile.SaveChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem2_Click((ConfigState)sender, this.saveToolStripMenuItem);
+				this.UpdateCommandMenuItem((ConfigState)sender, this.saveToolStripMenuItem);
 
 			Config.Volatile.LoadChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem2_Click((ConfigState)sender, this.loadToolStripMenuItem);
+				this.UpdateCommandMenuItem((ConfigState)sender, this.loadToolStripMenuItem);
 
 			Config.Volatile.QuickSaveChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem2_Click((ConfigState)sender, this.quickSaveToolStripMenuItem);
+				this.UpdateCommandMenuItem((ConfigState)sender, this.quickSaveToolStripMenuItem);
 
 			Config.Volatile.QuickLoadChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem2_Click((ConfigState)sender, this.quickLoadToolStripMenuItem);
+				this.UpdateCommandMenuItem((ConfigState)sender, this.quickLoadToolStripMenuItem);
 
 			Config.Volatile.BackToTitleChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem2_Click((ConfigState)sender, this.backToTitleToolStripMenuItem);
+				this.UpdateCommandMenuItem((ConfigState)sender, this.backToTitleToolStripMenuItem);
 		}
 		#endregion
 		#region アプリケーションのロード
@@ -799,24 +799,24 @@ namespace dalverex_sample
 			this.RestartDirectRendering();
 		}
 		#region VolatileStatus同期メソッド
-		private void volatile_genericToolStripMenuItem_Click(ConfigState sender, ToolStripMenuItem receiver)
+		private void UpdateToggleMenuItem(ConfigState sender, ToolStripMenuItem receiver)
 		{
 			// Volatile state events may be raised off the UI thread, so menu updates are
 			// marshalled through the game window's Invoke.
 			if (Dalverex.Game.Core.Window.InvokeRequired)
 			{
 				Dalverex.Game.Core.Window.Invoke(
-					new VolatileMenuItemUpdater((sender_, receiver_) => this.volatile_genericToolStripMenuItem_Click_Impl(sender_, receiver_)),
+					new VolatileMenuItemUpdater((sender_, receiver_) => this.UpdateToggleMenuItemImpl(sender_, receiver_)),
 					new object[2] { sender, receiver }
 				);
 			}
 			else
 			{
-				this.volatile_genericToolStripMenuItem_Click_Impl(sender, receiver);
+				this.UpdateToggleMenuItemImpl(sender, receiver);
 			}
 		}
 		private delegate void VolatileMenuItemUpdater(ConfigState sender, ToolStripMenuItem receiver);
-		private void volatile_genericToolStripMenuItem_Click_Impl(ConfigState sender, ToolStripMenuItem receiver)
+		private void UpdateToggleMenuItemImpl(ConfigState sender, ToolStripMenuItem receiver)
 		{
 			switch (sender)
 			{
@@ -841,7 +841,7 @@ namespace dalverex_sample
 		/// Command items only enable or disable, with no check mark. This path runs without Invoke,
 		/// so it relies on these events being raised on the UI thread.
 		/// </summary>
-		private void volatile_genericToolStripMenuItem2_Click(ConfigState sender, ToolStripMenuItem receiver)
+		private void UpdateCommandMenuItem(ConfigState sender, ToolStripMenuItem receiver)
 		{
 			switch (sender)
 			{
