@@ -44,7 +44,7 @@ namespace dalverex_sample
 		/// <summary>
 		/// 直接 Control を継承した User Control
 		/// </summary>
-		private Control ClientGetter;
+		private Control contentPanel;
 
 		private Form dummyForm;
 
@@ -83,7 +83,7 @@ namespace dalverex_sample
 
             this.callGCToolStripMenuItem.Visible = false;
 
-			this.ClientGetter = this.toolStripContainer1.ContentPanel;
+			this.contentPanel = this.toolStripContainer1.ContentPanel;
 			this.NormalParentForm = this.toolStripContainer1.ContentPanel;
 
             this.menuStrip1.Dock = DockStyle.Top;
@@ -503,7 +503,7 @@ namespace dalverex_sample
 			// at the same screen position as this window's content panel.
 			if (Dalverex.Game.Core.GameView != null && Dalverex.Game.Core.GameView.Parent != null)
 			{
-                Dalverex.Game.Core.GameView.Parent.ClientSize = this.ClientGetter.ClientSize;
+                Dalverex.Game.Core.GameView.Parent.ClientSize = this.contentPanel.ClientSize;
 			}
 		}
 
@@ -513,7 +513,7 @@ namespace dalverex_sample
 			{
 				// new Point() is the panel's top-left corner, converted to screen coordinates for
 				// the separate top-level form.
-                Dalverex.Game.Core.GameView.Parent.Location = this.ClientGetter.PointToScreen(new Point());
+                Dalverex.Game.Core.GameView.Parent.Location = this.contentPanel.PointToScreen(new Point());
 			}
 		}
 
