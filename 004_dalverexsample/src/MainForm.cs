@@ -28,7 +28,7 @@ namespace dalverex_sample
 		/// <summary>
 		/// フルスクリーン解像度項目
 		/// </summary>
-		private ToolStripRadioGroup<ToolStripMenuItem> fullscreeenResolutionGroup;
+		private ToolStripRadioGroup<ToolStripMenuItem> fullscreenResolutionGroup;
 
 		/// <summary>
 		/// テキスト表示速度項目
@@ -44,9 +44,9 @@ namespace dalverex_sample
 		/// <summary>
 		/// 直接 Control を継承した User Control
 		/// </summary>
-		private Control ClientGetter;
+		private Control contentPanel;
 
-		private Form form;
+		private Form dummyForm;
 
 		/// <summary>
 		/// 滑らかなフェード開始時刻[sec]、 フェード中の透明度計算用
@@ -83,7 +83,7 @@ namespace dalverex_sample
 
             this.callGCToolStripMenuItem.Visible = false;
 
-			this.ClientGetter = this.toolStripContainer1.ContentPanel;
+			this.contentPanel = this.toolStripContainer1.ContentPanel;
 			this.NormalParentForm = this.toolStripContainer1.ContentPanel;
 
             this.menuStrip1.Dock = DockStyle.Top;
@@ -107,7 +107,7 @@ namespace dalverex_sample
 				this.showFullscreenToolStripMenuItem,
 			};
 
-			this.fullscreeenResolutionGroup = new ToolStripRadioGroup<ToolStripMenuItem>
+			this.fullscreenResolutionGroup = new ToolStripRadioGroup<ToolStripMenuItem>
 			{
 				this.fixedToolStripMenuItem,
 				this.nearestToolStripMenuItem,
@@ -173,10 +173,10 @@ namespace dalverex_sample
 				this.SetSizeByClientSize(Config.Current.WindowedSize);
 
 				// ウィンドウが最初に表示される位置を、Primaryディスプレイ中央付近に設定します
-				Rectangle workingArea = Screen.PrimaryScreen.Bounds;
+				Rectangle screenBounds = Screen.PrimaryScreen.Bounds;
 				// This uses full screen bounds, not the working area, so on a screen with a
 				// taskbar the window may sit slightly off visual centre.
-				this.Location = new Point(workingArea.Left + (workingArea.Width - this.Width) / 2, workingArea.Top + (workingArea.Height - this.Height) / 2);
+				this.Location = new Point(screenBounds.Left + (screenBounds.Width - this.Width) / 2, screenBounds.Top + (screenBounds.Height - this.Height) / 2);
 			}
 			else
 			{
@@ -205,37 +205,37 @@ namespace dalverex_sample
 		{
 			Config.Updated += this.OnUpdateConfig;
 			Config.Volatile.AutoPlayChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem_Click((ConfigState)sender, this.autoModeToolStripMenuItem);
+				this.UpdateToggleMenuItem((ConfigState)sender, this.autoModeToolStripMenuItem);
 
 			Config.Volatile.SkippingChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem_Click((ConfigState)sender, this.skipModeToolStripMenuItem);
+				this.UpdateToggleMenuItem((ConfigState)sender, this.skipModeToolStripMenuItem);
 
 			Config.Volatile.BGMPlayingChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem_Click((ConfigState)sender, this.bgmToolStripMenuItem);
+				this.UpdateToggleMenuItem((ConfigState)sender, this.bgmToolStripMenuItem);
 
 			Config.Volatile.SEPlayingChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem_Click((ConfigState)sender, this.soundEffectToolStripMenuItem);
+				this.UpdateToggleMenuItem((ConfigState)sender, this.soundEffectToolStripMenuItem);
 
 			Config.Volatile.VoicePlayingChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem_Click((ConfigState)sender, this.voiceToolStripMenuItem);
+				this.UpdateToggleMenuItem((ConfigState)sender, this.voiceToolStripMenuItem);
 
 			Config.Volatile.ViewLogChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem_Click((ConfigState)sender, this.historyToolStripMenuItem);
+				this.UpdateToggleMenuItem((ConfigState)sender, this.historyToolStripMenuItem);
 
 			Config.Volatile.SaveChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem2_Click((ConfigState)sender, this.saveToolStripMenuItem);
+				this.UpdateCommandMenuItem((ConfigState)sender, this.saveToolStripMenuItem);
 
 			Config.Volatile.LoadChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem2_Click((ConfigState)sender, this.loadToolStripMenuItem);
+				this.UpdateCommandMenuItem((ConfigState)sender, this.loadToolStripMenuItem);
 
 			Config.Volatile.QuickSaveChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem2_Click((ConfigState)sender, this.quickSaveToolStripMenuItem);
+				this.UpdateCommandMenuItem((ConfigState)sender, this.quickSaveToolStripMenuItem);
 
 			Config.Volatile.QuickLoadChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem2_Click((ConfigState)sender, this.quickLoadToolStripMenuItem);
+				this.UpdateCommandMenuItem((ConfigState)sender, this.quickLoadToolStripMenuItem);
 
 			Config.Volatile.BackToTitleChanged += (sender, e) =>
-				this.volatile_genericToolStripMenuItem2_Click((ConfigState)sender, this.backToTitleToolStripMenuItem);
+				this.UpdateCommandMenuItem((ConfigState)sender, this.backToTitleToolStripMenuItem);
 		}
 		#endregion
 		#region アプリケーションのロード
@@ -262,8 +262,8 @@ namespace dalverex_sample
 					item.Checked = false;
 				}
 				bool isCustomSize = true;
-				Size ClientSize = this.userControl1.Size;
-				if (ClientSize == Config.Base.BaseSize)
+				Size viewSize = this.userControl1.Size;
+				if (viewSize == Config.Base.BaseSize)
 				{
 					this.originalSizeToolStripMenuItem.Checked = true;
 					isCustomSize = false;
@@ -272,7 +272,7 @@ namespace dalverex_sample
 				{
 					foreach (KeyValuePair<ToolStripMenuItem, Size> pair in this.changeSizeMap)
 					{
-						if (ClientSize == pair.Value)
+						if (viewSize == pair.Value)
 						{
 							this.originalSizeToolStripMenuItem.Checked = false;
 							pair.Key.Checked = true;
@@ -289,10 +289,10 @@ namespace dalverex_sample
 				if (isCustomSize)
 				{
 					this.customSizeToolStripMenuItem.Checked = true;
-					this.customSizeToolStripMenuItem.Text = String.Format("カスタム {0}x{1}(&C)", ClientSize.Width, ClientSize.Height);
+					this.customSizeToolStripMenuItem.Text = String.Format("カスタム {0}x{1}(&C)", viewSize.Width, viewSize.Height);
 					// The measured size is stored so a later click on the custom item restores
 					// exactly this size.
-					changeSizeMap[this.customSizeToolStripMenuItem] = ClientSize;
+					changeSizeMap[this.customSizeToolStripMenuItem] = viewSize;
 				}
 			}
 		}
@@ -317,11 +317,11 @@ namespace dalverex_sample
 			// フルスクリーン解像度変更
 			if (Config.Current.ResizeOnFullscreen)
 			{
-				this.fullscreeenResolutionGroup.ResetEnable(this.nearestToolStripMenuItem);
+				this.fullscreenResolutionGroup.ResetEnable(this.nearestToolStripMenuItem);
 			}
 			else
 			{
-				this.fullscreeenResolutionGroup.ResetEnable(this.fixedToolStripMenuItem);
+				this.fullscreenResolutionGroup.ResetEnable(this.fixedToolStripMenuItem);
 			}
 
 			// ゲームサイズ変更
@@ -418,22 +418,22 @@ namespace dalverex_sample
 		/// </summary>
 		private void InitDummyFrame()
 		{
-			this.form = new Form();
-			this.form.Owner = (Form)Dalverex.Game.Core.Window;
-			this.form.FormBorderStyle = FormBorderStyle.None;
-			this.form.ShowInTaskbar = false;
+			this.dummyForm = new Form();
+			this.dummyForm.Owner = Dalverex.Game.Core.Window;
+			this.dummyForm.FormBorderStyle = FormBorderStyle.None;
+			this.dummyForm.ShowInTaskbar = false;
 
-			this.DummyParentForm = this.form;
-			this.userControl1.Parent = this.form;
+			this.DummyParentForm = this.dummyForm;
+			this.userControl1.Parent = this.dummyForm;
 			this.userControl1.Left = 0;
 			this.userControl1.Top = 0;
 			// Fixed 800x600 is assigned after reparenting. The view's parent is then resized to
 			// the client by MainForm_SizeChanged.
 			this.userControl1.Width = 800;
 			this.userControl1.Height = 600;
-			Dalverex.Input.Mouse.OnTopWindowChanged(this.form);
-			Dalverex.Input.Keyboard.OnTopWindowChanged(this.form);
-			this.form.Show();
+			Dalverex.Input.Mouse.OnTopWindowChanged(this.dummyForm);
+			Dalverex.Input.Keyboard.OnTopWindowChanged(this.dummyForm);
+			this.dummyForm.Show();
 
 			this.timOpacity.Enabled = true;
 		}
@@ -503,7 +503,7 @@ namespace dalverex_sample
 			// at the same screen position as this window's content panel.
 			if (Dalverex.Game.Core.GameView != null && Dalverex.Game.Core.GameView.Parent != null)
 			{
-                Dalverex.Game.Core.GameView.Parent.ClientSize = this.ClientGetter.ClientSize;
+                Dalverex.Game.Core.GameView.Parent.ClientSize = this.contentPanel.ClientSize;
 			}
 		}
 
@@ -513,8 +513,7 @@ namespace dalverex_sample
 			{
 				// new Point() is the panel's top-left corner, converted to screen coordinates for
 				// the separate top-level form.
-				Point pos = this.ClientGetter.PointToScreen(new Point());
-                Dalverex.Game.Core.GameView.Parent.Location = pos;
+                Dalverex.Game.Core.GameView.Parent.Location = this.contentPanel.PointToScreen(new Point());
 			}
 		}
 
@@ -673,13 +672,13 @@ namespace dalverex_sample
 		private void fixedToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			Config.Current.ResizeOnFullscreen = false;
-			this.fullscreeenResolutionGroup.ResetEnable(this.fixedToolStripMenuItem);
+			this.fullscreenResolutionGroup.ResetEnable(this.fixedToolStripMenuItem);
 			this.ResetFullscreen();
 		}
 		private void nearestToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			Config.Current.ResizeOnFullscreen = true;
-			this.fullscreeenResolutionGroup.ResetEnable(this.nearestToolStripMenuItem);
+			this.fullscreenResolutionGroup.ResetEnable(this.nearestToolStripMenuItem);
 			this.ResetFullscreen();
 		}
 		#endregion
@@ -800,24 +799,24 @@ namespace dalverex_sample
 			this.RestartDirectRendering();
 		}
 		#region VolatileStatus同期メソッド
-		private void volatile_genericToolStripMenuItem_Click(ConfigState sender, ToolStripMenuItem receiver)
+		private void UpdateToggleMenuItem(ConfigState sender, ToolStripMenuItem receiver)
 		{
 			// Volatile state events may be raised off the UI thread, so menu updates are
 			// marshalled through the game window's Invoke.
 			if (Dalverex.Game.Core.Window.InvokeRequired)
 			{
 				Dalverex.Game.Core.Window.Invoke(
-					new delegategenericToolStripMenuItem2((sender_, receiver_) => this.volatile_genericToolStripMenuItem_Click_Impl(sender_, receiver_)),
+					new VolatileMenuItemUpdater((sender_, receiver_) => this.UpdateToggleMenuItemImpl(sender_, receiver_)),
 					new object[2] { sender, receiver }
 				);
 			}
 			else
 			{
-				this.volatile_genericToolStripMenuItem_Click_Impl(sender, receiver);
+				this.UpdateToggleMenuItemImpl(sender, receiver);
 			}
 		}
-		private delegate void delegategenericToolStripMenuItem2(ConfigState sender, ToolStripMenuItem receiver);
-		private void volatile_genericToolStripMenuItem_Click_Impl(ConfigState sender, ToolStripMenuItem receiver)
+		private delegate void VolatileMenuItemUpdater(ConfigState sender, ToolStripMenuItem receiver);
+		private void UpdateToggleMenuItemImpl(ConfigState sender, ToolStripMenuItem receiver)
 		{
 			switch (sender)
 			{
@@ -842,7 +841,7 @@ namespace dalverex_sample
 		/// Command items only enable or disable, with no check mark. This path runs without Invoke,
 		/// so it relies on these events being raised on the UI thread.
 		/// </summary>
-		private void volatile_genericToolStripMenuItem2_Click(ConfigState sender, ToolStripMenuItem receiver)
+		private void UpdateCommandMenuItem(ConfigState sender, ToolStripMenuItem receiver)
 		{
 			switch (sender)
 			{
@@ -1041,7 +1040,7 @@ namespace dalverex_sample
 				double visibleremains = this.smoothFadePeriod - (currTime - this.enteredBegin - this.smoothFadeBegin);
 
 				// 不透明度 = 見える残りかさ / フェード期間
-				this.Opacity = (double)visibleremains / (double)this.smoothFadePeriod;
+				this.Opacity = visibleremains / this.smoothFadePeriod;
 			}
 		}
 
