@@ -99,8 +99,8 @@ namespace caltevia
 				// Step count comes from seconds times frame rate, floored: 1.5 s at 60 FPS gives
 				// 90 frames. At zero frames the loop does not run and the image jumps to the end
 				// state.
-				int num1 = checked((int)System.Math.Floor(timing * Config.Current.BaseFPS));
-				foreach (double x1 in dalverex.MathModule.parabola_range(num1))
+				int frames = checked((int)System.Math.Floor(timing * Config.Current.BaseFPS));
+				foreach (double x1 in dalverex.MathModule.parabola_range(frames))
 				{
 					double x = x1;
 					if (Canceled)
@@ -116,18 +116,18 @@ namespace caltevia
 						double opacity = beginopacity;
 						if (endposition[0] != begineffect[0] || endposition[1] != begineffect[1])
 						{
-							// Linear blend by frame index: begin 0, end 100, num1 30, x 15 gives
+							// Linear blend by frame index: begin 0, end 100, frames 30, x 15 gives
 							// (0*15 + 15*100)/30 = 50. Each axis, size and opacity is blended only
 							// when it differs from its target.
-							effect = new float[]{(float)((begineffect[0] * (num1 - x) + x * endposition[0]) / num1), (float)((begineffect[1] * (num1 - x) + x * endposition[1]) / num1)};
+							effect = new float[]{(float)((begineffect[0] * (frames - x) + x * endposition[0]) / frames), (float)((begineffect[1] * (frames - x) + x * endposition[1]) / frames)};
 						}
 						if (size != endsize)
 						{
-							size = (beginsize * (num1 - x) + x * endsize) / num1;
+							size = (beginsize * (frames - x) + x * endsize) / frames;
 						}
 						if (opacity != endopacity)
 						{
-							opacity = (beginopacity * (num1 - x) + x * endopacity) / num1;
+							opacity = (beginopacity * (frames - x) + x * endopacity) / frames;
 						}
 						image.SetPosition(effect, size, opacity);
 					}
@@ -173,8 +173,8 @@ namespace caltevia
 				double beginopacity = ((CalteviaImage)image).RenderSet.Opacity;
 				int[] endposition = CalteviaImage.GetNamedPosition(this.position);
 				// Half of the total frames: 2 s at 60 FPS gives 60 frames per leg.
-				int num1 = checked((int)Math.Floor((double)(timing * Config.Current.BaseFPS / 2)));
-				foreach (double x1 in dalverex.MathModule.parabola_range(num1))
+				int frames = checked((int)Math.Floor((double)(timing * Config.Current.BaseFPS / 2)));
+				foreach (double x1 in dalverex.MathModule.parabola_range(frames))
 				{
 					double x = x1;
 					if (Canceled)
@@ -188,15 +188,15 @@ namespace caltevia
 						double opacity = beginopacity;
 						if (endposition[0] != begineffect[0] || endposition[1] != begineffect[1])
 						{
-							effect = new float[]{(float)((begineffect[0] * (num1 - x) + x * endposition[0]) / num1), (float)((begineffect[1] * (num1 - x) + x * endposition[1]) / num1)};
+							effect = new float[]{(float)((begineffect[0] * (frames - x) + x * endposition[0]) / frames), (float)((begineffect[1] * (frames - x) + x * endposition[1]) / frames)};
 						}
 						if (size != endsize)
 						{
-							size = (beginsize * (num1 - x) + x * endsize) / num1;
+							size = (beginsize * (frames - x) + x * endsize) / frames;
 						}
 						if (opacity != endopacity)
 						{
-							opacity = (beginopacity * (num1 - x) + x * endopacity) / num1;
+							opacity = (beginopacity * (frames - x) + x * endopacity) / frames;
 						}
 						image.SetPosition(effect, size, opacity);
 					}
@@ -209,7 +209,7 @@ namespace caltevia
 					image.SetPosition((float[])begineffect, beginsize, beginopacity);
 					yield break;
 				}
-				foreach (double x2 in dalverex.MathModule.parabola_range(num1))
+				foreach (double x2 in dalverex.MathModule.parabola_range(frames))
 				{
 					double x = x2;
 					if (Canceled)
@@ -225,15 +225,15 @@ namespace caltevia
 						{
 							// The weights are swapped compared with the first leg, so x running up
 							// from 0 moves the image from the target back to the start.
-							effect = new float[]{(float)((x * begineffect[0] + (num1 - x) * endposition[0]) / num1), (float)((x * begineffect[1] + (num1 - x) * endposition[1]) / num1)};
+							effect = new float[]{(float)((x * begineffect[0] + (frames - x) * endposition[0]) / frames), (float)((x * begineffect[1] + (frames - x) * endposition[1]) / frames)};
 						}
 						if (size != endsize)
 						{
-							size = (x * beginsize + (num1 - x) * endsize) / num1;
+							size = (x * beginsize + (frames - x) * endsize) / frames;
 						}
 						if (opacity != endopacity)
 						{
-							opacity = (x * beginopacity + (num1 - x) * endopacity) / num1;
+							opacity = (x * beginopacity + (frames - x) * endopacity) / frames;
 						}
 						image.SetPosition(effect, size, opacity);
 					}
@@ -314,7 +314,7 @@ namespace caltevia
 			{
 				double rest;
 				double last;
-				double chars_per_a_second;
+				double seconds_per_char;
 				int chars;
 
 				rest = this.wait * 0.001;
@@ -322,13 +322,13 @@ namespace caltevia
 
 				// rest starts at one character's worth, so at least one character shows on the
 				// first frame when the wait is positive.
-				rest = chars_per_a_second = this.wait * 0.001;
+				rest = seconds_per_char = this.wait * 0.001;
 
-				if (chars_per_a_second > 0)
+				if (seconds_per_char > 0)
 				{
 					// Example: a 50 ms wait gives 0.05 s per character, and 0.2 s of accumulated
 					// rest allows 4 characters.
-					chars = checked((int)(rest / chars_per_a_second));
+					chars = checked((int)(rest / seconds_per_char));
 				}
 				else
 				{
@@ -373,7 +373,7 @@ namespace caltevia
 							// A line feed uses up one character of the budget, like a visible
 							// character.
 							chars--;
-							rest -= chars_per_a_second;
+							rest -= seconds_per_char;
 							current = null;
 							continue;
 						}
@@ -386,7 +386,7 @@ namespace caltevia
 						{
 							current = null;
 							chars -= j;
-							rest -= j * chars_per_a_second;
+							rest -= j * seconds_per_char;
 							break;
 						}
 						else if (j < chars)
@@ -402,9 +402,9 @@ namespace caltevia
 						// frame rate.
 						rest += Dalverex.Game.Core.TimeManager.GameTime.TotalGameTime - last;
 						last = Dalverex.Game.Core.TimeManager.GameTime.TotalGameTime;
-						if (chars_per_a_second > 0)
+						if (seconds_per_char > 0)
 						{
-							chars = checked((int)(rest / chars_per_a_second));
+							chars = checked((int)(rest / seconds_per_char));
 						}
 						else
 						{
@@ -506,15 +506,15 @@ namespace caltevia
 				}
 				// step is floored so the volume moves in whole-frame increments between beginrate
 				// and endrate.
-				int num2 = checked((int)Math.Floor(timing * Config.Current.BaseFPS));
-				foreach (double x in dalverex.MathModule.parabola_range(num2))
+				int frames = checked((int)Math.Floor(timing * Config.Current.BaseFPS));
+				foreach (double x in dalverex.MathModule.parabola_range(frames))
 				{
 					int step = checked((int)Math.Floor(x));
 					if (Canceled)
 					{
 						break;
 					}
-					float rate = (float)(((num2 - step) * beginrate + step * endrate) / num2);
+					float rate = (float)(((frames - step) * beginrate + step * endrate) / frames);
 					// Locks the sound object so volume changes do not interleave with other users
 					// of the same sound that also lock on it.
 					lock (sound)
