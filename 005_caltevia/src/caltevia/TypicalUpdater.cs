@@ -92,17 +92,16 @@ namespace caltevia
 					image.SetPosition(dalverex.MathModule.ArrayConvert<float>(CalteviaImage.GetNamedPosition(this.position)), endsize, endopacity);
 					yield break;
 				}
-				float[] begineffect = new float[]{(float)((CalteviaImage)image).RenderSet.Location.X, (float)((CalteviaImage)image).RenderSet.Location.Y};
-				double beginsize = ((CalteviaImage)image).RenderSet.Scaling;
-				double beginopacity = ((CalteviaImage)image).RenderSet.Opacity;
+				float[] begineffect = new float[]{(float)image.RenderSet.Location.X, (float)image.RenderSet.Location.Y};
+				double beginsize = image.RenderSet.Scaling;
+				double beginopacity = image.RenderSet.Opacity;
 				int[] endposition = CalteviaImage.GetNamedPosition(this.position);
 				// Step count comes from seconds times frame rate, floored: 1.5 s at 60 FPS gives
 				// 90 frames. At zero frames the loop does not run and the image jumps to the end
 				// state.
 				int frames = checked((int)System.Math.Floor(timing * Config.Current.BaseFPS));
-				foreach (double x1 in dalverex.MathModule.parabola_range(frames))
+				foreach (double x in dalverex.MathModule.parabola_range(frames))
 				{
-					double x = x1;
 					if (Canceled)
 					{
 						break;
@@ -168,15 +167,14 @@ namespace caltevia
 					image.SetPosition((float[])position, endsize, endopacity);
 					yield break;
 				}
-				float[] begineffect = new float[]{(float)((CalteviaImage)image).RenderSet.Location.X, (float)((CalteviaImage)image).RenderSet.Location.Y};
-				double beginsize = ((CalteviaImage)image).RenderSet.Scaling;
-				double beginopacity = ((CalteviaImage)image).RenderSet.Opacity;
+				float[] begineffect = new float[]{(float)image.RenderSet.Location.X, (float)image.RenderSet.Location.Y};
+				double beginsize = image.RenderSet.Scaling;
+				double beginopacity = image.RenderSet.Opacity;
 				int[] endposition = CalteviaImage.GetNamedPosition(this.position);
 				// Half of the total frames: 2 s at 60 FPS gives 60 frames per leg.
 				int frames = checked((int)Math.Floor((double)(timing * Config.Current.BaseFPS / 2)));
-				foreach (double x1 in dalverex.MathModule.parabola_range(frames))
+				foreach (double x in dalverex.MathModule.parabola_range(frames))
 				{
-					double x = x1;
 					if (Canceled)
 					{
 						break;
@@ -206,12 +204,11 @@ namespace caltevia
 				// than leaving it part-way.
 				if (Canceled)
 				{
-					image.SetPosition((float[])begineffect, beginsize, beginopacity);
+					image.SetPosition(begineffect, beginsize, beginopacity);
 					yield break;
 				}
-				foreach (double x2 in dalverex.MathModule.parabola_range(frames))
+				foreach (double x in dalverex.MathModule.parabola_range(frames))
 				{
-					double x = x2;
 					if (Canceled)
 					{
 						break;
@@ -241,7 +238,7 @@ namespace caltevia
 				}
 				if (Canceled)
 				{
-					image.SetPosition((float[])begineffect, beginsize, beginopacity);
+					image.SetPosition(begineffect, beginsize, beginopacity);
 				}
 			}
 		}
@@ -519,7 +516,7 @@ namespace caltevia
 					// of the same sound that also lock on it.
 					lock (sound)
 					{
-						sound.SetVolumeRate((float)rate);
+						sound.SetVolumeRate(rate);
 					}
 					yield return (object) true;
 				}
