@@ -246,15 +246,15 @@ namespace caltevia
 				return;
 			}
 			
-			var size2 = (System.Double)arg.size;
+			var size = (System.Double)arg.size;
 			if(image.Large)
-				size2 *= CalteviaImage.ScalingForLarge;
+				size *= CalteviaImage.ScalingForLarge;
 			dalverex.Coroutine cor = null;
 			if(arg.rule == null || (string)arg.rule == @"default") {
-				var gen = new TypicalUpdater.slide_image(system, image, arg.position, size2, Boo.Lang.Runtime.RuntimeServices.UnboxDouble(arg.timing), (int)arg.wait, (System.Double)arg.opacity);
+				var gen = new TypicalUpdater.slide_image(system, image, arg.position, size, Boo.Lang.Runtime.RuntimeServices.UnboxDouble(arg.timing), (int)arg.wait, (System.Double)arg.opacity);
 				cor = new dalverex.Coroutine(gen);
 			} else if((string)arg.rule == @"shuttle") {
-				var gen = new TypicalUpdater.shuttle_image(system, image, arg.position, size2, Boo.Lang.Runtime.RuntimeServices.UnboxDouble(arg.timing), (int)arg.wait, (System.Double)arg.opacity);
+				var gen = new TypicalUpdater.shuttle_image(system, image, arg.position, size, Boo.Lang.Runtime.RuntimeServices.UnboxDouble(arg.timing), (int)arg.wait, (System.Double)arg.opacity);
 				cor = new dalverex.Coroutine(gen);
 			}
 			// An unknown rule leaves cor null, which is still passed on to SetUpdater.

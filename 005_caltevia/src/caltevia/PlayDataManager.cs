@@ -117,9 +117,9 @@ namespace caltevia
 					var evimg = system.ImageFrame.fore.Images[1] as caltevia.Image.CalteviaImage;
 					var src = evimg.src;
 					if (src!=null) {
-						string path1=src.path;
+						string ev_path=src.path;
 
-						var src_path=path1.Substring(path1.LastIndexOf('/')+1);
+						var src_path=ev_path.Substring(ev_path.LastIndexOf('/')+1);
 						var evh = app.config.EventCGMappingReverse;
 						if (evh.Contains(src_path) && evh[src_path] as string!="") {
 							title = evh[src_path] as string;

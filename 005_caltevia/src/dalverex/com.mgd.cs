@@ -443,9 +443,9 @@ namespace dalverex
                 this.currentList.Remove(current);
             }
             this.removeList.Clear();
-            foreach (int current2 in this.addList)
+            foreach (int current in this.addList)
             {
-                this.currentList.Add(current2, this.items[current2]);
+                this.currentList.Add(current, this.items[current]);
             }
             this.addList.Clear();
         }

@@ -254,17 +254,17 @@ namespace caltevia.frame
 				int real_idx = idx + page; // 表示上の idx なので、実際のsaveindexは page（ページ数）だけ違う
 				text_format.Location = new SlimDX.Vector2(spos[0] / 2 + 7 - 5, spos[1] / 2 + 7 - 5);
 				text_format.Offset = new SlimDX.Vector2(0, 0);
-				string message_1 = string.Format("No.{0:D2}", real_idx + 1);
-				text.Add( message_1, text_format );
+				string slot_number = string.Format("No.{0:D2}", real_idx + 1);
+				text.Add( slot_number, text_format );
 
 				text_format.Location = new SlimDX.Vector2(spos[0] / 2 + 12 - 5, spos[1] / 2 + 32 + 5 - 5);
 				text_format.Offset = new SlimDX.Vector2(0.0f, 5.0f);
 				string savepath = GetSavePath(real_idx);
-				string message_2;
+				string save_time;
 				// A missing file shows a placeholder instead of a modification time.
-				if( !File.Exists(savepath) ) message_2 = "----/--/--  --:--:--";
-				else message_2 = dalverex.FileModule.GetFileOfMtime(savepath);
-				text.Add( message_2, text_format );
+				if( !File.Exists(savepath) ) save_time = "----/--/--  --:--:--";
+				else save_time = dalverex.FileModule.GetFileOfMtime(savepath);
+				text.Add( save_time, text_format );
 
 				// A save also shows the summary of its page, at SummaryLocation in the slot.
 				if( File.Exists(savepath) )
@@ -312,12 +312,12 @@ namespace caltevia.frame
 		{
 			// The old page button is put back to inactive before page changes; the button name is
 			// worked out from the offset. Example: offset 20 with 10 per page gives Page03.
-			string v1_old = string.Format("Page{0:D2}", page / saves_per_page + 1 );
+			string old_page_button = string.Format("Page{0:D2}", page / saves_per_page + 1 );
 			foreach( dalverex.Button button in Buttons )
 			{
-				if( button.name == v1_old )
+				if( button.name == old_page_button )
 				{
-					CalteviaTrace.Verbose( "active: " + v1_old );
+					CalteviaTrace.Verbose( "active: " + old_page_button );
 					button.State = button.InactiveState;
 					break;
 				}
@@ -329,12 +329,12 @@ namespace caltevia.frame
 			if( new_page >= save_max ) new_page = 0;
 			page = new_page;
 
-			string v1_new = string.Format("Page{0:D2}", page / saves_per_page + 1 );
+			string new_page_button = string.Format("Page{0:D2}", page / saves_per_page + 1 );
 			foreach( dalverex.Button button in Buttons )
 			{
-				if( button.name == v1_new )
+				if( button.name == new_page_button )
 				{
-					CalteviaTrace.Verbose( "disable: " + v1_new );
+					CalteviaTrace.Verbose( "disable: " + new_page_button );
 					// The current page's button is disabled so it cannot be pressed again while it
 					// is shown.
 					button.State = button.DisableState;
