@@ -567,8 +567,7 @@ namespace caltevia
         }
         public void prepare_bg(object @params)
         {
-            SetLayerParams paramhash = @params as SetLayerParams;
-            this.imageFrame.SetBG_prepare(paramhash);
+            this.imageFrame.SetBG_prepare(@params as SetLayerParams);
             return;
         }
 
@@ -582,8 +581,7 @@ namespace caltevia
         }
         public void prepare_ev(object @params)
         {
-            SetLayerParams paramhash = @params as SetLayerParams;
-            this.imageFrame.SetEv_prepare(paramhash);
+            this.imageFrame.SetEv_prepare(@params as SetLayerParams);
             return;
         }
 
@@ -597,8 +595,7 @@ namespace caltevia
         }
         public void prepare_evh(object @params)
         {
-            SetLayerParams paramhash = @params as SetLayerParams;
-            this.imageFrame.SetEvh_prepare(paramhash);
+            this.imageFrame.SetEvh_prepare(@params as SetLayerParams);
             return;
         }
 
@@ -609,21 +606,18 @@ namespace caltevia
         }
         public void prepare_stand(object @params)
         {
-            SlideLayerParams paramhash = @params as SlideLayerParams;
-            this.imageFrame.SetStand_prepare(paramhash);
+            this.imageFrame.SetStand_prepare(@params as SlideLayerParams);
             return;
         }
 
         public void command_bg_slide(object @params)
         {
-            SlideLayerParams paramhash = @params as SlideLayerParams;
-            this.imageFrame.SlideImage(paramhash);
+            this.imageFrame.SlideImage(@params as SlideLayerParams);
             return;
         }
         public void command_stand_slide(object @params)
         {
-            SlideLayerParams paramhash = @params as SlideLayerParams;
-            this.imageFrame.SlideImage(paramhash);
+            this.imageFrame.SlideImage(@params as SlideLayerParams);
             return;
         }
 
@@ -638,8 +632,7 @@ namespace caltevia
         }
         public void prepare_bg_change(object @params)
         {
-            SlideLayerParams @params2 = @params as SlideLayerParams;
-            this.imageFrame.ChangeBG(@params2);
+            this.imageFrame.ChangeBG(@params as SlideLayerParams);
             return;
         }
 
@@ -650,8 +643,7 @@ namespace caltevia
         }
         public void prepare_ev_change(object @params)
         {
-            SlideLayerParams @params2 = @params as SlideLayerParams;
-            this.imageFrame.ChangeEv(@params2);
+            this.imageFrame.ChangeEv(@params as SlideLayerParams);
             return;
         }
 
@@ -662,8 +654,7 @@ namespace caltevia
         }
         public void prepare_evh_change(object @params)
         {
-            SlideLayerParams @params2 = @params as SlideLayerParams;
-            this.imageFrame.ChangeEvh(@params2);
+            this.imageFrame.ChangeEvh(@params as SlideLayerParams);
             return;
         }
 
