@@ -239,7 +239,7 @@ namespace caltevia.frame {
         /// entered, so the click that opened the mode does not act on it too.
         /// </summary>
         protected bool entering_begin;
-        protected bool beggining;
+        protected bool beginning;
         protected int place_index;
         protected global::Boo.Lang.List viewlist;
         protected object view_storage;
@@ -441,7 +441,7 @@ namespace caltevia.frame {
                 this.thumbButtons.ResetTexture();
             }
             global::Boo.Lang.Hash page_mapping = ((global::System.Collections.Hashtable)app.config.EventCGMapping)[(object)this.page] as global::Boo.Lang.Hash;
-            object params_ = ((global::System.Collections.Hashtable)(page_mapping))[(object)"map"] as object;
+            object map = ((global::System.Collections.Hashtable)(page_mapping))[(object)"map"] as object;
             global::Boo.Lang.Hash evs = this.system.ScenarioManager.Shared.ev;
             this.ChangePageTitles();
             foreach (dalverex.Button item in this.thumbButtons.Buttons)
@@ -456,13 +456,13 @@ namespace caltevia.frame {
                 string place = ((global::Boo.Lang.List<object>)(this.PlaceButtons))[i] as string;
                 // Stops at the first place past the end of the map. For example, 15 buttons and a
                 // map of 6 entries show at most buttons 0 to 5.
-                if (global::Boo.Lang.Runtime.RuntimeServices.ToBool(global::Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", (object)i, global::Boo.Lang.Runtime.RuntimeServices.GetProperty(params_, "Count"))))
+                if (global::Boo.Lang.Runtime.RuntimeServices.ToBool(global::Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", (object)i, global::Boo.Lang.Runtime.RuntimeServices.GetProperty(map, "Count"))))
                 {
                     return;
                 }
-                // Takes params_[i][1], the list of event labels for that thumbnail. Element 0 of
+                // Takes map[i][1], the list of event labels for that thumbnail. Element 0 of
                 // the entry is the storage selector that OnThumb uses.
-                foreach (object ev_label in global::Boo.Lang.Runtime.RuntimeServices.GetEnumerable(global::Boo.Lang.Runtime.RuntimeServices.GetSlice(global::Boo.Lang.Runtime.RuntimeServices.GetSlice(params_, string.Empty, new object[] { (object)i }), string.Empty, new object[] { (object)1 })))
+                foreach (object ev_label in global::Boo.Lang.Runtime.RuntimeServices.GetEnumerable(global::Boo.Lang.Runtime.RuntimeServices.GetSlice(global::Boo.Lang.Runtime.RuntimeServices.GetSlice(map, string.Empty, new object[] { (object)i }), string.Empty, new object[] { (object)1 })))
                 {
                     if (!app.config.CGModeAllON)
                     {
@@ -559,11 +559,11 @@ namespace caltevia.frame {
             CGModeFrame self = this;
             global::Dalverex.Scripting.CalteviaTrace.Info(new global::System.Text.StringBuilder("CGMode.OnChange: ").Append(place).ToString());
             this.page = place;
-            global::Dalverex.Drawing.TextureEx builder = this.system.baggage.TextureFromFile(this.GetFrameTexturePath().path);
+            global::Dalverex.Drawing.TextureEx texture = this.system.baggage.TextureFromFile(this.GetFrameTexturePath().path);
             lock (this.system.DrawSync)
             {
                 self.RenderSet.ClearTexture();
-                self.RenderSet.AddTexture(builder);
+                self.RenderSet.AddTexture(texture);
             }
             this.ChangeThumbButtonEnable();
         }
@@ -679,7 +679,7 @@ namespace caltevia.frame {
             return this.system.baggage.GetPathFromStorage(target_path, "sys");
         }
         /// <summary>
-        /// Unlike the CG version, the whole map entry params_[i] is checked against the scenario's
+        /// Unlike the CG version, the whole map entry map[i] is checked against the scenario's
         /// seen lines. Any one member found there, or CGModeAllON, shows the button.
         /// </summary>
         public override void ChangeThumbButtonEnable()
@@ -690,7 +690,7 @@ namespace caltevia.frame {
                 this.thumbButtons.ResetTexture();
             }
             global::Boo.Lang.Hash page_mapping = ((global::System.Collections.Hashtable)app.config.SceneMapping)[(object)this.page] as global::Boo.Lang.Hash;
-            object params_ = ((global::System.Collections.Hashtable)(page_mapping))[((object)("map"))] as object;
+            object map = ((global::System.Collections.Hashtable)(page_mapping))[((object)("map"))] as object;
             global::Boo.Lang.Hash scenes = this.system.ScenarioManager.Shared.lines;
             this.ChangePageTitles();
             foreach (dalverex.Button item in this.thumbButtons.Buttons)
@@ -703,11 +703,11 @@ namespace caltevia.frame {
             {
                 int i = index++;
                 string place = ((global::Boo.Lang.List<object>)(this.PlaceButtons))[i] as string;
-                if (global::Boo.Lang.Runtime.RuntimeServices.ToBool(global::Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", ((object)(i)), global::Boo.Lang.Runtime.RuntimeServices.GetProperty(params_, "Count"))))
+                if (global::Boo.Lang.Runtime.RuntimeServices.ToBool(global::Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", ((object)(i)), global::Boo.Lang.Runtime.RuntimeServices.GetProperty(map, "Count"))))
                 {
                     return;
                 }
-                foreach (object scene_label in global::Boo.Lang.Runtime.RuntimeServices.GetEnumerable(global::Boo.Lang.Runtime.RuntimeServices.GetSlice(params_, string.Empty, new object[] { (object)i })))
+                foreach (object scene_label in global::Boo.Lang.Runtime.RuntimeServices.GetEnumerable(global::Boo.Lang.Runtime.RuntimeServices.GetSlice(map, string.Empty, new object[] { (object)i })))
                 {
                     if (!app.config.CGModeAllON)
                     {
@@ -755,10 +755,10 @@ namespace caltevia.frame {
             SceneModeFrame self = this;
             global::Dalverex.Scripting.CalteviaTrace.Info(string.Format(((string)("SceneMode.OnThumb: CG{0:D2}")), ((object)((idx + 1)))));
             global::Boo.Lang.Hash page_mapping = ((global::System.Collections.Hashtable)app.config.SceneMapping)[(object)self.page] as global::Boo.Lang.Hash;
-            global::Boo.Lang.List params_ = ((global::System.Collections.Hashtable)(page_mapping))[((object)("map"))] as global::Boo.Lang.List;
-            if (idx >= ((global::Boo.Lang.List<object>)(params_)).Count) return;
-            global::Boo.Lang.List param = ((global::Boo.Lang.List<object>)(params_))[((int)(idx))] as global::Boo.Lang.List;
-            string scene_label = ((global::Boo.Lang.List<object>)param)[0] as string;
+            global::Boo.Lang.List map = ((global::System.Collections.Hashtable)(page_mapping))[((object)("map"))] as global::Boo.Lang.List;
+            if (idx >= ((global::Boo.Lang.List<object>)(map)).Count) return;
+            global::Boo.Lang.List entry = ((global::Boo.Lang.List<object>)(map))[((int)(idx))] as global::Boo.Lang.List;
+            string scene_label = ((global::Boo.Lang.List<object>)entry)[0] as string;
             self.Visible = false;
             this.system.HistoryFrame.Clear();
             this.system.Bgm.Stop();
