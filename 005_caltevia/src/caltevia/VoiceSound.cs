@@ -214,8 +214,8 @@ namespace caltevia{
 				System.Console.WriteLine(id);
 				object idx = App.CharMap[id];
 				// Index 2 of the CharList entry is read as the voice name used for test playback.
-				string v = App.CharList[RuntimeServices.UnboxInt32(idx)][2] as string;
-				self.SetVoice(v, false);
+				string voice = App.CharList[RuntimeServices.UnboxInt32(idx)][2] as string;
+				self.SetVoice(voice, false);
 			}
 		}
 

@@ -125,9 +125,9 @@ namespace dalverex
                 // reads a fresh copy instead of returning a disposed object.
                 if (RuntimeServices.op_Member(obj, (System.Collections.IDictionary)this.obj_names))
                 {
-                    object b = ((System.Collections.Hashtable)this.obj_names)[obj];
-                    CalteviaTrace.Verbose(new StringBuilder("テクスチャの開放: ").Append(b).ToString());
-                    ((System.Collections.Hashtable)this.names).Remove(b);
+                    object name = ((System.Collections.Hashtable)this.obj_names)[obj];
+                    CalteviaTrace.Verbose(new StringBuilder("テクスチャの開放: ").Append(name).ToString());
+                    ((System.Collections.Hashtable)this.names).Remove(name);
                     ((System.Collections.Hashtable)this.obj_names).Remove(obj);
                 }
                 if (this.verbose)
@@ -564,16 +564,16 @@ namespace dalverex
             }
             else
             {
-                string b = new StringBuilder(origin).Append(".old").ToString();
-                if (File.Exists(b))
+                string backup = new StringBuilder(origin).Append(".old").ToString();
+                if (File.Exists(backup))
                 {
-                    File.Delete(b);
+                    File.Delete(backup);
                 }
                 if (File.Exists(origin))
                 {
                     // The original is moved aside before the new file takes its name, because
                     // File.Move throws if the destination already exists.
-                    File.Move(origin, b);
+                    File.Move(origin, backup);
                 }
                 if (File.Exists(path))
                 {
@@ -583,9 +583,9 @@ namespace dalverex
                 // new file is already in place.
                 try
                 {
-                    if (File.Exists(b))
+                    if (File.Exists(backup))
                     {
-                        File.Delete(b);
+                        File.Delete(backup);
                     }
                 }
                 catch (UnauthorizedAccessException ex)

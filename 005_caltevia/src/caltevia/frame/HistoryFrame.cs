@@ -160,10 +160,10 @@ namespace caltevia.frame
 		{
 			manager.clear();
 			List<History> m = db.Messages;
-			int v = Math.Min(messages_of_view, m.Count);
-			int f = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(config.Others["FontSize"]);
+			int count = Math.Min(messages_of_view, m.Count);
+			int font_size = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(config.Others["FontSize"]);
 			// The "FontSize" config value must exist and be an integer.
-			manager.ResetMessages(m, v, f, history_back_count, voice_buttons);
+			manager.ResetMessages(m, count, font_size, history_back_count, voice_buttons);
 		}
 		
 		public override void EnterMode()
