@@ -268,7 +268,7 @@ namespace dalverex
 			button.name = ((string)(layout.Name));
 			// Chips is a list of states, and each state is a list of chip layouts. Each entry in
 			// StatePrimitives is therefore a list of indices, which addButtonChipIndex expands.
-			global::Boo.Lang.List state_prioritives = new global::Boo.Lang.List();
+			global::Boo.Lang.List state_primitives = new global::Boo.Lang.List();
 			button.ClickProc = EventHandlers[layout.Name];
 			global::System.Collections.Generic.IEnumerator<object> enumerator1 = ((global::Boo.Lang.List<object>)(layout.Chips)).GetEnumerator();
 			try
@@ -302,14 +302,14 @@ namespace dalverex
 					{
 						enumerator2.Dispose();
 					}
-					((global::Boo.Lang.List<object>)(state_prioritives)).Add(prim);
+					((global::Boo.Lang.List<object>)(state_primitives)).Add(prim);
 				}
 			}
 			finally
 			{
 				enumerator1.Dispose();
 			}
-			button.StatePrimitives = ((global::Boo.Lang.List)(state_prioritives));
+			button.StatePrimitives = ((global::Boo.Lang.List)(state_primitives));
 			Buttons.Add(button);
 			if (layout.KeyButton)
 			{
@@ -434,7 +434,7 @@ namespace dalverex
 			button.ActiveState = ((int)(config.ActiveState));
 			button.DisableState = ((int)(config.DisableState));
 			button.name = ((string)(layout.Name));
-			global::Boo.Lang.List state_prioritives = new global::Boo.Lang.List();
+			global::Boo.Lang.List state_primitives = new global::Boo.Lang.List();
 			// This loop runs from (int)size[0] to size[0]+1, so it produces exactly one chip. That
 			// chip is width-scaled to px, with its height kept in proportion, and it is centred
 			// horizontally and aligned at the bottom.
@@ -459,7 +459,7 @@ namespace dalverex
 					location[0] + 0.5 * (size[0] - csize[0]),
 					location[1] + (size[1] - csize[1])
 				};
-				((global::Boo.Lang.List<object>)(state_prioritives)).Add(PrimitiveCount);
+				((global::Boo.Lang.List<object>)(state_primitives)).Add(PrimitiveCount);
 				double[] u_v = new double[]
 				{
 					layout.UV[0],
@@ -467,7 +467,7 @@ namespace dalverex
 				};
 				AppendChip(clocation, u_v, size);
 			}
-			button.StatePrimitives = ((global::Boo.Lang.List)(state_prioritives));
+			button.StatePrimitives = ((global::Boo.Lang.List)(state_primitives));
 			AnimateChips.Add(button);
 			return button;
 		}
@@ -585,7 +585,7 @@ namespace dalverex
 
 		public global::Boo.Lang.List<global::Dalverex.Drawing.RectanglePrimitive> InitPrimitives()
 		{
-			global::dalverex.ControlBuilder bulder = new global::dalverex.ControlBuilder(this, EventHandlers, config);
+			global::dalverex.ControlBuilder builder = new global::dalverex.ControlBuilder(this, EventHandlers, config);
 			object layout;
 			global::System.Collections.Generic.IEnumerator<object> enumerator2 = ((global::Boo.Lang.List<object>)(config.Layout)).GetEnumerator();
 			try
@@ -593,20 +593,20 @@ namespace dalverex
 				while (enumerator2.MoveNext())
 				{
 					layout = ((object)(enumerator2.Current));
-					bulder.AppendControl(((global::dalverex.ControlParams)(layout)));
+					builder.AppendControl(((global::dalverex.ControlParams)(layout)));
 				}
 			}
 			finally
 			{
 				enumerator2.Dispose();
 			}
-			Buttons = ((global::Boo.Lang.List<global::dalverex.Button>)(bulder.Buttons));
-			key_selective = ((bool)(bulder.key_selective));
-			Statics = ((global::Boo.Lang.List<global::dalverex.Static>)(bulder.Statics));
-			StaticMap = ((global::Boo.Lang.Hash)(bulder.StaticMap));
-			OpacityStatics = ((global::Boo.Lang.List<global::dalverex.OpacityStatic>)(bulder.OpacityStatics));
-			ScrollBar = ((global::dalverex.ScrollBarBase)(bulder.ScrollBar));
-			return ((global::Boo.Lang.List<global::Dalverex.Drawing.RectanglePrimitive>)(bulder.frame_primitives));
+			Buttons = ((global::Boo.Lang.List<global::dalverex.Button>)(builder.Buttons));
+			key_selective = ((bool)(builder.key_selective));
+			Statics = ((global::Boo.Lang.List<global::dalverex.Static>)(builder.Statics));
+			StaticMap = ((global::Boo.Lang.Hash)(builder.StaticMap));
+			OpacityStatics = ((global::Boo.Lang.List<global::dalverex.OpacityStatic>)(builder.OpacityStatics));
+			ScrollBar = ((global::dalverex.ScrollBarBase)(builder.ScrollBar));
+			return ((global::Boo.Lang.List<global::Dalverex.Drawing.RectanglePrimitive>)(builder.frame_primitives));
 		}
 
 		public void reset_button()
