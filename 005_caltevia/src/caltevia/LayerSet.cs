@@ -195,7 +195,7 @@ namespace caltevia
 			Dalverex.Scripting.CalteviaTrace.Info(@"SetBG! src=" + arg.src + @", page=" + arg.page + @", position=" + arg.position + @", size=" + arg.size + @", opacity=" + arg.opacity);
 			mode_evh = false;
 			system.ScenarioManager.CheckEv(arg.src, arg.storage);
-			LoadImage("bg", system.baggage.GetPathFromStorage(arg.src, arg.storage), arg.page, (int[])arg.position, (System.Double)arg.size, (System.Double)arg.opacity);
+			LoadImage("bg", system.baggage.GetPathFromStorage(arg.src, arg.storage), arg.page, (int[])arg.position, arg.size, arg.opacity);
 		}
 		
 		public void SetEv_prepare(SetLayerParams arg)
@@ -204,7 +204,7 @@ namespace caltevia
 			mode_evh = false;
 			system.ScenarioManager.CheckEv(arg.src, "ev");
 			var path = GetPathFromStorage(arg.src, "ev");
-			LoadImage("bg", path, arg.page, (int[])arg.position, (System.Double)arg.size, (System.Double)arg.opacity);
+			LoadImage("bg", path, arg.page, (int[])arg.position, arg.size, arg.opacity);
 		}
 		
 		public void SetEvh_prepare(SetLayerParams arg)
@@ -213,7 +213,7 @@ namespace caltevia
 			mode_evh = true;
 			system.ScenarioManager.CheckEv(arg.src, "evh");
 			var path = GetPathFromStorage(arg.src, "evh");
-			LoadImage("bg", path, arg.page, (int[])arg.position, (System.Double)arg.size, (System.Double)arg.opacity);
+			LoadImage("bg", path, arg.page, (int[])arg.position, arg.size, arg.opacity);
 		}
 
 		public void SetBG()
@@ -236,29 +236,29 @@ namespace caltevia
 			// default rule moves the image; the "shuttle" rule makes no change.
 			if(((int)arg.wait == 0 && !Boo.Lang.Runtime.RuntimeServices.ToBool(arg.timing)) || (system.SkipManager.AllowSkipping() && (system.SkipManager.Skipping() || !Dalverex.Config.Current.AnimateEffect))) {
 				Dalverex.Scripting.CalteviaTrace.Info(@"SlideImage: Skip!");
-				if(arg.rule == null || (string)arg.rule == @"default") {
+				if(arg.rule == null || arg.rule == @"default") {
 					// Large images have their size multiplied by ScalingForLarge on both the
 					// instant and the animated path, so the two end in the same state.
 					if(image.Large)
 						arg.size = arg.size * CalteviaImage.ScalingForLarge;
-					image.SetPosition(dalverex.MathModule.ArrayConvert<float>((int[])arg.position), (System.Double)arg.size, (System.Double)arg.opacity);
+					image.SetPosition(dalverex.MathModule.ArrayConvert<float>((int[])arg.position), arg.size, arg.opacity);
 				}
 				return;
 			}
 			
-			var size = (System.Double)arg.size;
+			var size = arg.size;
 			if(image.Large)
 				size *= CalteviaImage.ScalingForLarge;
 			dalverex.Coroutine cor = null;
-			if(arg.rule == null || (string)arg.rule == @"default") {
-				var gen = new TypicalUpdater.slide_image(system, image, arg.position, size, Boo.Lang.Runtime.RuntimeServices.UnboxDouble(arg.timing), (int)arg.wait, (System.Double)arg.opacity);
+			if(arg.rule == null || arg.rule == @"default") {
+				var gen = new TypicalUpdater.slide_image(system, image, arg.position, size, Boo.Lang.Runtime.RuntimeServices.UnboxDouble(arg.timing), (int)arg.wait, arg.opacity);
 				cor = new dalverex.Coroutine(gen);
-			} else if((string)arg.rule == @"shuttle") {
-				var gen = new TypicalUpdater.shuttle_image(system, image, arg.position, size, Boo.Lang.Runtime.RuntimeServices.UnboxDouble(arg.timing), (int)arg.wait, (System.Double)arg.opacity);
+			} else if(arg.rule == @"shuttle") {
+				var gen = new TypicalUpdater.shuttle_image(system, image, arg.position, size, Boo.Lang.Runtime.RuntimeServices.UnboxDouble(arg.timing), (int)arg.wait, arg.opacity);
 				cor = new dalverex.Coroutine(gen);
 			}
 			// An unknown rule leaves cor null, which is still passed on to SetUpdater.
-			image.SetUpdater(cor, !(bool)arg.modeless);
+			image.SetUpdater(cor, !arg.modeless);
 		}
 		
 		public void SetStand_prepare(SlideLayerParams arg)
@@ -266,11 +266,11 @@ namespace caltevia
 			Dalverex.Scripting.CalteviaTrace.Info(@"Stand.SetStand! position=" + arg.position + @" src=" + arg.src + @" page=" + arg.page + @" size=" + arg.size + @" opacity=" + arg.opacity);
 			
 			if(arg.storage == @"ev" || arg.storage == @"evh") {
-				system.ScenarioManager.CheckEv((string)arg.src, (string)arg.storage);
+				system.ScenarioManager.CheckEv(arg.src, arg.storage);
 			}
 			var path = GetPathFromStorage(arg.src, arg.storage);
 			int[] position = CalteviaImage.GetNamedPosition(arg.position);
-			LoadImage(arg.layer, path, arg.page, position, (System.Double)arg.size, (System.Double)arg.opacity, (bool)arg.visible, (Boo.Lang.ICallable)arg.updater, arg.options, (string)arg.mode);
+			LoadImage(arg.layer, path, arg.page, position, arg.size, arg.opacity, arg.visible, (Boo.Lang.ICallable)arg.updater, arg.options, arg.mode);
 		}
 
 		public void SetStand()
@@ -295,7 +295,7 @@ namespace caltevia
 			if(!ForceNormalChangeLayer && system.SkipManager.AllowSkipping()) {
 				if(system.SkipManager.Skipping() || !Dalverex.Config.Current.AnimateEffect || !Dalverex.Config.Current.UseTransition) {
 					Dalverex.Scripting.CalteviaTrace.Info(@"ChangeLayer: Skip!");
-					LoadImage(arg.layer, path, "fore", (int[])arg.position, (double)arg.size, (double)arg.opacity);
+					LoadImage(arg.layer, path, "fore", (int[])arg.position, arg.size, arg.opacity);
 					return;
 				}
 			}
@@ -308,7 +308,7 @@ namespace caltevia
 				// ChangeLayer skips the skip shortcut, until OnEndTransition clears it.
 				ForceNormalChangeLayer = true;
 				Dalverex.Scripting.CalteviaTrace.Verbose(@"ForceNormalChangeLayer = true");
-				LoadImage(arg.layer, path, "back", (int[])arg.position, (double)arg.size, (double)arg.opacity);
+				LoadImage(arg.layer, path, "back", (int[])arg.position, arg.size, arg.opacity);
 				
 				if(arg.layer is string) {
 					newlayers.Add((string)arg.layer);

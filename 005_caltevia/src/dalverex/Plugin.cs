@@ -576,8 +576,8 @@ namespace dalverex
 			global::dalverex.DrawableState state = myconfig.State;
 			RenderSet.Center = new global::SlimDX.Vector2((float)(center[0]), (float)(center[1]));
 			RenderSet.Location = new global::SlimDX.Vector2((float)(location[0]), (float)(location[1]));
-			RenderSet.Scaling = ((double)(scaling));
-			Scaling = ((double)(scaling));
+			RenderSet.Scaling = scaling;
+			Scaling = scaling;
 			State = state;
 			reset_button();
 			typemap = new global::Boo.Lang.Hash();
