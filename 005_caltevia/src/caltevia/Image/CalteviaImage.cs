@@ -267,8 +267,8 @@ namespace caltevia.Image
 				this.NextStatus= new caltevia.Image.ImageWorkSet(system){Location = ArrayConvert<float>( GetNamedPosition( position ) ), Scaling = size, Opacity = opacity, Technique = technique};
 				return ;
 			}
-			var _lock_222 = NextStatus;
-			lock (_lock_222)
+			var pending = NextStatus;
+			lock (pending)
 			{
 				this.NextStatus.Location=ArrayConvert<float>( GetNamedPosition( position ) );
 				this.NextStatus.Scaling=size;
@@ -284,9 +284,9 @@ namespace caltevia.Image
 			if ( object.Equals( position, "leftout" ) ) return  new int[]{(-2 * Dalverex.Config.Base.BaseSize.Width),(0)};
 			if ( object.Equals( position, "rightout" ) ) return  new int[]{(2 * Dalverex.Config.Base.BaseSize.Width),(0)};
 			if ( (position is float[]) ){
-				var _f = ((float[])(position));
+				var xy = ((float[])(position));
 				// Float coordinates are truncated toward zero, so -1.7 becomes -1.
-				return  new int[]{((int)(_f[0])),((int)(_f[1]))};
+				return  new int[]{((int)(xy[0])),((int)(xy[1]))};
 			}
 			if ( (position is int[]) ){
 				return ((int[])(position));

@@ -100,11 +100,11 @@ namespace caltevia.frame
 				if (!entering_begin) {
 					if (Dalverex.Input.Mouse.Z < 0 || Dalverex.Input.Keyboard.Pressed[(int)(Key.DownArrow)]) {
 						/* ホイールを下に回したとき/下キーを押したときはメッセージを下げる */
-						int _c = history_back_count;
+						int old_back_count = history_back_count;
 						OnNextMessage();
 						// With the wheel-down option on, scrolling past the newest line closes the
 						// backlog.
-						if (Config.Current.HistoryHideWithWheelDown && _c == history_back_count) {
+						if (Config.Current.HistoryHideWithWheelDown && old_back_count == history_back_count) {
 							// 限界に来たら履歴モードを終了する
 							ExitMode();
 							return;
@@ -114,11 +114,11 @@ namespace caltevia.frame
 						OnPrevMessage();
 					}
 					if (Dalverex.Input.Keyboard.Pressed[(int)(Key.PageDown)]) {
-						int _c = history_back_count;
+						int old_back_count = history_back_count;
 						OnNextPage();
 						// PageDown at the newest page always closes the backlog, whatever that
 						// option says.
-						if (_c == history_back_count) {
+						if (old_back_count == history_back_count) {
 							// 限界に来たら履歴モードを終了する
 							ExitMode();
 							return;
