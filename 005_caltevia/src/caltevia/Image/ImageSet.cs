@@ -94,14 +94,14 @@ namespace caltevia.Image
 				{
 					var image = obj as CalteviaImage;
 					if ( image is not null)
-						method(((caltevia.Image.CalteviaImage)(obj)));
+						method(image);
 					else {
 						// A non-image entry must be a Boo list of layers; any other type throws on
 						// the cast.
 						var imgs =(Boo.Lang.List)obj;
 						foreach (CalteviaImage img in imgs){
 							if ( img is not null)
-								method(((caltevia.Image.CalteviaImage)(img)));
+								method(img);
 						}
 					}
 				}
