@@ -82,7 +82,7 @@ namespace caltevia
 		/// <summary>
 		/// Whether the current page was read in any play before.
 		/// </summary>
-		public bool Readed()
+		public bool WasRead()
 		{
 			return Shared.lines.ContainsKey(scn_path + ":" + lastline);
 		}
@@ -332,7 +332,7 @@ namespace caltevia
 				{
 					system.PlayData.CreateSnap();
 				}
-				if (system.SkipManager.Skipping() && !Readed() && !Dalverex.Config.Current.ForceTextSkip)
+				if (system.SkipManager.Skipping() && !WasRead() && !Dalverex.Config.Current.ForceTextSkip)
 					system.SkipManager.DisableSkipping();
 				if (!Run(shot.prepared) || !Run(shot.commands))
 					return false;

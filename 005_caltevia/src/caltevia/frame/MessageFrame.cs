@@ -446,12 +446,12 @@ namespace caltevia.frame {
 			if(system.SkipManager.Skipping()) {
 				Config.Volatile.Skipping = ConfigState.Unuse;
 				return false;
-			} else if(!Config.Current.ForceTextSkip && !system.ScenarioManager.Readed()) {
+			} else if(!Config.Current.ForceTextSkip && !system.ScenarioManager.WasRead()) {
 				CalteviaTrace.Verbose("Not Skipping!");
 				Config.Volatile.Skipping = ConfigState.Unuse;
 				return false;
 			} else {
-				CalteviaTrace.Verbose("Skipping!, " + Config.Current.ForceTextSkip + ", " + system.ScenarioManager.Readed());
+				CalteviaTrace.Verbose("Skipping!, " + Config.Current.ForceTextSkip + ", " + system.ScenarioManager.WasRead());
 				system.SkipManager.EnableSkipping();
 				return true;
 			}
