@@ -29,12 +29,12 @@ namespace caltevia.frame
 			voice_buttons = new List<Button>();
 			LineWidth = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(config.Others["LineWidth"]);
 			voice_buttons = new List<Button>();
-			Hash x = config.ButtonGroups["VoiceButtons"] as Hash;
+			Hash voice_button_names = config.ButtonGroups["VoiceButtons"] as Hash;
 			// Buttons listed in the "VoiceButtons" group are collected and hidden; they appear
 			// only when a line has a voice.
 			foreach (Button button in Buttons) {
 				// ボイ再ボタンを spots に set！
-				if (Boo.Lang.Runtime.RuntimeServices.op_Member(button.name, x)) {
+				if (Boo.Lang.Runtime.RuntimeServices.op_Member(button.name, voice_button_names)) {
 					voice_buttons.Add(button);
 					button.Visible = false;
 				}

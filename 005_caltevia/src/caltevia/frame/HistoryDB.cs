@@ -39,18 +39,18 @@ namespace caltevia.frame
 		/// </summary>
 		public void append(object message, string format, string speaker, string voice)
 		{
-			byte[] s = SerializeSupport.Serialize(message);
+			byte[] serialized = SerializeSupport.Serialize(message);
 			
-			History v = new History();
-			v.message = strip((List)message);
-			v.message_p = s;
-			v.format = format;
-			v.speaker = speaker;
-			v.voice = voice;
-			v.message_raw = (List)message;
+			History history = new History();
+			history.message = strip((List)message);
+			history.message_p = serialized;
+			history.format = format;
+			history.speaker = speaker;
+			history.voice = voice;
+			history.message_raw = (List)message;
 			
-			cursor.SaveNew(v);
-			messages.Add(v);
+			cursor.SaveNew(history);
+			messages.Add(history);
 		}
 		
 		public void Clear()
