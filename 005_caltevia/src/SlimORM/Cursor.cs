@@ -78,7 +78,7 @@ namespace SlimORM
 
 		public void Save (TableBase record, bool newid)
 		{
-			var rt = TableSchema.GetSchema (record.GetType ());
+			var schema = TableSchema.GetSchema (record.GetType ());
 			cmd.Parameters.Clear ();
 			// A zero id marks a record never stored, so it is inserted; any other id updates the
 			// existing row.
@@ -87,7 +87,7 @@ namespace SlimORM
 				var sum_str_values = new List ();
 				// Parameters are positional "?" markers, so they must be added in the same order
 				// as the field names.
-				foreach (object[] tup in Builtins.enumerate (rt.fields)) {
+				foreach (object[] tup in Builtins.enumerate (schema.fields)) {
 					int i = (int)tup [0];
 					FieldSchema field = (FieldSchema)tup [1];
 					if (field.FieldType == FieldType.Blob)
@@ -98,7 +98,7 @@ namespace SlimORM
 					sum_names.Add (field.Name);
 					sum_str_values.Add ("?");
 				}
-				var sql = new StringBuilder ("INSERT INTO ").Append (rt.name).Append (" (").Append (sum_names.Join (", ")).Append (") VALUES (").Append (sum_str_values.Join (", ")).Append (")");
+				var sql = new StringBuilder ("INSERT INTO ").Append (schema.name).Append (" (").Append (sum_names.Join (", ")).Append (") VALUES (").Append (sum_str_values.Join (", ")).Append (")");
 				cmd.CommandText = sql.ToString ();
 				cmd.Prepare ();
 				cmd.ExecuteNonQuery ();
@@ -108,14 +108,14 @@ namespace SlimORM
 					return;
 				// The new id is read back as the largest id in the table, which assumes no other
 				// insert ran in between.
-				cmd.CommandText = new StringBuilder ("SELECT max(id) FROM ").Append (rt.name).ToString ();
+				cmd.CommandText = new StringBuilder ("SELECT max(id) FROM ").Append (schema.name).ToString ();
 				using (SQLiteDataReader reader = cmd.ExecuteReader ()) {
 					reader.Read ();
 					record.Id = RuntimeServices.UnboxInt32 (reader [0]);
 				}
 			} else {
 				var fields = new List ();
-				foreach (object[] tup in Builtins.enumerate (rt.fields)) {
+				foreach (object[] tup in Builtins.enumerate (schema.fields)) {
 					int i = (int)tup [0];
 					FieldSchema field = (FieldSchema)tup [1];
 					if (field.FieldType == FieldType.Blob)
@@ -127,7 +127,7 @@ namespace SlimORM
 				}
 				// The id is appended as an integer, not bound as a parameter; the field values
 				// fill the "?" markers in field order.
-				var sql = new StringBuilder ("UPDATE ").Append (rt.name).Append (" SET ").Append (fields.Join (", ")).Append (" WHERE id=").Append (record.Id);
+				var sql = new StringBuilder ("UPDATE ").Append (schema.name).Append (" SET ").Append (fields.Join (", ")).Append (" WHERE id=").Append (record.Id);
 				cmd.CommandText = sql.ToString ();
 				cmd.Prepare ();
 				cmd.ExecuteNonQuery ();

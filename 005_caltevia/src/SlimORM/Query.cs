@@ -21,14 +21,14 @@ namespace SlimORM
 		public List FieldLabels {
 			get
 			{
-				var sum = new List (
+				var labels = new List (
 					new object[] {"id"}, true
 				);
 				foreach (object[] tup in Builtins.enumerate (schema.fields)) {
 					FieldSchema field = (FieldSchema)tup [1];
-					sum.Add (field.Name);
+					labels.Add (field.Name);
 				}
-				return sum;
+				return labels;
 			}
 		}
 		
@@ -127,13 +127,13 @@ namespace SlimORM
 			// joined with "and".
 			foreach (FieldSchema field in schema.fields) {
 				if (cond.ContainsKey (field.Name)) {
-					AddParamater (field, cond [field.Name]);
+					AddParameter (field, cond [field.Name]);
 					conditions.Add (new StringBuilder ().Append (field.Name).Append ("=?").ToString ());
 				} else {
 					foreach (DictionaryEntry e in where_conditions) {
-						string op = e.Key as string;
-						if (cond.ContainsKey (field.Name + op)) {
-							AddParamater (field, cond [field.Name + op]);
+						string suffix = e.Key as string;
+						if (cond.ContainsKey (field.Name + suffix)) {
+							AddParameter (field, cond [field.Name + suffix]);
 							conditions.Add (new StringBuilder ().Append (field.Name).Append (" ").Append (e.Value).Append ("?").ToString ());
 						}
 					}
@@ -159,7 +159,7 @@ namespace SlimORM
 		/// Sets the value on the last parameter, so values line up with the "?" markers in the
 		/// order they were added.
 		/// </summary>
-		public void AddParamater (FieldSchema field, object val)
+		public void AddParameter (FieldSchema field, object val)
 		{
 			if (field.FieldType == FieldType.Blob)
 				cmd.Parameters.Add (field.Name, DbType.Binary, 6);
