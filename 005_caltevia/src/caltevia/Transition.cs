@@ -30,21 +30,21 @@ namespace caltevia
 		protected double timing;
 		protected DrawableState state;
 		protected bool disposed;
-		bool hr;
+		bool defaults_set;
 		
 		public Transition(CalteviaSystem system,caltevia.Image.ImageSet _back,double _timing):this(system,_back,_timing,null){
 		}
 		public Transition(CalteviaSystem system,caltevia.Image.ImageSet _back,double _timing,String _rule):base(system){
 			CalteviaTrace.Verbose("Transition.__init__!");
-			// The hr flag guards the defaults, and the later assignments then overwrite timing, so
-			// the 1.0 default is never the one kept.
-			if (!hr) {
+			// The defaults_set flag guards the defaults, and the later assignments then overwrite
+			// timing, so the 1.0 default is never the one kept.
+			if (!defaults_set) {
 				mode="transition";
 				clearimage=new BaseUpdater();
 				NextStatus=true;
 				timing=1.0f;
 				state=DrawableState.Updatable;
-				hr=true;
+				defaults_set=true;
 			}
 			rule=_rule;
 			back=_back;
@@ -90,7 +90,7 @@ namespace caltevia
 			param.UVSize= new SlimDX.Vector2((float)(1.0*display_size.Width/rendersize.Width  ),(float)(1.0*display_size.Height /rendersize.Height) );
 			param.Size=_back.RenderTarget.Size;
 			param.SizeImage=_back.RenderTarget.SizeImage;
-			var buffer=new RectanglePrimitive(param,new Drawing.Point(),new Drawing.Size(app.config.GameSize[0],app.config.GameSize[1]));
+			var primitive=new RectanglePrimitive(param,new Drawing.Point(),new Drawing.Size(app.config.GameSize[0],app.config.GameSize[1]));
 			if (Boo.Lang.Runtime.RuntimeServices.ToBool(rule)) {
 				// Scales mask coordinates by the mask's used fraction and by target-to-screen
 				// size, so the mask covers exactly the displayed area.
@@ -99,10 +99,10 @@ namespace caltevia
 				CalteviaTrace.Verbose("m16");
 				
 			}
-			var buffer2=new VertexBufferEx(buffer);
-			system.baggage.append(buffer2);
+			var vertex_buffer=new VertexBufferEx(primitive);
+			system.baggage.append(vertex_buffer);
 			
-			image.RenderSet.VertexBufferEx=buffer2;
+			image.RenderSet.VertexBufferEx=vertex_buffer;
 			// Starts half mixed; the transition updater drives the actual rate.
 			image.RenderSet.Values.Add("mixrate",0.5);
 			image.RenderSet .Center=new SlimDX.Vector2(app.config.CenterPosition[0],app.config.CenterPosition[1]);
