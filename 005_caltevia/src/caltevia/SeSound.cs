@@ -78,8 +78,8 @@ namespace caltevia{
 				// Each srcs entry is [path, looping] or null; only looping entries are removed,
 				// one-shot entries stay.
 				if(RuntimeServices.ToBool(srcs[i])){
-					List v = srcs[i] as List;
-					if(RuntimeServices.ToBool(v[1])){ //looping
+					List entry = srcs[i] as List;
+					if(RuntimeServices.ToBool(entry[1])){ //looping
 						srcs[i] = null;
 					}
 				}
@@ -113,8 +113,8 @@ namespace caltevia{
 				.Append(_src).Append(" fadein=").Append(fadein)
 				.Append(" looping=").Append(looping).Append(" index=").Append(index).ToString());
 
-			var v = system.baggage.GetPathFromStorage(_src, "se");
-			System.IO.Stream stream = system.baggage.SoundFromFile(v.path);
+			var storage = system.baggage.GetPathFromStorage(_src, "se");
+			System.IO.Stream stream = system.baggage.SoundFromFile(storage.path);
 
 			Sound se = this.se[index] as Sound;
 			if(se != null){

@@ -118,8 +118,8 @@ namespace caltevia{
 
 
 
-			var v = system.baggage.GetPathFromStorage(_src + ".ogg", "voice");
-			System.IO.Stream stream = system.baggage.SoundFromFile(v.path);
+			var storage = system.baggage.GetPathFromStorage(_src + ".ogg", "voice");
+			System.IO.Stream stream = system.baggage.SoundFromFile(storage.path);
 
 			Sound sound = this.sound;
 			if(sound != null){
