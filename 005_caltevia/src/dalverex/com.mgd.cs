@@ -152,9 +152,9 @@ namespace dalverex
             {
                 CalteviaTrace.Info(this.objs.ToString());
             }
-            foreach (var b in this.objs.Keys)
+            foreach (var resource in this.objs.Keys)
             {
-                b.Dispose();
+                resource.Dispose();
             }
             this.objs = new Dictionary<ManagedResource, int>();
             this.names = new Hash();
@@ -185,10 +185,10 @@ namespace dalverex
                 else
                 {
                     // The stream is closed after FromStream has read it fully, or has thrown.
-                    using (Stream b = this.filedb.GetFile(path))
+                    using (Stream stream = this.filedb.GetFile(path))
                     {
                         CalteviaTrace.Info(path);
-                        textureEx = TextureEx.FromStream(b);
+                        textureEx = TextureEx.FromStream(stream);
                     }
                     s.append(textureEx, path);
                 }
@@ -227,35 +227,35 @@ namespace dalverex
             {
                 return;
             }
-            TextureEx a;
-            using (Stream b = this.filedb.GetFile(path))
+            TextureEx texture;
+            using (Stream stream = this.filedb.GetFile(path))
             {
                 CalteviaTrace.Info(path);
-                a = TextureEx.FromStream(b);
+                texture = TextureEx.FromStream(stream);
             }
-            ((System.Collections.Hashtable)this.reserved)[path] = a;
+            ((System.Collections.Hashtable)this.reserved)[path] = texture;
         }
 
         public EffectEx EffectFromFile(string path)
         {
             Baggage s = this;
-            object baggage;
+            object effect;
             // Effects use the same name cache as textures, so a path that was loaded as a texture
             // returns that object and the cast fails.
             if (s.IsRegistered(path))
             {
-                baggage = s.FromName(path);
-                s.AddRef(baggage);
+                effect = s.FromName(path);
+                s.AddRef(effect);
             }
             else
             {
-                using (Stream a = this.filedb.GetFile(path))
+                using (Stream stream = this.filedb.GetFile(path))
                 {
-                    baggage = EffectEx.FromStream(a);
+                    effect = EffectEx.FromStream(stream);
                 }
-                s.append(baggage, path);
+                s.append(effect, path);
             }
-            return (EffectEx)baggage;
+            return (EffectEx)effect;
         }
 
         /// <summary>
