@@ -191,7 +191,7 @@ namespace caltevia.frame
 
 			// ThumbLocation is indexed by the on-page position, not the real slot, because every
 			// page shares the same screen layout.
-			int[] header = ThumbLocation[save_index] as int[];
+			int[] thumb_location = ThumbLocation[save_index] as int[];
 
 			RectanglePrimitive prim;
 
@@ -202,7 +202,7 @@ namespace caltevia.frame
 				// Config positions are halved here, the same halving ResetMessages applies to slot
 				// positions.
 				prim = new RectanglePrimitive( Thumbnail.ToTexturePart(),
-					new System.Drawing.Point(header[0] / 2, header[1] / 2), new System.Drawing.Size(ThumbSize[0], ThumbSize[1]) );
+					new System.Drawing.Point(thumb_location[0] / 2, thumb_location[1] / 2), new System.Drawing.Size(ThumbSize[0], ThumbSize[1]) );
 			}
 			else
 			{
@@ -218,7 +218,7 @@ namespace caltevia.frame
 				thumb_part.UV = new SlimDX.Vector2(0.166666667f, 0.0f);
 				thumb_part.UVSize = new SlimDX.Vector2(0.66666667f, 1.0f);
 				prim = new RectanglePrimitive( thumb_part,
-					new System.Drawing.Point(header[0] / 2, header[1] / 2), new System.Drawing.Size(ThumbSize[0], ThumbSize[1]) );
+					new System.Drawing.Point(thumb_location[0] / 2, thumb_location[1] / 2), new System.Drawing.Size(ThumbSize[0], ThumbSize[1]) );
 			}
 
 			VertexBufferEx vb = new VertexBufferEx( prim );
@@ -446,9 +446,9 @@ namespace caltevia.frame
 			if( File.Exists(path) )
 			{
 				byte[] serialized_systemdata = system.PlayData.load_and_reset( path );
-				SystemData fielddata = 
+				SystemData systemdata = 
 					dalverex.SerializeSupport.DeSerialize<SystemData>( serialized_systemdata );
-				system.setmeta( fielddata );
+				system.setmeta( systemdata );
 
 				system.ImageFrame.next_status();
 
