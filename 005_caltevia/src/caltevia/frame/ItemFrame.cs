@@ -7,6 +7,7 @@ using Dalverex.Scripting;
 using Dalverex.Input;
 using static Dalverex.Config;
 using dalverex;
+using Key = SlimDX.DirectInput.Key;
 
 namespace caltevia.frame
 {
@@ -48,21 +49,21 @@ namespace caltevia.frame
 			}
 			// History opens only while the history frame is in a state below 1. It opens if any of
 			// these hold: the ViewLog setting is on, the wheel moves up with that option enabled,
-			// or key 109 or 42 is pressed. It also opens if key 132 is pressed while the selection
-			// frame is hidden.
+			// or PageUp or Backspace is pressed. It also opens if UpArrow is pressed while the
+			// selection frame is hidden.
 			if ((int)system.HistoryFrame.State < 1)
 			{
 				if (Volatile.ViewLog != ConfigState.On)
 				{
 					if (!Current.HistoryShowWithWheelUp || Mouse.Z <= 0)
 					{
-						if (!Keyboard.Pressed[109])
+						if (!Keyboard.Pressed[(int)Key.PageUp])
 						{
-							if (!Keyboard.Pressed[42])
+							if (!Keyboard.Pressed[(int)Key.Backspace])
 							{
 								if (system.Selective.Visible)
 									return;
-								else if (!Keyboard.Pressed[132])
+								else if (!Keyboard.Pressed[(int)Key.UpArrow])
 									return;
 							}
 						}

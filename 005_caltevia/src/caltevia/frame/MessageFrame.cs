@@ -10,6 +10,7 @@ using Dalverex.Scripting;
 using dalverex;
 using System.Threading;
 using caltevia;
+using Key = SlimDX.DirectInput.Key;
 
 namespace caltevia.frame {
 	[Serializable]
@@ -84,7 +85,7 @@ namespace caltevia.frame {
 
 			// Right-click (or the matching key) toggles visibility and returns at once, so that
 			// press never also advances the page or reaches the buttons below.
-			if(onshowframe_withrightclick && (Mouse.Pressed[1] || Keyboard.Pressed[126])) {
+			if(onshowframe_withrightclick && (Mouse.Pressed[1] || Keyboard.Pressed[(int)Key.Space])) {
 				this.Visible = !this.Visible;
 				return;
 			}
@@ -105,7 +106,7 @@ namespace caltevia.frame {
 			// advance the page.
 			if(ClickableSheet.MouseClicked.LButton || system.Selective.OnSelection) return;
 
-			if((Config.Current.GoAheadWithWheelDown && Mouse.Z < 0) || Mouse.Pressed[0] || Keyboard.Current[75] || Keyboard.Current[116] || Keyboard.Pressed[117] || Keyboard.Pressed[100])
+			if((Config.Current.GoAheadWithWheelDown && Mouse.Z < 0) || Mouse.Pressed[0] || Keyboard.Current[(int)Key.LeftControl] || Keyboard.Current[(int)Key.RightControl] || Keyboard.Pressed[(int)Key.Return] || Keyboard.Pressed[100])
 				pressed = true;
 
 
@@ -251,7 +252,7 @@ namespace caltevia.frame {
 			if((int)system.HistoryFrame.State >= 1) return retval;
 			if(Config.Volatile.ViewLog != ConfigState.Use)
 				if(!Config.Current.HistoryShowWithWheelUp || Mouse.Z <= 0)
-					if((!Keyboard.Pressed[109] && !Keyboard.Pressed[42] && (system.Selective.Visible || !Keyboard.Pressed[132]))) return retval;
+					if((!Keyboard.Pressed[(int)Key.PageUp] && !Keyboard.Pressed[(int)Key.Backspace] && (system.Selective.Visible || !Keyboard.Pressed[(int)Key.UpArrow]))) return retval;
 
 			this.OnShowLog();
 

@@ -116,7 +116,7 @@ namespace caltevia.frame
                 this.speakerLocations = ((((System.Collections.Hashtable)config.ButtonGroups)["Speakers"] as Boo.Lang.List));
                 this.messageLocations = ((((System.Collections.Hashtable)config.ButtonGroups)["Messages"] as Boo.Lang.List));
             }
-            this.text.RecordSet.Center = new global::SlimDX.Vector2((float)(400), (float)(300));
+            this.text.RecordSet.Center = dalverex.MathModule.single2Vector2(app.config.CenterPosition);
             this.speakerformat = new global::caltevia.TextFormat()
             {
                 // The speaker name sits 34 pixels above the message origin and 10 to the right, so

@@ -37,7 +37,7 @@ namespace caltevia.frame
 		public SaveFrame( CalteviaSystem system ): base(system)
 		{
 			text = new TextSheet(system);
-			text.RecordSet.Center = new SlimDX.Vector2(800 / 2, 600 / 2);
+			text.RecordSet.Center = dalverex.MathModule.single2Vector2(app.config.CenterPosition);
 			text.RecordSet.Scaling = 1.0;
 			InitAdditional();
 			// Lock on BackToTitle is used as a request: the flag is reset to Able first, then the
@@ -517,7 +517,7 @@ namespace caltevia.frame
 			selected = -1;
 			Locations = (List) ((Hash) config.Others)["Locations"];
 			text = new TextSheet(system);
-			text.RecordSet.Center = new SlimDX.Vector2(800 / 2, 600 / 2);
+			text.RecordSet.Center = dalverex.MathModule.single2Vector2(app.config.CenterPosition);
 		}
 
 		public override void InitEventHandlers()
