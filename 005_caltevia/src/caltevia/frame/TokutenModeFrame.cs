@@ -48,8 +48,8 @@ namespace caltevia.frame
 		public override void OnThumb(int idx)
 		{
 			CalteviaTrace.Info(string.Format("TokutenModeFrame.OnThumb: Omake{0:D2}", idx + 1));
-			List l = app.config.OmakeMapping[0] as List;
-			string scenario = l[idx] as string;
+			List scenarios = app.config.OmakeMapping[0] as List;
+			string scenario = scenarios[idx] as string;
 			Visible = false;
 			// History and music from the menu are cleared first so the bonus scene starts from an
 			// empty log and silence.
