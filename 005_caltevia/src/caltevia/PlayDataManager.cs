@@ -24,7 +24,7 @@ namespace caltevia
 		protected SlimORM.Cursor cursor;
 		public PlayDataManager(object system){
 			PlayDataManager self=this;
-			this.system = (CalteviaSystem)((object)system);
+			this.system = (CalteviaSystem)system;
 			ontransact = false;
 			// Renew mode starts a fresh play-data file at every construction.
 			writer = new SafeWriter(Dalverex.Config.Base.SaveFolderPath+app.config.PlayDataFile, SafeWriterMode.renew);
@@ -80,7 +80,7 @@ namespace caltevia
 		public void CreateSnap()
 		{
 			SystemData data = system.getmeta();
-			dumpdata=(dalverex.SerializeSupport.Serialize<SystemData>(data) as object);
+			dumpdata=dalverex.SerializeSupport.Serialize<SystemData>(data);
 		}//end of CreateSnap
 		
 		public void save(){
@@ -136,8 +136,7 @@ namespace caltevia
 			// finalize.
 			data.data=dumpdata;
 			data.thumb=title;
-			var save= data;
-			cursor.Save(save);
+			cursor.Save(data);
 			// Committed before copying so the copied file holds the new row.
 			self.commit(true);
 			if (!String.IsNullOrEmpty(path)) {
