@@ -85,10 +85,10 @@ namespace dalverex
 
         public override bool ResetState(double[] point)
         {
-            bool flag;
+            bool inside;
             if (this.State == this.DisableState)
             {
-                flag = false;
+                inside = false;
             }
             else
             {
@@ -124,7 +124,7 @@ namespace dalverex
                     {
                         this.Dragging = false;
                     }
-                    flag = true;
+                    inside = true;
                 }
                 else
                 {
@@ -135,10 +135,10 @@ namespace dalverex
                     {
                         this.Dragging = false;
                     }
-                    flag = false;
+                    inside = false;
                 }
             }
-            return flag;
+            return inside;
         }
     }
 }

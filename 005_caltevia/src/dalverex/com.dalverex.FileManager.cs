@@ -86,8 +86,8 @@ namespace dalverex {
         public Stream GetFile_imp(string path) {
             // One shared lock serializes access to all database cursors.
             lock (db_lock) {
-                foreach (FileDB i in this.filedb) {
-                    Query q = new Query(i.Cursor, typeof(FileInfo));
+                foreach (FileDB db in this.filedb) {
+                    Query q = new Query(db.Cursor, typeof(FileInfo));
                     // Only the first row is used. Because of the descending order that is the row
                     // with the highest archiveID, so later archives take priority.
                     foreach (FileInfo rc in q.Filter(
@@ -101,8 +101,8 @@ namespace dalverex {
 
         public bool Exists(string path) {
             lock (db_lock) {
-                foreach (FileDB i in this.filedb) {
-                    Query q = new Query(i.Cursor, typeof(FileInfo));
+                foreach (FileDB db in this.filedb) {
+                    Query q = new Query(db.Cursor, typeof(FileInfo));
                     foreach (FileInfo rc in q.Filter(
                         new Hash { { "filepath", path }, { "order_by", "archiveID desc" } })) {
                         return true;
