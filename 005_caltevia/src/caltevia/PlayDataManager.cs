@@ -24,7 +24,7 @@ namespace caltevia
 		protected SlimORM.Cursor cursor;
 		public PlayDataManager(object system){
 			PlayDataManager self=this;
-			this.system = (CalteviaSystem)((object)system);
+			this.system = (CalteviaSystem)system;
 			ontransact = false;
 			// Renew mode starts a fresh play-data file at every construction.
 			writer = new SafeWriter(Dalverex.Config.Base.SaveFolderPath+app.config.PlayDataFile, SafeWriterMode.renew);
@@ -80,7 +80,7 @@ namespace caltevia
 		public void CreateSnap()
 		{
 			SystemData data = system.getmeta();
-			dumpdata=(dalverex.SerializeSupport.Serialize<SystemData>(data) as object);
+			dumpdata=dalverex.SerializeSupport.Serialize<SystemData>(data);
 		}//end of CreateSnap
 		
 		public void save(){
@@ -117,9 +117,9 @@ namespace caltevia
 					var evimg = system.ImageFrame.fore.Images[1] as caltevia.Image.CalteviaImage;
 					var src = evimg.src;
 					if (src!=null) {
-						string path1=src.path;
+						string ev_path=src.path;
 
-						var src_path=path1.Substring(path1.LastIndexOf('/')+1);
+						var src_path=ev_path.Substring(ev_path.LastIndexOf('/')+1);
 						var evh = app.config.EventCGMappingReverse;
 						if (evh.Contains(src_path) && evh[src_path] as string!="") {
 							title = evh[src_path] as string;
@@ -136,8 +136,7 @@ namespace caltevia
 			// finalize.
 			data.data=dumpdata;
 			data.thumb=title;
-			var save= data;
-			cursor.Save(save);
+			cursor.Save(data);
 			// Committed before copying so the copied file holds the new row.
 			self.commit(true);
 			if (!String.IsNullOrEmpty(path)) {

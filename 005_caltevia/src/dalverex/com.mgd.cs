@@ -125,9 +125,9 @@ namespace dalverex
                 // reads a fresh copy instead of returning a disposed object.
                 if (RuntimeServices.op_Member(obj, (System.Collections.IDictionary)this.obj_names))
                 {
-                    object b = ((System.Collections.Hashtable)this.obj_names)[obj];
-                    CalteviaTrace.Verbose(new StringBuilder("テクスチャの開放: ").Append(b).ToString());
-                    ((System.Collections.Hashtable)this.names).Remove(b);
+                    object name = ((System.Collections.Hashtable)this.obj_names)[obj];
+                    CalteviaTrace.Verbose(new StringBuilder("テクスチャの開放: ").Append(name).ToString());
+                    ((System.Collections.Hashtable)this.names).Remove(name);
                     ((System.Collections.Hashtable)this.obj_names).Remove(obj);
                 }
                 if (this.verbose)
@@ -152,9 +152,9 @@ namespace dalverex
             {
                 CalteviaTrace.Info(this.objs.ToString());
             }
-            foreach (var b in this.objs.Keys)
+            foreach (var resource in this.objs.Keys)
             {
-                b.Dispose();
+                resource.Dispose();
             }
             this.objs = new Dictionary<ManagedResource, int>();
             this.names = new Hash();
@@ -185,10 +185,10 @@ namespace dalverex
                 else
                 {
                     // The stream is closed after FromStream has read it fully, or has thrown.
-                    using (Stream b = this.filedb.GetFile(path))
+                    using (Stream stream = this.filedb.GetFile(path))
                     {
                         CalteviaTrace.Info(path);
-                        textureEx = TextureEx.FromStream(b);
+                        textureEx = TextureEx.FromStream(stream);
                     }
                     s.append(textureEx, path);
                 }
@@ -227,35 +227,35 @@ namespace dalverex
             {
                 return;
             }
-            TextureEx a;
-            using (Stream b = this.filedb.GetFile(path))
+            TextureEx texture;
+            using (Stream stream = this.filedb.GetFile(path))
             {
                 CalteviaTrace.Info(path);
-                a = TextureEx.FromStream(b);
+                texture = TextureEx.FromStream(stream);
             }
-            ((System.Collections.Hashtable)this.reserved)[path] = a;
+            ((System.Collections.Hashtable)this.reserved)[path] = texture;
         }
 
         public EffectEx EffectFromFile(string path)
         {
             Baggage s = this;
-            object baggage;
+            object effect;
             // Effects use the same name cache as textures, so a path that was loaded as a texture
             // returns that object and the cast fails.
             if (s.IsRegistered(path))
             {
-                baggage = s.FromName(path);
-                s.AddRef(baggage);
+                effect = s.FromName(path);
+                s.AddRef(effect);
             }
             else
             {
-                using (Stream a = this.filedb.GetFile(path))
+                using (Stream stream = this.filedb.GetFile(path))
                 {
-                    baggage = EffectEx.FromStream(a);
+                    effect = EffectEx.FromStream(stream);
                 }
-                s.append(baggage, path);
+                s.append(effect, path);
             }
-            return (EffectEx)baggage;
+            return (EffectEx)effect;
         }
 
         /// <summary>
@@ -443,9 +443,9 @@ namespace dalverex
                 this.currentList.Remove(current);
             }
             this.removeList.Clear();
-            foreach (int current2 in this.addList)
+            foreach (int current in this.addList)
             {
-                this.currentList.Add(current2, this.items[current2]);
+                this.currentList.Add(current, this.items[current]);
             }
             this.addList.Clear();
         }
@@ -564,16 +564,16 @@ namespace dalverex
             }
             else
             {
-                string b = new StringBuilder(origin).Append(".old").ToString();
-                if (File.Exists(b))
+                string backup = new StringBuilder(origin).Append(".old").ToString();
+                if (File.Exists(backup))
                 {
-                    File.Delete(b);
+                    File.Delete(backup);
                 }
                 if (File.Exists(origin))
                 {
                     // The original is moved aside before the new file takes its name, because
                     // File.Move throws if the destination already exists.
-                    File.Move(origin, b);
+                    File.Move(origin, backup);
                 }
                 if (File.Exists(path))
                 {
@@ -583,9 +583,9 @@ namespace dalverex
                 // new file is already in place.
                 try
                 {
-                    if (File.Exists(b))
+                    if (File.Exists(backup))
                     {
-                        File.Delete(b);
+                        File.Delete(backup);
                     }
                 }
                 catch (UnauthorizedAccessException ex)
