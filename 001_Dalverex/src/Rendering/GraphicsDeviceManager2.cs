@@ -206,8 +206,8 @@ namespace Dalverex.Rendering
             CurrentSettings = settings;
 
             Result result = ResultCode.Success;
-            bool deviceResetted = CanDeviceBeReset(lastSettings, settings);
-            if (deviceResetted)
+            bool deviceCanBeReset = CanDeviceBeReset(lastSettings, settings);
+            if (deviceCanBeReset)
             {
                 result = ResetDevice();
             }
@@ -218,7 +218,7 @@ namespace Dalverex.Rendering
             {
                 deviceLost = true;
             }
-            else if (!deviceResetted || result.IsFailure)
+            else if (!deviceCanBeReset || result.IsFailure)
             {
                 // If the device is same as before, then throw error because
                 // it means the reset failed
@@ -442,7 +442,7 @@ namespace Dalverex.Rendering
 
             // Game initialization and content loading run on every fresh device, not only on the
             // first one.
-            PropogateSettings();
+            PropagateSettings();
             UpdateDeviceStats();
             game.Initialize();
             game.LoadContent();
@@ -510,7 +510,7 @@ namespace Dalverex.Rendering
                 }
 
                 SlimDX.Configuration.ThrowOnError = oldThrowOnError;
-                PropogateSettings();
+                PropagateSettings();
                 UpdateDeviceStats();
 
                 if (Direct3D9ExObject == null)
@@ -576,7 +576,7 @@ namespace Dalverex.Rendering
         /// IsFullScreenDevice and the stats read; it runs after every creation and successful
         /// reset.
         /// </summary>
-        private void PropogateSettings()
+        private void PropagateSettings()
         {
             CurrentSettings.BackBufferCount = CurrentSettings.Direct3D9.PresentParameters.BackBufferCount;
             CurrentSettings.BackBufferWidth = CurrentSettings.Direct3D9.PresentParameters.BackBufferWidth;
