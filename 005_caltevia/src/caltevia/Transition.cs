@@ -176,7 +176,6 @@ namespace caltevia
 		}
 		
 		public  void DisposeImp() {
-			Transition self=this;
 			if (imageFrame==null)
 				return;
 			system.ImageFrame.TraceLayersInfo ();
